@@ -1,0 +1,1095 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+    /// <summary>
+    /// Copies or moves the range [first, last) into dest through exk, and returns whatever exk
+    /// returns. The member 8 bytes into the container header is handed on as the std.lj argument.
+    /// The same offset is used by every wrapper down to eem, so they all rely on that header
+    /// layout.
+    /// </summary>
+    internal static unsafe aiLight** dza(std.hy* ptr, std.du first, std.du last, aiLight** dest)
+    {
+      return Module1.exk(first, last, dest, (std.lj*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiLight** dzb(std.hy* ptr, std.dv first, std.dv last, aiLight** dest)
+    {
+      return Module1.exl(first, last, dest, (std.lj*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMaterial** dzd(std.hz* ptr, std.dx first, std.dx last, aiMaterial** dest)
+    {
+      return Module1.exq(first, last, dest, (std.ln*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMaterial** dze(std.hz* ptr, std.dy first, std.dy last, aiMaterial** dest)
+    {
+      return Module1.exr(first, last, dest, (std.ln*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMesh** dzg(std.ia* ptr, std.eg first, std.eg last, aiMesh** dest)
+    {
+      return Module1.exw(first, last, dest, (std.lr*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMesh** dzh(std.ia* ptr, std.eh first, std.eh last, aiMesh** dest)
+    {
+      return Module1.exx(first, last, dest, (std.lr*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiTexture** dzj(std.ib* ptr, std.es first, std.es last, aiTexture** dest)
+    {
+      return Module1.eyc(first, last, dest, (std.lv*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiTexture** dzk(std.ib* ptr, std.et first, std.et last, aiTexture** dest)
+    {
+      return Module1.eyd(first, last, dest, (std.lv*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe float* dzm(std.ic* ptr, std.ct first, std.ct last, float* dest)
+    {
+      return Module1.eyi(first, last, dest, (std.lz*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe float* dzn(std.ic* ptr, std.cu first, std.cu last, float* dest)
+    {
+      return Module1.eyj(first, last, dest, (std.lz*) ((IntPtr) ptr + 8));
+    }
+
+    /// <summary>
+    /// Here the range is plain element pointers instead of an iterator struct, and the same 8-byte
+    /// offset supplies the std.it argument to eyo.
+    /// </summary>
+    internal static unsafe aiVectorKey** dzq(
+      std.hi* ptr,
+      aiVectorKey** first,
+      aiVectorKey** last,
+      aiVectorKey** dest)
+    {
+      return Module1.eyo(first, last, dest, (std.it*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiQuatKey** dzw(
+      std.hj* ptr,
+      aiQuatKey** first,
+      aiQuatKey** last,
+      aiQuatKey** dest)
+    {
+      return Module1.eyt(first, last, dest, (std.ix*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMeshKey** eac(
+      std.hk* ptr,
+      aiMeshKey** first,
+      aiMeshKey** last,
+      aiMeshKey** dest)
+    {
+      return Module1.eyy(first, last, dest, (std.jb*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiNodeAnim** eai(
+      std.hl* ptr,
+      aiNodeAnim** first,
+      aiNodeAnim** last,
+      aiNodeAnim** dest)
+    {
+      return Module1.ezd(first, last, dest, (std.jf*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMeshAnim** eao(
+      std.hm* ptr,
+      aiMeshAnim** first,
+      aiMeshAnim** last,
+      aiMeshAnim** dest)
+    {
+      return Module1.ezi(first, last, dest, (std.jj*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe uint* eau(std.hn* ptr, uint* first, uint* last, uint* dest)
+    {
+      return Module1.ezn(first, last, dest, (std.jn*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiVertexWeight** eba(
+      std.ho* ptr,
+      aiVertexWeight** first,
+      aiVertexWeight** last,
+      aiVertexWeight** dest)
+    {
+      return Module1.ezs(first, last, dest, (std.jr*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiAnimMesh** ebg(
+      std.hp* ptr,
+      aiAnimMesh** first,
+      aiAnimMesh** last,
+      aiAnimMesh** dest)
+    {
+      return Module1.ezx(first, last, dest, (std.jv*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiVector3D** ebm(
+      std.hq* ptr,
+      aiVector3D** first,
+      aiVector3D** last,
+      aiVector3D** dest)
+    {
+      return Module1.fac(first, last, dest, (std.jz*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiBone** ebs(
+      std.hr* ptr,
+      aiBone** first,
+      aiBone** last,
+      aiBone** dest)
+    {
+      return Module1.fah(first, last, dest, (std.kd*) ((IntPtr) ptr + 8));
+    }
+
+    /// <summary>
+    /// Elements of std.ie are 24 bytes. eby still passes the pointers through unchanged, so any
+    /// element stride is left to fam.
+    /// </summary>
+    internal static unsafe std.ie* eby(
+      std.hs* ptr,
+      std.ie* first,
+      std.ie* last,
+      std.ie* dest)
+    {
+      return Module1.fam(first, last, dest, (std.kh*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiColor4D** ece(
+      std.ie* ptr,
+      aiColor4D** first,
+      aiColor4D** last,
+      aiColor4D** dest)
+    {
+      return Module1.far(first, last, dest, (std.kl*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiFace** eck(
+      std.ht* ptr,
+      aiFace** first,
+      aiFace** last,
+      aiFace** dest)
+    {
+      return Module1.faw(first, last, dest, (std.kp*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe std.hq* ecq(
+      std.hu* ptr,
+      std.hq* first,
+      std.hq* last,
+      std.hq* dest)
+    {
+      return Module1.fbb(first, last, dest, (std.kt*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiNode** ecw(
+      std.hv* ptr,
+      aiNode** first,
+      aiNode** last,
+      aiNode** dest)
+    {
+      return Module1.fbg(first, last, dest, (std.kx*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiAnimation** edc(
+      std.hw* ptr,
+      aiAnimation** first,
+      aiAnimation** last,
+      aiAnimation** dest)
+    {
+      return Module1.fbl(first, last, dest, (std.lb*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiCamera** edi(
+      std.hx* ptr,
+      aiCamera** first,
+      aiCamera** last,
+      aiCamera** dest)
+    {
+      return Module1.fbq(first, last, dest, (std.lf*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiLight** edo(
+      std.hy* ptr,
+      aiLight** first,
+      aiLight** last,
+      aiLight** dest)
+    {
+      return Module1.fbv(first, last, dest, (std.lj*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMaterial** edu(
+      std.hz* ptr,
+      aiMaterial** first,
+      aiMaterial** last,
+      aiMaterial** dest)
+    {
+      return Module1.fca(first, last, dest, (std.ln*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiMesh** eea(
+      std.ia* ptr,
+      aiMesh** first,
+      aiMesh** last,
+      aiMesh** dest)
+    {
+      return Module1.fcf(first, last, dest, (std.lr*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe aiTexture** eeg(
+      std.ib* ptr,
+      aiTexture** first,
+      aiTexture** last,
+      aiTexture** dest)
+    {
+      return Module1.fck(first, last, dest, (std.lv*) ((IntPtr) ptr + 8));
+    }
+
+    internal static unsafe float* eem(std.ic* ptr, float* first, float* last, float* dest)
+    {
+      return Module1.fcp(first, last, dest, (std.lz*) ((IntPtr) ptr + 8));
+    }
+
+    /// <summary>
+    /// Tag helpers like this one only return _Left; _Right takes no part and is never read. They
+    /// exist so that overloads can be picked by type, and they must stay free of side effects.
+    /// </summary>
+    internal static unsafe std.oy* eer(std.oy* _Left, std.it* _Right) => _Left;
+
+    internal static unsafe std.oy* ees(std.oy* _Left, std.ix* _Right) => _Left;
+
+    internal static unsafe std.oy* eet(std.oy* _Left, std.jb* _Right) => _Left;
+
+    internal static unsafe std.oy* eeu(std.oy* _Left, std.jf* _Right) => _Left;
+
+    internal static unsafe std.oy* eev(std.oy* _Left, std.jj* _Right) => _Left;
+
+    internal static unsafe std.oy* eew(std.oy* _Left, std.jn* _Right) => _Left;
+
+    internal static unsafe std.oy* eex(std.oy* _Left, std.jr* _Right) => _Left;
+
+    internal static unsafe std.oy* eey(std.oy* _Left, std.jv* _Right) => _Left;
+
+    internal static unsafe std.oy* eez(std.oy* _Left, std.jz* _Right) => _Left;
+
+    internal static unsafe std.oy* efa(std.oy* _Left, std.kd* _Right) => _Left;
+
+    internal static unsafe std.oy* efb(std.oy* _Left, std.kh* _Right) => _Left;
+
+    internal static unsafe std.oy* efc(std.oy* _Left, std.kl* _Right) => _Left;
+
+    internal static unsafe std.oy* efd(std.oy* _Left, std.kp* _Right) => _Left;
+
+    internal static unsafe std.oy* efe(std.oy* _Left, std.kt* _Right) => _Left;
+
+    internal static unsafe std.oy* eff(std.oy* _Left, std.kx* _Right) => _Left;
+
+    internal static unsafe std.oy* efg(std.oy* _Left, std.lb* _Right) => _Left;
+
+    internal static unsafe std.oy* efh(std.oy* _Left, std.lf* _Right) => _Left;
+
+    internal static unsafe std.oy* efi(std.oy* _Left, std.lj* _Right) => _Left;
+
+    internal static unsafe std.oy* efj(std.oy* _Left, std.ln* _Right) => _Left;
+
+    internal static unsafe std.oy* efk(std.oy* _Left, std.lr* _Right) => _Left;
+
+    internal static unsafe std.oy* efl(std.oy* _Left, std.lv* _Right) => _Left;
+
+    internal static unsafe std.oy* efm(std.oy* _Left, std.lz* _Right) => _Left;
+
+    /// <summary>
+    /// Gives back the caller's random-access tag whatever the iterator type is. That result selects
+    /// the overloads taking std.random_access_iterator_tag, such as eft.
+    /// </summary>
+    internal static unsafe std.random_access_iterator_tag* efo(
+      std.random_access_iterator_tag* _Left,
+      std.ct* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* efq(
+      std.random_access_iterator_tag* _Left,
+      std.cu* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Reads the raw float pointer out of the iterator via fku. The tag local is never assigned:
+    /// its type alone picks the call.
+    /// </summary>
+    internal static unsafe float* efs(std.cu* _It)
+    {
+      float* floatPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      floatPtr = Module1.fku(_It, checkedIteratorBaseTypeTag);
+      return floatPtr;
+    }
+
+    /// <summary>
+    /// Walks both ends toward the middle, passing each mirrored pair of floats to fkv. _Last is
+    /// exclusive, so it is stepped back before use. Empty or single-element ranges do nothing. With
+    /// five floats the pairs are (0,4) and (1,3), and the middle one is never passed.
+    /// </summary>
+    internal static unsafe void eft(
+      float* _First,
+      float* _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      while (_First < _Last)
+      {
+        // The step is 4 bytes, the size of a float. Moving _Last before the call keeps the
+        // exclusive end out of range.
+        _Last = (float*) ((IntPtr) _Last - 4);
+        Module1.fkv(_First, _Last);
+        _First = (float*) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe float* efu(std.ct* _It)
+    {
+      float* floatPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      floatPtr = Module1.fkw(_It, checkedIteratorBaseTypeTag);
+      return floatPtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* efv(
+      std.random_access_iterator_tag* _Left,
+      std.ct* _Right,
+      std.cu* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Only the return type matters here. _Scalar_ptr_iterator_tag marks the ct/cu pair as plain
+    /// pointers over scalar elements, and the returned value is never set.
+    /// </summary>
+    internal static unsafe std._Scalar_ptr_iterator_tag efw(std.ct* _Left, std.cu* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Linear search for the first float equal to *_Val. It returns _Last when nothing matches, and
+    /// at once when the range is empty. The compare widens both sides to double, which keeps the
+    /// result the same as a float compare. A NaN key never matches, so the search then runs to
+    /// _Last. Positive and negative zero do compare equal.
+    /// </summary>
+    internal static unsafe float* efy(float* _First, float* _Last, float* _Val)
+    {
+      // The end test comes first, so *_First is never read at _Last.
+      while ((IntPtr) _First != (IntPtr) _Last && ((double) *_First != (double) *_Val))
+        _First = (float*) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    /// <summary>
+    /// Reads the first 4 bytes at _Src as an int and passes them to fdu. That matches the source
+    /// pointer only where pointers are 4 bytes wide.
+    /// </summary>
+    internal static unsafe void efz(std.cu* _Dest, float** _Src) => Module1.fdu(_Dest, *(int*) _Src);
+
+    /// <summary>
+    /// Fills the caller's storage at __unnamed000 from _It through fkx, then returns that same
+    /// pointer so the call can be chained. No new storage is allocated.
+    /// </summary>
+    internal static unsafe std.gl* ega(std.gl* __unnamed000, std.cv* _It)
+    {
+      std.gl* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.fkx(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    /// <summary>
+    /// Passes *_Src by value, so fdw gets a copy of the std.gl struct, not the caller's instance.
+    /// </summary>
+    internal static unsafe void egc(std.cv* _Dest, std.gl* _Src) => Module1.fdw(_Dest, *_Src);
+
+    /// <summary>
+    /// The marshalled return is one byte, 0 or 1, for the native side. The cv iterators are
+    /// reinterpreted as std.oz for fkz, which holds only while the two layouts line up.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool egd(std.cv* _Left, std.cv* _Right)
+    {
+      return Module1.fkz((std.oz*) _Left, (std.oz*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* egf(
+      std.random_access_iterator_tag* _Left,
+      std.cw* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* egh(
+      std.random_access_iterator_tag* _Left,
+      std.cx* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe uint* egj(std.cx* _It)
+    {
+      uint* numPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      numPtr = Module1.flc(_It, checkedIteratorBaseTypeTag);
+      return numPtr;
+    }
+
+    internal static unsafe void egk(
+      uint* _First,
+      uint* _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Same inward walk as the float version, over 4-byte uints. The loop stops once the cursors
+      // meet or cross, so an odd middle element is left alone.
+      while (_First < _Last)
+      {
+        _Last = (uint*) ((IntPtr) _Last - 4);
+        Module1.fld(_First, _Last);
+        _First = (uint*) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe uint* egl(std.cw* _It)
+    {
+      uint* numPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      numPtr = Module1.fle(_It, checkedIteratorBaseTypeTag);
+      return numPtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* egm(
+      std.random_access_iterator_tag* _Left,
+      std.cw* _Right,
+      std.cx* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std._Scalar_ptr_iterator_tag egn(std.cw* _Left, std.cx* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Returns the first uint equal to *_Val, or _Last if none is found. Values are compared as
+    /// 32-bit ints, which gives the same equality as unsigned.
+    /// </summary>
+    internal static unsafe uint* egp(uint* _First, uint* _Last, uint* _Val)
+    {
+      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+        _First = (uint*) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    /// <summary>
+    /// Only 4 bytes of the source pointer are read, as in efz.
+    /// </summary>
+    internal static unsafe void egq(std.cx* _Dest, uint** _Src) => Module1.fdy(_Dest, *(int*) _Src);
+
+    internal static unsafe std.gm* egr(std.gm* __unnamed000, std.cy* _It)
+    {
+      std.gm* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.flf(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    internal static unsafe void egt(std.cy* _Dest, std.gm* _Src) => Module1.fea(_Dest, *_Src);
+
+    /// <summary>
+    /// Reinterprets both std.cy iterators as std.pa for flh. This holds only while the two layouts
+    /// line up.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool egu(std.cy* _Left, std.cy* _Right)
+    {
+      return Module1.flh((std.pa*) _Left, (std.pa*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* egw(
+      std.random_access_iterator_tag* _Left,
+      std.cz* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* egy(
+      std.random_access_iterator_tag* _Left,
+      std.da* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe aiAnimation** eha(std.da* _It)
+    {
+      aiAnimation** aiAnimationPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiAnimationPtr = Module1.flk(_It, checkedIteratorBaseTypeTag);
+      return aiAnimationPtr;
+    }
+
+    internal static unsafe void ehb(
+      aiAnimation** _First,
+      aiAnimation** _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Pointer elements are stepped by 4 bytes, which is correct only where a pointer is 4 bytes
+      // wide. The same byte step is used by every pointer-list helper in this file.
+      while (_First < _Last)
+      {
+        _Last = (aiAnimation**) ((IntPtr) _Last - 4);
+        Module1.fll(_First, _Last);
+        _First = (aiAnimation**) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe aiAnimation** ehc(std.cz* _It)
+    {
+      aiAnimation** aiAnimationPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiAnimationPtr = Module1.flm(_It, checkedIteratorBaseTypeTag);
+      return aiAnimationPtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ehd(
+      std.random_access_iterator_tag* _Left,
+      std.cz* _Right,
+      std.da* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std._Scalar_ptr_iterator_tag ehe(std.cz* _Left, std.da* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Finds the first slot holding the same pointer as *_Val by comparing addresses, not the
+    /// animations they point to. Pointers are read as 4-byte ints, so the compare sees only 32
+    /// bits. The search returns _Last when nothing matches.
+    /// </summary>
+    internal static unsafe aiAnimation** ehg(aiAnimation** _First, aiAnimation** _Last, aiAnimation** _Val)
+    {
+      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+        _First = (aiAnimation**) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    /// <summary>
+    /// Reads only the low 4 bytes of the aiAnimation** at _Src.
+    /// </summary>
+    internal static unsafe void ehh(std.da* _Dest, aiAnimation*** _Src) => Module1.fec(_Dest, *(int*) _Src);
+
+    internal static unsafe std.gn* ehi(std.gn* __unnamed000, std.db* _It)
+    {
+      std.gn* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.fln(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    internal static unsafe void ehk(std.db* _Dest, std.gn* _Src) => Module1.fee(_Dest, *_Src);
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ehl(std.db* _Left, std.db* _Right)
+    {
+      return Module1.flp((std.pb*) _Left, (std.pb*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ehn(
+      std.random_access_iterator_tag* _Left,
+      std.dc* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ehp(
+      std.random_access_iterator_tag* _Left,
+      std.dd* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe aiAnimMesh** ehr(std.dd* _It)
+    {
+      aiAnimMesh** aiAnimMeshPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiAnimMeshPtr = Module1.fls(_It, checkedIteratorBaseTypeTag);
+      return aiAnimMeshPtr;
+    }
+
+    internal static unsafe void ehs(
+      aiAnimMesh** _First,
+      aiAnimMesh** _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Pairs mirrored aiAnimMesh pointers from both ends toward the middle. An empty range skips
+      // the loop.
+      while (_First < _Last)
+      {
+        _Last = (aiAnimMesh**) ((IntPtr) _Last - 4);
+        Module1.flt(_First, _Last);
+        _First = (aiAnimMesh**) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe aiAnimMesh** eht(std.dc* _It)
+    {
+      aiAnimMesh** aiAnimMeshPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiAnimMeshPtr = Module1.flu(_It, checkedIteratorBaseTypeTag);
+      return aiAnimMeshPtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ehu(
+      std.random_access_iterator_tag* _Left,
+      std.dc* _Right,
+      std.dd* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std._Scalar_ptr_iterator_tag ehv(std.dc* _Left, std.dd* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Compares slot addresses as 32-bit ints, never the objects they point to. The search returns
+    /// _Last when nothing matches.
+    /// </summary>
+    internal static unsafe aiAnimMesh** ehx(aiAnimMesh** _First, aiAnimMesh** _Last, aiAnimMesh** _Val)
+    {
+      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+        _First = (aiAnimMesh**) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    internal static unsafe void ehy(std.dd* _Dest, aiAnimMesh*** _Src) => Module1.feg(_Dest, *(int*) _Src);
+
+    internal static unsafe std.go* ehz(std.go* __unnamed000, std.de* _It)
+    {
+      std.go* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.flv(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    internal static unsafe void eib(std.de* _Dest, std.go* _Src) => Module1.fei(_Dest, *_Src);
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool eic(std.de* _Left, std.de* _Right)
+    {
+      return Module1.flx((std.pc*) _Left, (std.pc*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* eie(
+      std.random_access_iterator_tag* _Left,
+      std.df* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* eig(
+      std.random_access_iterator_tag* _Left,
+      std.dg* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe aiBone** eii(std.dg* _It)
+    {
+      aiBone** aiBonePtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiBonePtr = Module1.fma(_It, checkedIteratorBaseTypeTag);
+      return aiBonePtr;
+    }
+
+    internal static unsafe void eij(
+      aiBone** _First,
+      aiBone** _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Pairs mirrored aiBone pointers from both ends toward the middle. An empty range skips the
+      // loop.
+      while (_First < _Last)
+      {
+        _Last = (aiBone**) ((IntPtr) _Last - 4);
+        Module1.fmb(_First, _Last);
+        _First = (aiBone**) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe aiBone** eik(std.df* _It)
+    {
+      aiBone** aiBonePtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiBonePtr = Module1.fmc(_It, checkedIteratorBaseTypeTag);
+      return aiBonePtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* eil(
+      std.random_access_iterator_tag* _Left,
+      std.df* _Right,
+      std.dg* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std._Scalar_ptr_iterator_tag eim(std.df* _Left, std.dg* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Matches by pointer identity. Two bones with equal contents but different addresses are not a
+    /// match.
+    /// </summary>
+    internal static unsafe aiBone** eio(aiBone** _First, aiBone** _Last, aiBone** _Val)
+    {
+      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+        _First = (aiBone**) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    internal static unsafe void eip(std.dg* _Dest, aiBone*** _Src) => Module1.fek(_Dest, *(int*) _Src);
+
+    internal static unsafe std.gp* eiq(std.gp* __unnamed000, std.dh* _It)
+    {
+      std.gp* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.fmd(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    internal static unsafe void eis(std.dh* _Dest, std.gp* _Src) => Module1.fem(_Dest, *_Src);
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool eit(std.dh* _Left, std.dh* _Right)
+    {
+      return Module1.fmf((std.pd*) _Left, (std.pd*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* eiv(
+      std.random_access_iterator_tag* _Left,
+      std.di* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* eix(
+      std.random_access_iterator_tag* _Left,
+      std.dj* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe aiCamera** eiz(std.dj* _It)
+    {
+      aiCamera** aiCameraPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiCameraPtr = Module1.fmi(_It, checkedIteratorBaseTypeTag);
+      return aiCameraPtr;
+    }
+
+    internal static unsafe void eja(
+      aiCamera** _First,
+      aiCamera** _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Pairs mirrored aiCamera pointers from both ends toward the middle. An empty range skips
+      // the loop.
+      while (_First < _Last)
+      {
+        _Last = (aiCamera**) ((IntPtr) _Last - 4);
+        Module1.fmj(_First, _Last);
+        _First = (aiCamera**) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe aiCamera** ejb(std.di* _It)
+    {
+      aiCamera** aiCameraPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiCameraPtr = Module1.fmk(_It, checkedIteratorBaseTypeTag);
+      return aiCameraPtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ejc(
+      std.random_access_iterator_tag* _Left,
+      std.di* _Right,
+      std.dj* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std._Scalar_ptr_iterator_tag ejd(std.di* _Left, std.dj* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Matches by pointer identity over 4-byte slots. The search returns _Last when nothing
+    /// matches.
+    /// </summary>
+    internal static unsafe aiCamera** ejf(aiCamera** _First, aiCamera** _Last, aiCamera** _Val)
+    {
+      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+        _First = (aiCamera**) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    internal static unsafe void ejg(std.dj* _Dest, aiCamera*** _Src) => Module1.feo(_Dest, *(int*) _Src);
+
+    internal static unsafe std.gq* ejh(std.gq* __unnamed000, std.dk* _It)
+    {
+      std.gq* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.fml(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    internal static unsafe void ejj(std.dk* _Dest, std.gq* _Src) => Module1.feq(_Dest, *_Src);
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ejk(std.dk* _Left, std.dk* _Right)
+    {
+      return Module1.fmn((std.pe*) _Left, (std.pe*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ejm(
+      std.random_access_iterator_tag* _Left,
+      std.dl* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ejo(
+      std.random_access_iterator_tag* _Left,
+      std.dm* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.ie* ejq(std.dm* _It)
+    {
+      std.ie* ieStar;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      ieStar = Module1.fmq(_It, checkedIteratorBaseTypeTag);
+      return ieStar;
+    }
+
+    internal static unsafe void ejr(
+      std.ie* _First,
+      std.ie* _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Elements here are 24 bytes wide, not pointer-sized. If the stride differs from the real
+      // element size, the cursors never meet on element boundaries. Example: with three elements
+      // starting at byte 0, the pairs are at bytes 0 and 48, and the element at byte 24 stays in
+      // place.
+      while (_First < _Last)
+      {
+        _Last = (std.ie*) ((IntPtr) _Last - 24);
+        Module1.fmr(_First, _Last);
+        _First = (std.ie*) ((IntPtr) _First + 24);
+      }
+    }
+
+    internal static unsafe std.ie* ejs(std.dl* _It)
+    {
+      std.ie* ieStar;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      ieStar = Module1.fms(_It, checkedIteratorBaseTypeTag);
+      return ieStar;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ejt(
+      std.random_access_iterator_tag* _Left,
+      std.dl* _Right,
+      std.dm* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Unlike the pointer lists, the std.ie range gets _Nonscalar_ptr_iterator_tag because its
+    /// 24-byte elements are not scalars. Code keyed on this tag must not treat these elements as
+    /// plain bytes.
+    /// </summary>
+    internal static unsafe std._Nonscalar_ptr_iterator_tag eju(std.dl* _Left, std.dm* _Right)
+    {
+      std._Nonscalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ejw(
+      std.random_access_iterator_tag* _Left,
+      std.dn* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ejy(
+      std.random_access_iterator_tag* _Left,
+      std.dp* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe aiColor4D** eka(std.dp* _It)
+    {
+      aiColor4D** colorPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      colorPtr = Module1.fmw(_It, checkedIteratorBaseTypeTag);
+      return colorPtr;
+    }
+
+    internal static unsafe void ekb(
+      aiColor4D** _First,
+      aiColor4D** _Last,
+      std.random_access_iterator_tag _First_nv)
+    {
+      // Pairs mirrored aiColor4D pointers from both ends toward the middle. An empty range skips
+      // the loop.
+      while (_First < _Last)
+      {
+        _Last = (aiColor4D**) ((IntPtr) _Last - 4);
+        Module1.fmx(_First, _Last);
+        _First = (aiColor4D**) ((IntPtr) _First + 4);
+      }
+    }
+
+    internal static unsafe aiColor4D** ekc(std.dn* _It)
+    {
+      aiColor4D** colorPtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      colorPtr = Module1.fmy(_It, checkedIteratorBaseTypeTag);
+      return colorPtr;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ekd(
+      std.random_access_iterator_tag* _Left,
+      std.dn* _Right,
+      std.dp* _Right2)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std._Scalar_ptr_iterator_tag eke(std.dn* _Left, std.dp* _Right)
+    {
+      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
+      return random_access_iteratorTag;
+    }
+
+    /// <summary>
+    /// Matches by pointer identity over 4-byte slots. The search returns _Last when nothing
+    /// matches.
+    /// </summary>
+    internal static unsafe aiColor4D** ekg(aiColor4D** _First, aiColor4D** _Last, aiColor4D** _Val)
+    {
+      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+        _First = (aiColor4D**) ((IntPtr) _First + 4);
+      return _First;
+    }
+
+    /// <summary>
+    /// Reads only 4 bytes of the aiColor4D** at _Src before handing them to fes.
+    /// </summary>
+    internal static unsafe void ekh(std.dp* _Dest, aiColor4D*** _Src) => Module1.fes(_Dest, *(int*) _Src);
+
+    internal static unsafe std.gr* eki(std.gr* __unnamed000, std.dq* _It)
+    {
+      std.gr* __unnamed001;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      Module1.fmz(__unnamed000, _It, checkedIteratorBaseTypeTag);
+      __unnamed001 = __unnamed000;
+      return __unnamed001;
+    }
+
+    internal static unsafe void ekk(std.dq* _Dest, std.gr* _Src) => Module1.feu(_Dest, *_Src);
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool ekl(std.dq* _Left, std.dq* _Right)
+    {
+      // Reinterprets both std.dq iterators as std.pg for fnb. The result is marshalled as a single
+      // byte.
+      return Module1.fnb((std.pg*) _Left, (std.pg*) _Right);
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ekn(
+      std.random_access_iterator_tag* _Left,
+      std.dr* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe std.random_access_iterator_tag* ekp(
+      std.random_access_iterator_tag* _Left,
+      std.ds* _Right)
+    {
+      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
+      return random_access_iteratorTag;
+    }
+
+    internal static unsafe aiFace** ekr(std.ds* _It)
+    {
+      aiFace** aiFacePtr;
+      std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
+      aiFacePtr = Module1.fne(_It, checkedIteratorBaseTypeTag);
+      return aiFacePtr;
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SlimEngine {
+    /// <summary>
+    /// Measures real elapsed time in seconds with the performance counter; speed is fixed at 1.
+    /// </summary>
+    public class GlobalTimer : ITimer {
+        long frequency;
+        double timecorrectionfactor;
+        double frameTimestamp;
+        double lastFrameTimestamp;
+
+        double globalStartTime;
+
+        double frameTime;
+
+        [DllImport("kernel32.dll")]
+        private static extern bool QueryPerformanceCounter(out long lpPerformanceCount);
+        [DllImport("kernel32.dll")]
+        private static extern bool QueryPerformanceFrequency(out long lpFrequency);
+
+        public GlobalTimer() {
+            if (!QueryPerformanceFrequency(out frequency)) {
+                throw new Exception("Can not query performance counter frequency.");
+            }
+
+            // invert
+            timecorrectionfactor = 1.0 / frequency;
+
+            long a;
+            QueryPerformanceCounter(out a);
+            // Taking the start time as the first frame stamp makes the first FrameTime zero rather
+            // than the whole uptime.
+            frameTimestamp = (double)a * timecorrectionfactor;
+
+            globalStartTime = frameTimestamp;
+            lastFrameTimestamp = frameTimestamp;
+
+            frameTime = 0.0;
+        }
+
+        /// <summary>
+        /// Despite the name, this returns seconds, because the factor is 1/frequency.
+        /// </summary>
+        private double CounterToMilliseconds(long countervalue) {
+            return (double)countervalue * timecorrectionfactor;
+        }
+
+        #region ITimer Members
+
+        /// <summary>
+        /// Does nothing.
+        /// </summary>
+        public void Advance(double time) {
+            // does nothing, time is linear
+        }
+
+        /// <summary>
+        /// Call this once per frame. FrameTime is the time between the last two calls, and every
+        /// read until the next call sees the same value.
+        /// </summary>
+        public void Frame() {
+            long a;
+            QueryPerformanceCounter(out a);
+            frameTimestamp = (double)a * timecorrectionfactor;
+            frameTime = (frameTimestamp - lastFrameTimestamp) * this.Speed;
+            this.lastFrameTimestamp = frameTimestamp;
+        }
+
+        public float FrameTime => (float)frameTime;
+
+        public float CurrentTimeExact {
+            get {
+                long a;
+                QueryPerformanceCounter(out a);
+
+                // Subtracts the start time in double before narrowing to float, so precision stays
+                // good over long runs.
+                float b = (float)((double)a * timecorrectionfactor - globalStartTime);
+                return b;
+            }
+        }
+
+        public float FrameTimestamp {
+            [System.Diagnostics.DebuggerStepThrough]
+            get { return (float)(frameTimestamp - globalStartTime); }
+        }
+
+        public Timer CreateChild(double timeSpeed, double startTime) {
+            // The child's clock begins startTime seconds before the current moment.
+            return new Timer(this, CurrentTimeExact - startTime, timeSpeed);
+        }
+
+        public ITimer CreateChild() {
+            return CreateChild(1.0, 0);
+        }
+
+        public float Speed {
+            get { return 1.0f; }
+        }
+
+        public double ExactFrameTime {
+            get { return frameTime; }
+        }
+
+        #endregion
+
+        #region ITimer Members
+
+
+        ITimer ITimer.CreateChild(double timeSpeed, double startTime) {
+            return CreateChild(timeSpeed, startTime);
+        }
+
+        #endregion
+    }
+}

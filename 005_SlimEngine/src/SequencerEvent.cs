@@ -1,0 +1,8 @@
+using SlimDX;
+
+namespace SlimEngine
+{
+    class SequencerEvent
+    {
+    }
+}
