@@ -2191,7 +2191,7 @@ namespace Lighthouse.Window
 			GL.Disable(EnableCap.Blend);
 			GL.Disable(EnableCap.Texture2D);
 			GL.Disable(EnableCap.Texture1D);
-			GL.Disable(EnableCap.Texture3D);
+			GL.Disable(EnableCap.Texture3DExt);
 			GL.Disable(EnableCap.TextureCubeMap);
 			GL.Enable(EnableCap.DepthTest);
 			GL.Enable(EnableCap.CullFace);

@@ -6,7 +6,8 @@ namespace Nostalgia.Enumerations
     {
         Default,
         Premultiplied,
-        Additive
+        Additive,
+        Blend = Default
     }
 
     public enum CameraProjectionType
@@ -34,7 +35,13 @@ namespace Nostalgia.Enumerations
         BoundingBox = 4,
         Origin = 8,
         Normals = 16,
-        NoCulling = 32
+        NoCulling = 32,
+        Solid = Filled,
+        Disabled = None,
+        Hidden = None,
+        CullCounterClockwise = 64,
+        PreRender = 128,
+        PostRender = 256
     }
 
     [Flags()]
@@ -46,7 +53,15 @@ namespace Nostalgia.Enumerations
         ClearColor = 4,
         ClearDepth = 8,
         ClearDepthFast = 16,
-        ClearStencil = 32
+        ClearStencil = 32,
+        None = NoChange,
+        /// <summary>
+        /// Binds the own framebuffer and clears nothing, so colour is drawn over what is there.
+        /// </summary>
+        ColorOnly = BindOwn,
+        ColorTint = ClearColor,
+        DepthOnly = BindOwn | ClearDepth,
+        DepthAndStencilAndColor = BindOwn | ClearColor | ClearDepth | ClearStencil
     }
 
     [Flags()]
@@ -62,6 +77,13 @@ namespace Nostalgia.Enumerations
         /// ShadowMap is 10, which is Depth (2) plus bit 8, a bit no other member uses.
         /// </summary>
         ShadowMap = 10,
+        ColorOnly = Color,
+        DepthOnly = Depth,
+        MultipleRenderTargets = Color | DepthAndStencil,
+        /// <summary>
+        /// Load creates no textures; they are attached afterwards.
+        /// </summary>
+        CustomAttachments = 16
     }
 
     [Flags()]
@@ -74,7 +96,9 @@ namespace Nostalgia.Enumerations
         Attenuated = 1,
         Point = 2,
         Spotlight = 4,
-        UseShadows = 8
+        UseShadows = 8,
+        SpotLight = Spotlight,
+        DirectionalLightWithShadows = Infinite | UseShadows
     }
 
     [Flags()]
@@ -86,6 +110,16 @@ namespace Nostalgia.Enumerations
         Light1 = 4,
         Light2 = 8,
         Light3 = 16,
+        /// <summary>
+        /// Skybox lighting and all four lights; the Fresnel variants add a bit of their own.
+        /// </summary>
+        Diffuse = Skybox | Light0 | Light1 | Light2 | Light3,
+        DiffuseFresnel = Diffuse | 32,
+        DiffuseNoFresnel = Diffuse | 64,
+        /// <summary>
+        /// The lights without skybox lighting; the shader picks one by its lightIndex.
+        /// </summary>
+        PolygonalLight = Light0 | Light1 | Light2 | Light3,
     }
 
     public enum MaterialType
@@ -94,7 +128,10 @@ namespace Nostalgia.Enumerations
         Colors,
         Texture2D,
         Texture3D,
-        TextureCube
+        TextureCube,
+        Normal = Texture2D,
+        CubeMap = TextureCube,
+        LightSource = SolidColor
     }
 
     [Flags()]
@@ -105,6 +142,7 @@ namespace Nostalgia.Enumerations
         /// </summary>
         Constant = 0,
         SpecularMap = 1,
+        None = Constant,
     }
 
     public enum ShaderSurfaceMode
@@ -113,6 +151,10 @@ namespace Nostalgia.Enumerations
         NormalMapping = 1,
         Displacement = 2,
         ParallaxMapping = 3,
+        UntexturedColored = None,
+        NormalMapped = NormalMapping,
+        DisplacementMapped = Displacement,
+        ParallaxBump = ParallaxMapping,
     }
 
     public enum Texture2DType

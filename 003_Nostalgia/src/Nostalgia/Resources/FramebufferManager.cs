@@ -31,7 +31,7 @@ namespace Nostalgia.Resources
         /// Each call creates and registers a new framebuffer; the same name twice gives two
         /// entries.
         /// </summary>
-        public Framebuffer GetFramebuffer(string name, int multisampling, bool mipmaps,
+        public Framebuffer GetFramebuffer(string name, int multisampling = 0, bool mipmaps = false,
             FramebufferType type = FramebufferType.ColorAndDepth, int width = 0, int height = 0)
         {
             Framebuffer result = new Framebuffer(name, window, multisampling, mipmaps, type, width, height);

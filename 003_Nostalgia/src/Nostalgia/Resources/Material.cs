@@ -8,6 +8,7 @@ using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 
+using Nostalgia.Extensions;
 using Nostalgia.Enumerations;
 using Nostalgia.Tools;
 

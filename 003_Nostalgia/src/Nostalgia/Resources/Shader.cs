@@ -751,7 +751,7 @@ namespace Nostalgia.Resources
                 GL.VertexAttribPointer(temporaryWriteParameter.ResourceIndex, 2, VertexAttribPointerType.Float, false,
                     Vector2.SizeInBytes, 0);
                 CgGLParameter.EnableClientState(temporaryWriteParameter);
-                CgGLParameter.SetPointer(temporaryWriteParameter, 2, DataType.Float, Vector2.SizeInBytes, IntPtr.Zero);
+                CgGLParameter.SetPointer(temporaryWriteParameter, 2, CgNet.DataType.Float, Vector2.SizeInBytes, IntPtr.Zero);
             }
         }
 
@@ -770,7 +770,7 @@ namespace Nostalgia.Resources
                 GL.VertexAttribPointer(temporaryWriteParameter.ResourceIndex, 3, VertexAttribPointerType.Float, false,
                     Vector3.SizeInBytes, 0);
                 CgGLParameter.EnableClientState(temporaryWriteParameter);
-                CgGLParameter.SetPointer(temporaryWriteParameter, 3, DataType.Float, Vector3.SizeInBytes, IntPtr.Zero);
+                CgGLParameter.SetPointer(temporaryWriteParameter, 3, CgNet.DataType.Float, Vector3.SizeInBytes, IntPtr.Zero);
             }
         }
 
@@ -789,7 +789,7 @@ namespace Nostalgia.Resources
                 GL.VertexAttribPointer(temporaryWriteParameter.ResourceIndex, 4, VertexAttribPointerType.Float, false,
                     Vector4.SizeInBytes, 0);
                 CgGLParameter.EnableClientState(temporaryWriteParameter);
-                CgGLParameter.SetPointer(temporaryWriteParameter, 4, DataType.Float, Vector4.SizeInBytes, IntPtr.Zero);
+                CgGLParameter.SetPointer(temporaryWriteParameter, 4, CgNet.DataType.Float, Vector4.SizeInBytes, IntPtr.Zero);
             }
         }
 
@@ -1028,7 +1028,7 @@ namespace Nostalgia.Resources
                 GL.VertexAttribPointer(temporaryWriteParameter.ResourceIndex, 2, VertexAttribPointerType.Float, false,
                     Vector2.SizeInBytes, 0);
                 CgGLParameter.EnableClientState(temporaryWriteParameter);
-                CgGLParameter.SetPointer(temporaryWriteParameter, 2, DataType.Float, Vector2.SizeInBytes, IntPtr.Zero);
+                CgGLParameter.SetPointer(temporaryWriteParameter, 2, CgNet.DataType.Float, Vector2.SizeInBytes, IntPtr.Zero);
             }
         }
 
@@ -1061,7 +1061,7 @@ namespace Nostalgia.Resources
                 GL.VertexAttribPointer(temporaryWriteParameter.ResourceIndex, 3, VertexAttribPointerType.Float, false,
                     Vector3.SizeInBytes, 0);
                 CgGLParameter.EnableClientState(temporaryWriteParameter);
-                CgGLParameter.SetPointer(temporaryWriteParameter, 3, DataType.Float, Vector3.SizeInBytes, IntPtr.Zero);
+                CgGLParameter.SetPointer(temporaryWriteParameter, 3, CgNet.DataType.Float, Vector3.SizeInBytes, IntPtr.Zero);
             }
         }
 
@@ -1094,7 +1094,7 @@ namespace Nostalgia.Resources
                 GL.VertexAttribPointer(temporaryWriteParameter.ResourceIndex, 4, VertexAttribPointerType.Float, false,
                     Vector4.SizeInBytes, 0);
                 CgGLParameter.EnableClientState(temporaryWriteParameter);
-                CgGLParameter.SetPointer(temporaryWriteParameter, 4, DataType.Float, Vector4.SizeInBytes, IntPtr.Zero);
+                CgGLParameter.SetPointer(temporaryWriteParameter, 4, CgNet.DataType.Float, Vector4.SizeInBytes, IntPtr.Zero);
             }
         }
 

@@ -66,7 +66,7 @@ namespace Nostalgia.Windows
 		public Window(int width, int height, GraphicsMode mode, string title,
 		              GameWindowFlags options, VSyncMode vsyncMode)
 			: base(width, height, mode, title, options, DisplayDevice.Default, 4, 1,
-			       GraphicsContextFlags.Default, OpenTK.Platform.Windows.ProfileBit.Core)
+			       GraphicsContextFlags.ForwardCompatible)
 		{
 			this.VSync = vsyncMode;
 			this.cgContext = CgNet.Context.Create();
@@ -81,7 +81,7 @@ namespace Nostalgia.Windows
 			// Asking for a core profile does not guarantee one, so the real profile mask is read
 			// back; coreProfile stays false unless the core bit is set.
 			int profileMask;
-			GL.GetInteger(GetPName.ContextProfileMask, out profileMask);
+			GL.GetInteger((GetPName)0x9126, out profileMask); // GL_CONTEXT_PROFILE_MASK
 
 			if ((profileMask &
 			     Convert.ToInt32(ContextProfileMask.ContextCoreProfileBit)) != 0 )

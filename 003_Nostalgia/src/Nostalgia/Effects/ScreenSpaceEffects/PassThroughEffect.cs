@@ -1,0 +1,154 @@
+using System;
+
+namespace Nostalgia.Effects.ScreenSpaceEffects {
+    /// <summary>
+    /// Draws a texture onto a region of its framebuffer (or of the window) with the chosen
+    /// blending; the other screen-space effects draw the same way with their own fragment shader.
+    /// </summary>
+    public class PassThroughEffect : Effect {
+        private bool flip;
+
+        private int height;
+        private int width;
+        private int x;
+        private int y;
+
+        private Nostalgia.Enumerations.BlendMode blendMode = Nostalgia.Enumerations.BlendMode.Premultiplied;
+
+        private Nostalgia.Objects.DrawableObjects.HudObjects.Plane plane;
+
+        private Nostalgia.Resources.Shader shader;
+
+        private Nostalgia.Resources.Texture2D texture;
+
+        public PassThroughEffect(Nostalgia.Objects.ObjectCollection.ObjectCollection objectCollection, bool fullscreenEffect, Nostalgia.Enumerations.FramebufferBehavior framebufferBehavior, Nostalgia.Resources.Framebuffer framebuffer, int x, int width, int y, int height, bool flip = false, Nostalgia.Enumerations.BlendMode blendMode = Nostalgia.Enumerations.BlendMode.Premultiplied) : base(objectCollection, fullscreenEffect, framebufferBehavior, framebuffer) {
+            this.flip = flip;
+
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+
+            this.blendMode = blendMode;
+        }
+
+        public Nostalgia.Resources.Texture2D Texture {set {texture = value;}}
+
+        /// <summary>
+        /// The shader source holding the fragment entry points; the entry is the prefix followed by
+        /// "FragmentShader", or "MSFragmentShader" for a multisampled texture.
+        /// </summary>
+        protected virtual string FragmentShaderSource { get { return Nostalgia.Properties.ShaderResources.PassThroughShader; } }
+
+        protected virtual string FragmentShaderEntryPrefix { get { return "PassThrough"; } }
+
+        /// <summary>
+        /// Called at Load and on every Draw with the shader bound, for the parameters of the
+        /// subclass.
+        /// </summary>
+        protected virtual void SetParameters(Nostalgia.Resources.Shader shader) {
+        }
+
+        public override void Draw(long frameCounter = 0L, long elapsedTime = 0L) {
+            this.BindFramebuffer();
+
+            // The same blend states as the blur: Additive One/One, Premultiplied
+            // One/OneMinusSrcAlpha, any other mode SrcAlpha/OneMinusSrcAlpha.
+            OpenTK.Graphics.OpenGL.GL.Enable(OpenTK.Graphics.OpenGL.EnableCap.Blend);
+            if (this.blendMode == Nostalgia.Enumerations.BlendMode.Additive) {
+                OpenTK.Graphics.OpenGL.GL.BlendFunc(OpenTK.Graphics.OpenGL.BlendingFactorSrc.One, OpenTK.Graphics.OpenGL.BlendingFactorDest.One);
+            }
+            else if (this.blendMode == Nostalgia.Enumerations.BlendMode.Premultiplied) {
+                OpenTK.Graphics.OpenGL.GL.BlendFunc(OpenTK.Graphics.OpenGL.BlendingFactorSrc.One, OpenTK.Graphics.OpenGL.BlendingFactorDest.OneMinusSrcAlpha);
+            }
+            else {
+                OpenTK.Graphics.OpenGL.GL.BlendFunc(OpenTK.Graphics.OpenGL.BlendingFactorSrc.SrcAlpha, OpenTK.Graphics.OpenGL.BlendingFactorDest.OneMinusSrcAlpha);
+            }
+            OpenTK.Graphics.OpenGL.GL.Disable(OpenTK.Graphics.OpenGL.EnableCap.DepthTest);
+
+            this.shader.Bind();
+            this.SetParameters(this.shader);
+
+            this.texture.Bind(OpenTK.Graphics.OpenGL.TextureUnit.Texture0);
+            this.plane.Draw(frameCounter, this.shader, this.WindowField);
+            this.texture.Unbind();
+
+            this.shader.Unbind();
+
+            OpenTK.Graphics.OpenGL.GL.Enable(OpenTK.Graphics.OpenGL.EnableCap.DepthTest);
+            OpenTK.Graphics.OpenGL.GL.Disable(OpenTK.Graphics.OpenGL.EnableCap.Blend);
+
+            this.UnbindFramebuffer();
+        }
+
+        /// <summary>
+        /// Texture must be assigned before Load, since its type picks the entry point and its size
+        /// goes to the shader.
+        /// </summary>
+        public override void Load() {
+            bool multisampled = this.texture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample;
+
+            this.shader = new Nostalgia.Resources.Shader(this.WindowField.CgContext) {
+                VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
+                VertexShaderEntryFunction = "PassThroughVertexShader",
+                FragmentShaderSource = this.FragmentShaderSource,
+                FragmentShaderEntryFunction = this.FragmentShaderEntryPrefix + (multisampled ? "MSFragmentShader" : "FragmentShader")
+            };
+
+            this.shader.Load();
+            this.shader.Bind();
+            this.shader.GetFragmentShaderParameter("colorTextureSize", false).Set(this.texture.TextureSize);
+            if (multisampled)
+                this.shader.GetFragmentShaderParameter("numSamples", false).Set(this.texture.Multisampling);
+            this.SetParameters(this.shader);
+            this.shader.Unbind();
+
+            // The region maps to clip space as in the blur's Load: by the region's own size.
+            OpenTK.Vector4 coordinates = new OpenTK.Vector4(
+                Math.Max(Math.Min(Convert.ToSingle(this.x) / Convert.ToSingle(this.width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / Convert.ToSingle(this.width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min(Convert.ToSingle(this.y) / Convert.ToSingle(this.height) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / Convert.ToSingle(this.height) * 2.0f - 1.0f, 1.0f), -1.0f)
+            );
+
+            this.plane = new Nostalgia.Objects.DrawableObjects.HudObjects.Plane(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W, this.flip);
+            this.plane.Load(this.shader);
+        }
+
+        public override void Resize(int width, int height) {
+            this.Resize(this.x, this.y, width, height);
+        }
+
+        /// <summary>
+        /// Maps the region in pixels to clip space by the window size; Load must have run.
+        /// </summary>
+        public void Resize(int x, int y, int width, int height) {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+
+            this.plane.ChangeVertexOffset(
+                Math.Max(Math.Min(Convert.ToSingle(x) / Convert.ToSingle(this.WindowField.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(x) + Convert.ToSingle(width)) / Convert.ToSingle(this.WindowField.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min(Convert.ToSingle(y) / Convert.ToSingle(this.WindowField.Height) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(y) + Convert.ToSingle(height)) / Convert.ToSingle(this.WindowField.Height) * 2.0f - 1.0f, 1.0f), -1.0f));
+        }
+
+        public override void Update(OpenTK.FrameEventArgs e) {
+
+        }
+
+        public override void Unload() {
+            if (this.shader != null) {
+                this.shader.Unload();
+                this.shader = null;
+            }
+
+            if (this.plane != null) {
+                this.plane.Unload();
+                this.plane = null;
+            }
+        }
+    }
+}
