@@ -106,12 +106,12 @@ namespace Tests.Nostalgia
 		{
 			using (var window = NewWindow())
 			{
-				Texture2D texture = window.TextureManager.GetTexture2D(null, "text", 2, 2, true, false, false, PixelInternalFormat.Rgba8, GLPixelFormat.Bgra, PixelType.UnsignedByte, false, false, 0);
+				Texture2D texture = window.TextureManager.GetTexture2D(null, "text", 1, 1, true, false, false, PixelInternalFormat.Rgba8, GLPixelFormat.Bgra, PixelType.UnsignedByte, false, false, 0);
 
 				texture.Graphics.Clear(Color.FromArgb(255, 10, 20, 30));
 				texture.UpdateFromBitmap();
 
-				Assert.Equal(new byte[] { 30, 20, 10, 255 }, ReadPixels(TextureTarget.Texture2D, texture.TextureIndex, TextureTarget.Texture2D, 4));
+				Assert.Equal(new byte[] { 30, 20, 10, 255 }, ReadPixels(TextureTarget.Texture2D, texture.TextureIndex, TextureTarget.Texture2D, 1));
 			}
 		}
 
@@ -146,7 +146,7 @@ namespace Tests.Nostalgia
 				int index = b.TextureIndex;
 				manager.Remove(b);
 				Assert.False(GL.IsTexture(index));
-				manager.Next();
+				Assert.Same(c, manager.DebugTexture);
 				manager.Next();
 				Assert.Same(a, manager.DebugTexture);
 

@@ -38,13 +38,19 @@ namespace Nostalgia.Resources
                 {
                     Texture2D face = this.faces[i];
                     GL.TexImage2D(TextureTarget.TextureCubeMapPositiveX + i, 0, face.PixelInternalFormat, face.Width, face.Height, 0, face.PixelFormat, face.PixelType, IntPtr.Zero);
-                    GL.CopyImageSubData(face.TextureIndex, ImageTarget.Texture2D, 0, 0, 0, 0,
-                        this.textureIndex, ImageTarget.TextureCubeMap, 0, 0, 0, i, face.Width, face.Height, 1);
                 }
 
-                this.SetParameters(this.faces[0].Mipmap, false);
+                // The copy needs a complete cube: all six faces and a filter without mipmaps.
+                this.SetParameters(false, false);
+                for (int i = 0; i < 6; i++)
+                {
+                    GL.CopyImageSubData(this.faces[i].TextureIndex, ImageTarget.Texture2D, 0, 0, 0, 0,
+                        this.textureIndex, ImageTarget.TextureCubeMap, 0, 0, 0, i, this.faces[i].Width, this.faces[i].Height, 1);
+                }
+
                 if (this.faces[0].Mipmap)
                 {
+                    this.SetParameters(true, false);
                     GL.GenerateMipmap(GenerateMipmapTarget.TextureCubeMap);
                 }
 
