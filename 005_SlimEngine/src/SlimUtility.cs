@@ -7,7 +7,7 @@ using SlimDX.Direct3D9;
 using System.Collections;
 namespace SlimEngine
 {
-    public class SlimUtility
+    public static class SlimUtility
     {
         public static bool ApproxEquals(Vector3 a, Vector3 b, float delta)
         {
@@ -104,7 +104,7 @@ namespace SlimEngine
         /// Locks the whole buffer (offset 0, size 0) and writes from its start. The array must not
         /// be larger than the buffer.
         /// </summary>
-        public static void SetData<VertexType>(VertexBuffer vertexBuffer, VertexType[] dxVertices) where VertexType : struct
+        public static void SetData<VertexType>(this VertexBuffer vertexBuffer, VertexType[] dxVertices) where VertexType : struct
         {
             using (DataStream ds = vertexBuffer.Lock(0, 0, LockFlags.None))
                 ds.WriteRange(dxVertices);
@@ -113,7 +113,7 @@ namespace SlimEngine
             vertexBuffer.Unlock();
         }
 
-        public static void SetData(IndexBuffer indexBuffer, uint[] dxIndices)
+        public static void SetData(this IndexBuffer indexBuffer, uint[] dxIndices)
         {
             using (DataStream ds = indexBuffer.Lock(0, 0, LockFlags.None))
                 ds.WriteRange(dxIndices);
