@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Runtime.InteropServices;
 
 namespace SlimEngine {
@@ -15,10 +16,10 @@ namespace SlimEngine {
 
         double frameTime;
 
-        [DllImport("kernel32.dll")]
-        private static extern bool QueryPerformanceCounter(out long lpPerformanceCount);
-        [DllImport("kernel32.dll")]
-        private static extern bool QueryPerformanceFrequency(out long lpFrequency);
+        // The performance counter through Stopwatch, which reads it on Windows and has its own
+        // high-resolution clock elsewhere (kernel32 is Windows only).
+        private static bool QueryPerformanceCounter(out long lpPerformanceCount) { lpPerformanceCount = Stopwatch.GetTimestamp(); return true; }
+        private static bool QueryPerformanceFrequency(out long lpFrequency) { lpFrequency = Stopwatch.Frequency; return true; }
 
         public GlobalTimer() {
             if (!QueryPerformanceFrequency(out frequency)) {

@@ -14,8 +14,26 @@ namespace SlimEngine
 		/// The flags argument selects whether PeekMessage removes the message from the queue. The
 		/// bool result reports whether a message was available.
 		/// </summary>
-		[DllImport("User32.dll", CharSet = CharSet.Auto)]
-		public static extern bool PeekMessage(out Message msg, IntPtr hWnd, uint messageFilterMin, uint messageFilterMax, uint flags);
+		[DllImport("User32.dll", CharSet = CharSet.Auto, EntryPoint = "PeekMessage")]
+		static extern bool PeekMessageUser32(out Message msg, IntPtr hWnd, uint messageFilterMin, uint messageFilterMax, uint flags);
+
+		static bool lookedOnce;
+
+		/// <summary>
+		/// Without user32 (Mono off Windows): Mono raises Idle each time its own queue is empty, so
+		/// the queue is reported empty on the first look and a message waiting on the next; the
+		/// idle loop then renders one frame per Idle event.
+		/// </summary>
+		public static bool PeekMessage(out Message msg, IntPtr hWnd, uint messageFilterMin, uint messageFilterMax, uint flags)
+		{
+			msg = default(Message);
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+			{
+				return PeekMessageUser32(out msg, hWnd, messageFilterMin, messageFilterMax, flags);
+			}
+			lookedOnce = !lookedOnce;
+			return !lookedOnce;
+		}
 
 		#region Structs
 
