@@ -8,12 +8,12 @@ namespace SlimDX
 {
 	public class DataStream : MemoryStream
 	{
-		public DataStream(byte[] buffer, int offset, int count)
+		internal DataStream(byte[] buffer, int offset, int count)
 			: base(buffer, offset, count, true)
 		{
 		}
 
-		public DataStream(byte[] data)
+		internal DataStream(byte[] data)
 			: base(data)
 		{
 		}

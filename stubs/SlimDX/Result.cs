@@ -40,7 +40,6 @@ namespace SlimDX
 		public bool Equals(Result other) { return Code == other.Code; }
 		public override bool Equals(object obj) { return obj is Result && Equals((Result)obj); }
 		public override int GetHashCode() { return Code; }
-		public override string ToString() { return Name; }
 	}
 
 	public enum ResultWatchFlags

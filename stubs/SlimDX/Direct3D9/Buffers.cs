@@ -31,7 +31,7 @@ namespace SlimDX.Direct3D9
 	{
 		readonly byte[] data;
 
-		public IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit)
+		internal IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit)
 		{
 			data = BufferMemory.Allocate(sizeInBytes, (usage & Usage.Dynamic) != 0 && pool == Pool.Managed);
 		}

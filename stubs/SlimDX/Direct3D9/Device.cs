@@ -26,7 +26,7 @@ namespace SlimDX.Direct3D9
 		bool inScene;
 
 		public Capabilities Capabilities { get; private set; }
-		public Viewport Viewport { get; set; }
+		public Viewport Viewport { get; private set; }
 		public VertexFormat VertexFormat { get; set; }
 		public VertexDeclaration VertexDeclaration { get; set; }
 		public Material Material { get; set; }

@@ -1,7 +1,6 @@
 // Stand-in for SlimDX.Direct3D9.Direct3D: the adapter queries of a headless device with one adapter
-// in the current display mode; it answers the format and multisample checks by Direct3D 9's rules.
+// in a 32-bit display mode; it answers the format and multisample checks by Direct3D 9's rules.
 using System;
-using System.Drawing;
 
 namespace SlimDX.Direct3D9
 {
@@ -15,8 +14,7 @@ namespace SlimDX.Direct3D9
 
 		public DisplayMode GetAdapterDisplayMode(int adapter)
 		{
-			Rectangle screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-			return new DisplayMode { Width = screen.Width, Height = screen.Height, RefreshRate = 60, Format = Format.X8R8G8B8 };
+			return new DisplayMode { Format = Format.X8R8G8B8 };
 		}
 
 		public bool CheckDeviceFormat(int adapter, DeviceType deviceType, Format adapterFormat, Usage usage, ResourceType resourceType, Format checkFormat)
@@ -54,9 +52,6 @@ namespace SlimDX.Direct3D9
 
 	public struct DisplayMode
 	{
-		public int Width;
-		public int Height;
-		public int RefreshRate;
 		public Format Format;
 	}
 }

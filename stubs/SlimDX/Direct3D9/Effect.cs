@@ -228,10 +228,11 @@ namespace SlimDX.Direct3D9
 		public int Passes;
 	}
 
+	/// <summary>
+	/// A preprocessor definition; the callers pass none, so it carries nothing.
+	/// </summary>
 	public struct Macro
 	{
-		public string Name;
-		public string Definition;
 	}
 
 	/// <summary>

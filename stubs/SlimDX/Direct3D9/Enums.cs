@@ -4,7 +4,7 @@ using System;
 
 namespace SlimDX.Direct3D9
 {
-	public enum DeviceType { Hardware = 1, Reference = 2, Software = 3 }
+	public enum DeviceType { Hardware = 1, Software = 3 }
 
 	[Flags]
 	public enum CreateFlags { FpuPreserve = 0x2, SoftwareVertexProcessing = 0x20, HardwareVertexProcessing = 0x40 }
@@ -30,7 +30,7 @@ namespace SlimDX.Direct3D9
 	public enum PresentInterval { Default = 0, Immediate = unchecked((int)0x80000000) }
 
 	[Flags]
-	public enum PresentFlags { None = 0 }
+	public enum PresentFlags { }
 
 	public enum Pool { Default = 0, Managed = 1, SystemMemory = 2 }
 
@@ -94,7 +94,7 @@ namespace SlimDX.Direct3D9
 
 	public enum Filter { Default = -1, Point = 2, Linear = 3, Triangle = 4 }
 
-	public enum ImageFileFormat { Bmp = 0, Jpg = 1, Png = 3 }
+	public enum ImageFileFormat { Png = 3 }
 
 	[Flags]
 	public enum MeshFlags { Use32Bit = 0x1, Managed = 0x220 }

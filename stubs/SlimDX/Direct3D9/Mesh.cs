@@ -6,13 +6,11 @@ namespace SlimDX.Direct3D9
 	public class Mesh : ComObject
 	{
 		readonly int faceCount;
-		readonly int vertexCount;
 		AttributeRange[] attributeTable = new AttributeRange[0];
 
 		public Mesh(Device device, int faceCount, int vertexCount, MeshFlags options, VertexFormat fvf)
 		{
 			this.faceCount = faceCount;
-			this.vertexCount = vertexCount;
 			VertexBuffer = new VertexBuffer(device, vertexCount * VertexSize(fvf), Usage.None, fvf, Pool.Managed);
 			IndexBuffer = new IndexBuffer(device, faceCount * 3 * ((options & MeshFlags.Use32Bit) != 0 ? 4 : 2), Usage.None, Pool.Managed, (options & MeshFlags.Use32Bit) == 0);
 		}
@@ -49,7 +47,7 @@ namespace SlimDX.Direct3D9
 		public Result OptimizeInPlace(MeshOptimizeFlags flags)
 		{
 			if ((flags & MeshOptimizeFlags.AttributeSort) != 0 && faceCount > 0)
-				attributeTable = new[] { new AttributeRange { AttribId = 0, FaceStart = 0, FaceCount = faceCount, VertexStart = 0, VertexCount = vertexCount } };
+				attributeTable = new[] { new AttributeRange() };
 			return Result.Record(ResultCode.Success);
 		}
 
@@ -59,13 +57,11 @@ namespace SlimDX.Direct3D9
 		}
 	}
 
+	/// <summary>
+	/// One subset of a mesh's faces; the callers only count them.
+	/// </summary>
 	public struct AttributeRange
 	{
-		public int AttribId;
-		public int FaceStart;
-		public int FaceCount;
-		public int VertexStart;
-		public int VertexCount;
 	}
 
 	public struct Material

@@ -1,5 +1,5 @@
 // Stand-in for SlimDX.Direct3D9.Surface: a surface of its real size and format whose pixels are
-// kept as 32-bit ARGB values, written by clears and copies and saved as an image file or stream.
+// kept as 32-bit ARGB values, written by clears and copies and saved as a PNG file or stream.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -61,7 +61,7 @@ namespace SlimDX.Direct3D9
 		public static Result ToFile(Surface surface, string fileName, ImageFileFormat format)
 		{
 			using (Bitmap bitmap = surface.ToBitmap())
-				bitmap.Save(fileName, ToImageFormat(format));
+				bitmap.Save(fileName, ImageFormat.Png);
 			return Result.Record(ResultCode.Success);
 		}
 
@@ -70,19 +70,9 @@ namespace SlimDX.Direct3D9
 			using (Bitmap bitmap = surface.ToBitmap())
 			using (MemoryStream stream = new MemoryStream())
 			{
-				bitmap.Save(stream, ToImageFormat(format));
+				bitmap.Save(stream, ImageFormat.Png);
 				Result.Record(ResultCode.Success);
 				return new DataStream(stream.ToArray());
-			}
-		}
-
-		static ImageFormat ToImageFormat(ImageFileFormat format)
-		{
-			switch (format)
-			{
-				case ImageFileFormat.Png: return ImageFormat.Png;
-				case ImageFileFormat.Jpg: return ImageFormat.Jpeg;
-				default: return ImageFormat.Bmp;
 			}
 		}
 

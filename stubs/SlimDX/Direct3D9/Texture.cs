@@ -83,7 +83,7 @@ namespace SlimDX.Direct3D9
 			}
 			using (image)
 			{
-				imageInformation = new ImageInformation { Width = image.Width, Height = image.Height, Format = Format.A8R8G8B8 };
+				imageInformation = new ImageInformation { Width = image.Width, Height = image.Height };
 				Texture texture = new Texture(device, width == 0 ? image.Width : width, height == 0 ? image.Height : height, levelCount, usage,
 					format == Format.Unknown ? Format.A8R8G8B8 : format, pool);
 				if (texture.levels.Length == 0)
@@ -99,6 +99,5 @@ namespace SlimDX.Direct3D9
 	{
 		public int Width;
 		public int Height;
-		public Format Format;
 	}
 }
