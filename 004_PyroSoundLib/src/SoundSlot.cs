@@ -16,7 +16,7 @@ internal sealed partial class SoundSlot
 		// The setters run in a fixed order, with limits and the descriptor set before the source.
 		SetLimits(limits);
 		SetDescriptor(descriptor);
-		SetSource(source);
+		SetLoadedSource(source);
 		SetValueC(valueC);
 		SetUsage(usage);
 		SetValueA(valueA);

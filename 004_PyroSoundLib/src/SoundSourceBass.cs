@@ -128,7 +128,7 @@ internal sealed class StreamSource : SoundSource
 
 	public override void FadeOut(int handle, float time)
 	{
-		Bass.BASS_ChannelSlideAttribute(handle, BASSAttribute.BASS_ATTRIB_VOL, 0f, (int)Math.Round(time / 1000f));
+		Bass.BASS_ChannelSlideAttribute(handle, BASSAttribute.BASS_ATTRIB_VOL, 0f, (int)Math.Round(time * 1000f));
 	}
 
 
@@ -194,6 +194,17 @@ internal sealed class StreamSource : SoundSource
 			//adding an instance to the list
 			Instances.Add(new InstanceDescription(vol, this, activeStream));
 		}
+	}
+
+	/// <summary>
+	/// Opens a new decode stream on the pinned file data, with float samples as the mixer and
+	/// GetFirstChannelData take them. The engine pans every channel itself, so 2D and positional
+	/// sounds open alike.
+	/// </summary>
+	int CreateInternalOggStream(bool is2D)
+	{
+		return Bass.BASS_StreamCreateFile(scPointer, 0, scStreamHandle,
+			BASSFlag.BASS_STREAM_DECODE | BASSFlag.BASS_SAMPLE_FLOAT);
 	}
 
 	/// <summary>

@@ -62,7 +62,7 @@ namespace PyroSoundLib
         /// When true, StartSoundLoading loads on a new thread. Otherwise it loads on the caller's
         /// thread.
         /// </summary>
-        bool loadSoundDataInBackgroundThread = true;
+        bool loadSoundDataInBackgroundThread = ThreadedLoading;
 
         // use a volume monitor factor to adapt to the global sound volume settings
         float globalVolumeFactor = 0.66f;
@@ -668,7 +668,7 @@ namespace PyroSoundLib
                 foreach (InstanceDescription id in allInstances)
                 {
                     id.ElapsedTime += timeDelta;
-                    if (id.ScheduledCutoffAt > id.ElapsedTime)
+                    if (id.ScheduledCutoffAt >= 0 && id.ElapsedTime > id.ScheduledCutoffAt)
                     {
                         id.StopNow();
                     }
@@ -777,7 +777,7 @@ namespace PyroSoundLib
             // Applied last, to every sound including non-positional ones.
             volDecrementFactor *= globalVolumeFactor;
 
-            source.PlayInstance(
+            source.HandleInstance(
                 useCamPosition,
                 position,
                 volDecrementFactor,

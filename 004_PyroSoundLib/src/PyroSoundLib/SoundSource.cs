@@ -35,14 +35,14 @@ namespace PyroSoundLib
 
         public abstract void FadeOut(int handle, float fadeOutLength);
 
-        internal abstract void PlayInstance(
+        internal abstract void HandleInstance(
                 bool useCamPosition, Vector3 position, float volume, float startTime, float pan, bool autoStart);
 
         public abstract void FreeDeadInstances();
 
         public abstract WaveData GetFirstChannelData();
 
-        internal abstract void StopInstance(int handle);
+        internal abstract void HandleInstance(int handle);
         
         List<InstanceDescription> instances = new List<InstanceDescription>();
 
@@ -93,7 +93,7 @@ namespace PyroSoundLib
             {
                 lock (this)
                 {
-                    PlayInstance(
+                    HandleInstance(
                         false,
                         Vector3.Zero,
                         volume,
@@ -117,6 +117,23 @@ namespace PyroSoundLib
                     PlaybackStartDelegate();
                 }
             }
+        }
+
+        /// <summary>
+        /// Stops one playing instance, by its channel handle.
+        /// </summary>
+        public void Stop(int handle)
+        {
+            HandleInstance(handle);
+        }
+
+        /// <summary>
+        /// Seconds into the sound that the latest instance has played. A source that keeps no
+        /// channel to ask has none to report.
+        /// </summary>
+        public virtual float GetRealPlaybackPosition()
+        {
+            return 0f;
         }
 
         public virtual void StopPlaying()
