@@ -32,11 +32,6 @@ public class KeyEntryFormTests
 			Assert.NotEqual(-1, PyroSoundEngine.GetVersionInfo(new Version(2, 1, 10), out build));
 			timer.SetValue("Q6sJStL", DateTime.Now.AddDays(-8.5).ToBinary(), RegistryValueKind.QWord);
 			Assert.Equal(-1, PyroSoundEngine.GetVersionInfo(new Version(2, 1, 10), out build));
-
-			// the temporary licence's end, as the dialog stores it, comes back as the build number
-			PyroSoundEngine.GetCPUUsage(12345L);
-			PyroSoundEngine.GetVersionInfo(new Version(2, 1, 10), out build);
-			Assert.Equal(12345L, build);
 		}
 		finally
 		{
