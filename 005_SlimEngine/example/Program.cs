@@ -5,12 +5,13 @@ using System.Windows.Forms;
 using SlimDX;
 using SlimDX.Direct3D9;
 using SlimEngine;
+using SlimEngineAssimp;
 
 namespace SlimEngineExample
 {
     /// <summary>
-    /// Renders a quad from the geometry factory for a few frames, saves a screenshot of the back
-    /// buffer and closes the window.
+    /// Renders a quad from the geometry factory and a model loaded through Assimp for a few frames,
+    /// saves a screenshot of the back buffer and closes the window.
     /// </summary>
     class ExampleApplication : IApplication
     {
@@ -18,6 +19,7 @@ namespace SlimEngineExample
         readonly Form form;
         SlimGraphics graphics;
         SceneObject quad;
+        AssimpModel model;
         ScreenshotFacility screenshots;
         int frames;
 
@@ -36,7 +38,19 @@ namespace SlimEngineExample
             graphics = new SlimGraphics(form, true, false, true, new Vector3(0, 0, -5), Vector3.Zero, true, false, form.ClientSize);
             quad = new SceneObject(graphics.Factory.CreateQuad<PositionTextured>(2));
             screenshots = new ScreenshotFacility(graphics.Pool, graphics.Device);
-            return true;
+
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "models", "model.obj");
+            AssimpModelData data = AssimpLoader.Instance.Load(file);
+            if (data == null)
+            {
+                Console.WriteLine("Could not load " + file);
+                return false;
+            }
+            model = new AssimpModel(data, true);
+            string error;
+            bool preloaded = model.Preload(graphics.Pool, p => Console.WriteLine("Textures loaded: " + p * 100 + "%"), out error);
+            Console.WriteLine("Loaded " + data + "; preloaded: " + preloaded + (error == "" ? "" : ", error: " + error));
+            return preloaded;
         }
 
         public void Frame()
@@ -49,6 +63,7 @@ namespace SlimEngineExample
             renderer.Begin();
             renderer.Clear(ClearFlags.Target | ClearFlags.ZBuffer, Color.CornflowerBlue);
             quad.Render(renderer);
+            model.Render(renderer);
             renderer.End();
             frames++;
 
@@ -67,6 +82,10 @@ namespace SlimEngineExample
             if (graphics != null)
             {
                 screenshots.Dispose();
+                if (model != null)
+                {
+                    model.Dispose();
+                }
                 quad.Dispose();
                 graphics.Dispose();
             }

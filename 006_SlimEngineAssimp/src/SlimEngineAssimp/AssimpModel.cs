@@ -100,7 +100,7 @@ namespace SlimEngineAssimp
 			try
 			{
 				errorMessage = "";
-                var clock = new Benchmark("Texloading for the cathedral");
+                var clock = new Benchmark("Texloading for the cathedral", 1);
 				bool loadSingle = false;
 
 				if (loadSingle)

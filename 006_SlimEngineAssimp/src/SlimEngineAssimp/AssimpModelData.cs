@@ -26,13 +26,13 @@ namespace SlimEngineAssimp
 		}
 
 		/// <summary>
-		/// Always ends with a backslash so that relative texture names can be combined with it.
+		/// Always ends with a directory separator so that relative texture names can be combined with it.
 		/// </summary>
 		internal string Directory
 		{
 			get
 			{
-				return Path.GetDirectoryName(filename) + "\\";
+				return Path.GetDirectoryName(filename) + Path.DirectorySeparatorChar;
 			}
 		}
 

@@ -1,0 +1,24 @@
+using System;
+using Assimp;
+
+/// <summary>
+/// Imports model files through the native library (its C API keeps no importer state); the scene
+/// it returns owns the native import.
+/// </summary>
+public class Importer : IDisposable
+{
+    /// <summary>
+    /// Reads the file and runs the post-processing steps within the import; null when the file
+    /// can't be read or a step fails. Windows separators become '/', since the native library
+    /// opens the path as given.
+    /// </summary>
+    public aiScene ReadFile(string pFile, aiPostProcessSteps pFlags)
+    {
+        IntPtr cPtr = AssimpNative.aiImportFile(pFile.Replace('\\', '/'), (uint)pFlags);
+        return (cPtr == IntPtr.Zero) ? null : new aiScene(cPtr);
+    }
+
+    public void Dispose()
+    {
+    }
+}
