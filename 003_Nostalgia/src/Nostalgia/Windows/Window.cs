@@ -69,6 +69,9 @@ namespace Nostalgia.Windows
 			       GraphicsContextFlags.ForwardCompatible)
 		{
 			this.VSync = vsyncMode;
+			// Debian's OpenTK 1.1 is a debug build that throws on every GL error; a release
+			// build, which the engine is written against, leaves them to GL.GetError.
+			this.Context.ErrorChecking = false;
 			this.cgContext = CgNet.Context.Create();
 			// Deferred mode records parameter values and sends them when the program is bound or
 			// updated, instead of on every set call.
