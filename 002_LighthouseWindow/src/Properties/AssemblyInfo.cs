@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach DemoWindow, CameraPath and CameraSetting, which are internal.
+[assembly: InternalsVisibleTo("Tests")]
