@@ -2107,6 +2107,8 @@ namespace Lighthouse.Window
 			// Run(60.0) then blocks here, calling UpdateFrame about 60 times per second until the
 			// window closes.
 			busyWindow.Close();
+			// Mono takes the closed window off the screen only when it pumps its messages.
+			Application.DoEvents();
 			waveSound.Play();
 			musicSound.Play();
 
