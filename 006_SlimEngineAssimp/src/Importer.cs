@@ -9,12 +9,11 @@ public class Importer : IDisposable
 {
     /// <summary>
     /// Reads the file and runs the post-processing steps within the import; null when the file
-    /// can't be read or a step fails. Windows separators become '/', since the native library
-    /// opens the path as given.
+    /// can't be read or a step fails.
     /// </summary>
     public aiScene ReadFile(string pFile, aiPostProcessSteps pFlags)
     {
-        IntPtr cPtr = AssimpNative.aiImportFile(pFile.Replace('\\', '/'), (uint)pFlags);
+        IntPtr cPtr = AssimpNative.ImportFile(pFile, (uint)pFlags);
         return (cPtr == IntPtr.Zero) ? null : new aiScene(cPtr);
     }
 

@@ -105,6 +105,16 @@ internal static class AssimpNative {
   [DllImport(Library, CallingConvention = CallingConvention.Cdecl)]
   public static extern IntPtr aiImportFile([MarshalAs(UnmanagedType.LPStr)] string pFile, uint pFlags);
 
+  /// <summary>
+  /// aiImportFile on a path written with Windows separators: the native library opens the path as
+  /// given, so they become '/'. The steps run within the import, where ValidateDataStructure turns
+  /// a file that yields no mesh into a failed import (applying them to an imported empty scene
+  /// crashes).
+  /// </summary>
+  public static IntPtr ImportFile(string pFile, uint pFlags) {
+    return aiImportFile(pFile.Replace('\\', '/'), pFlags);
+  }
+
   [DllImport(Library, CallingConvention = CallingConvention.Cdecl)]
   public static extern void aiReleaseImport(IntPtr pScene);
 

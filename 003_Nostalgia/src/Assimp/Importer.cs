@@ -13,10 +13,7 @@ public class Importer {
   /// step fails.
   /// </summary>
   public aiScene ReadFile(string pFile, aiPostProcessSteps pFlags) {
-    // The native library opens the path as given, so Windows separators become the platform's
-    // own. The steps run within the import, where ValidateDataStructure turns a file that yields
-    // no mesh into a failed import (applying them to an imported empty scene crashes).
-    IntPtr cPtr = AssimpNative.aiImportFile(pFile.Replace('\\', System.IO.Path.DirectorySeparatorChar), (uint)pFlags);
+    IntPtr cPtr = AssimpNative.ImportFile(pFile, (uint)pFlags);
     return (cPtr == IntPtr.Zero) ? null : new aiScene(cPtr, true);
   }
 
