@@ -1,6 +1,9 @@
 using System;
+using System.Drawing;
+using System.Reflection;
 using Nostalgia.Effects.ScreenSpaceEffects;
 using Nostalgia.Enumerations;
+using Nostalgia.Objects.DrawableObjects.HudObjects;
 using Nostalgia.Objects.DrawableObjects.SurfaceObjects;
 using Nostalgia.Objects.ObjectCollection;
 using Nostalgia.Resources;
@@ -134,6 +137,38 @@ public class EffectAndObjectTests
 		GL.GetInteger(GetPName.FramebufferBinding, out bound);
 		Assert.Equal(0, bound);
 		effect.Unload();
+		window.Dispose();
+	}
+
+	/// <summary>
+	/// The lower-left and upper-right corners of the quad a pass-through effect draws.
+	/// </summary>
+	private static Vector4[] Corners(PassThroughEffect effect)
+	{
+		object plane = typeof(PassThroughEffect).GetField("plane", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(effect);
+		Vector4[] vertices = (Vector4[])plane.GetType().GetField("vertices", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plane);
+		return new[] { vertices[0], vertices[2] };
+	}
+
+	[Fact]
+	public void TextBoxMapsByTheWindowAndAFullscreenPassSpansItsFramebuffer()
+	{
+		ObjectCollection objectCollection = NewCollection();
+		Nostalgia.Windows.Window window = objectCollection.ActiveWindow;
+
+		// The FPS box as DemoWindow places it: 64 by 32 at the top right of the window.
+		TextRenderer2D fpsText = new TextRenderer2D(objectCollection, new Size(window.Width, window.Height), new Size(64, 32), new PointF(window.Width - 64.0f, 0.0f));
+		Assert.Equal(new[] { new Vector4((window.Width - 64) * 2.0f / window.Width - 1, (window.Height - 32) * 2.0f / window.Height - 1, 0, 1), new Vector4(1, 1, 0, 1) }, Corners(fpsText.PassThroughEffect));
+
+		// A fullscreen pass into a framebuffer smaller than the window covers the whole framebuffer.
+		Framebuffer framebuffer = window.FramebufferManager.GetFramebuffer("Half", 0, false, FramebufferType.ColorOnly, window.Width / 2, window.Height / 2);
+		framebuffer.Load();
+		PassThroughEffect pass = new PassThroughEffect(objectCollection, true, FramebufferBehavior.ColorOnly, framebuffer, 0, framebuffer.Width, 0, framebuffer.Height) { Texture = framebuffer.ColorTexture };
+		pass.Load();
+		Assert.Equal(new[] { new Vector4(-1, -1, 0, 1), new Vector4(1, 1, 0, 1) }, Corners(pass));
+
+		pass.Unload();
+		fpsText.Unload();
 		window.Dispose();
 	}
 }

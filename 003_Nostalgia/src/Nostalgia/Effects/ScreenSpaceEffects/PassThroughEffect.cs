@@ -103,12 +103,15 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             this.SetParameters(this.shader);
             this.shader.Unbind();
 
-            // The region maps to clip space as in the blur's Load: by the region's own size.
+            // The region maps to clip space by the size of its target: the framebuffer, or the
+            // window when there is none.
+            float targetWidth = this.Framebuffer == null ? this.WindowField.Width : this.Framebuffer.Width;
+            float targetHeight = this.Framebuffer == null ? this.WindowField.Height : this.Framebuffer.Height;
             OpenTK.Vector4 coordinates = new OpenTK.Vector4(
-                Math.Max(Math.Min(Convert.ToSingle(this.x) / Convert.ToSingle(this.width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / Convert.ToSingle(this.width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min(Convert.ToSingle(this.y) / Convert.ToSingle(this.height) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / Convert.ToSingle(this.height) * 2.0f - 1.0f, 1.0f), -1.0f)
+                Math.Max(Math.Min(Convert.ToSingle(this.x) / targetWidth * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / targetWidth * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min(Convert.ToSingle(this.y) / targetHeight * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / targetHeight * 2.0f - 1.0f, 1.0f), -1.0f)
             );
 
             this.plane = new Nostalgia.Objects.DrawableObjects.HudObjects.Plane(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W, this.flip);
