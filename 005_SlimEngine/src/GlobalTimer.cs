@@ -18,8 +18,15 @@ namespace SlimEngine {
 
         // The performance counter through Stopwatch, which reads it on Windows and has its own
         // high-resolution clock elsewhere (kernel32 is Windows only).
-        private static bool QueryPerformanceCounter(out long lpPerformanceCount) { lpPerformanceCount = Stopwatch.GetTimestamp(); return true; }
-        private static bool QueryPerformanceFrequency(out long lpFrequency) { lpFrequency = Stopwatch.Frequency; return true; }
+        private static bool QueryPerformanceCounter(out long lpPerformanceCount) {
+            lpPerformanceCount = Stopwatch.GetTimestamp();
+            return true;
+        }
+
+        private static bool QueryPerformanceFrequency(out long lpFrequency) {
+            lpFrequency = Stopwatch.Frequency;
+            return true;
+        }
 
         public GlobalTimer() {
             if (!QueryPerformanceFrequency(out frequency)) {

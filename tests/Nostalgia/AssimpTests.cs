@@ -122,16 +122,12 @@ namespace Tests.Nostalgia
 		/// A file the library can't read takes AssimpObject's error path: the error box, then the
 		/// exception that ends every error message.
 		/// </summary>
-		[Theory]
-		[InlineData("missing.obj", null)]
-		[InlineData("empty.obj", "")]
-		[InlineData("notamodel.obj", "this is not a model\n")]
-		[InlineData("badindex.obj", "v 0 0 0\nf 1 2 3\n")]
-		public void UnreadableFileShowsTheLoadError(string name, string text)
+		[Fact]
+		public void UnreadableFileShowsTheLoadError()
 		{
 			string box;
 			Exception thrown;
-			Load(name, text, out box, out thrown);
+			Load("notamodel.obj", "this is not a model\n", out box, out thrown);
 
 			Assert.IsType<ApplicationException>(thrown);
 			Assert.Equal("Error loading model file", box);

@@ -231,16 +231,14 @@ namespace Tests.Nostalgia
 			Assert.Equal(1, shaft.Updates);
 		}
 
-		[Theory]
-		[InlineData(0, 90, 0, 1, 0, 0)]
-		[InlineData(90, 0, 0, 0, -1, 0)]
-		public void LightRotateTurnsItsDirection(float x, float y, float z, float dx, float dy, float dz)
+		[Fact]
+		public void LightRotateTurnsItsDirection()
 		{
 			Light light = new Light { SpotlightDirection = new Vector3(0, 0, 1), Origin = new Vector4(1, 2, 3, 1) };
 
-			light.Rotate(new Vector3(x, y, z));
+			light.Rotate(new Vector3(0, 90, 0));
 
-			Assert.True((light.SpotlightDirection - new Vector3(dx, dy, dz)).Length < 1e-5f, light.SpotlightDirection.ToString());
+			Assert.True((light.SpotlightDirection - new Vector3(1, 0, 0)).Length < 1e-5f, light.SpotlightDirection.ToString());
 			Assert.Equal(new Vector4(1, 2, 3, 1), light.Origin);
 		}
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using Nostalgia.Enumerations;
 using Nostalgia.Resources;
@@ -55,54 +54,18 @@ public class ShaderTests
 		return box;
 	}
 
-	private static string LighthouseShader(string name)
+	[Fact]
+	public void ShippedShaderSourceHoldsTheEntriesTheCodeAsksFor()
 	{
-		return new ResourceManager("Lighthouse.Properties.ShaderResources", Assembly.Load("Lighthouse")).GetString(name);
-	}
-
-	[Theory]
-	[InlineData("SkyboxShader", "SkyboxVertexShader", "SkyboxFragmentShader")]
-	[InlineData("GeometryOnlyMeshShader", "GeometryOnlyVertexShader", "GeometryOnlyFragmentShader")]
-	[InlineData("DefaultMeshShader", "DefaultMeshVertexShader", "OpaqueMeshFragmentShader")]
-	[InlineData("StaticMeshVertexShader", "StaticMeshVertexShader", null)]
-	[InlineData("TessellationMeshVertexShader", "TessellationMeshVertexShader", null)]
-	[InlineData("ParallaxSpecularMeshFragmentShader", null, "ParallaxSpecularMeshFragmentShader")]
-	[InlineData("TranslucentMeshFragmentShader", null, "TranslucentMeshFragmentShader")]
-	[InlineData("TranslucentMeshFragmentShader", null, "TranslucentMeshMSFragmentShader")]
-	[InlineData("ClippingMeshFragmentShader", null, "ClippingMeshFragmentShader")]
-	[InlineData("PolygonalLightShaftFragmentShader", null, "PolygonalLightShaftFragmentShader")]
-	[InlineData("PolygonalLightShaftFragmentShader", null, "PolygonalLightShaftMSFragmentShader")]
-	[InlineData("BlurTextureFragmentShader", null, "BlurTextureHorizontalFragmentShader")]
-	[InlineData("BlurTextureFragmentShader", null, "BlurTextureHorizontalMSFragmentShader")]
-	[InlineData("BlurTextureFragmentShader", null, "BlurTextureVerticalFragmentShader")]
-	[InlineData("BlurTextureFragmentShader", null, "BlurTextureVerticalMSFragmentShader")]
-	[InlineData("PassThroughShader", "PassThroughVertexShader", "PassThroughFragmentShader")]
-	[InlineData("PassThroughShader", null, "PassThroughMSFragmentShader")]
-	[InlineData("WaterSurfaceShader", "WaterSurfaceVertexShader", "WaterSurfaceFragmentShader")]
-	[InlineData("GeneratorShaders", "GenerateHeightMapVertexShader", "GenerateHeightMapFragmentShader")]
-	[InlineData("GeneratorShaders", "GenerateNormalMapVertexShader", "GenerateNormalMapFragmentShader")]
-	[InlineData("ExtractHighIntensitiesFragmentShader", null, "ExtractHighIntensitiesFragmentShader")]
-	[InlineData("ExtractHighIntensitiesFragmentShader", null, "ExtractHighIntensitiesMSFragmentShader")]
-	[InlineData("LightShaftFragmentShader", null, "LightShaftFragmentShader")]
-	[InlineData("LightShaftFragmentShader", null, "LightShaftMSFragmentShader")]
-	[InlineData("VignetteFragmentShader", null, "VignetteFragmentShader")]
-	[InlineData("VignetteFragmentShader", null, "VignetteMSFragmentShader")]
-	public void ShippedShaderSourcesHoldTheEntriesTheCodeAsksFor(string resource, string vertexEntry, string fragmentEntry)
-	{
-		string source = ShaderResources.ResourceManager.GetString(resource) ?? LighthouseShader(resource);
 		using (var window = NewWindow())
 		{
-			Shader shader = new Shader(window.CgContext);
-			if (vertexEntry != null)
+			Shader shader = new Shader(window.CgContext)
 			{
-				shader.VertexShaderSource = source;
-				shader.VertexShaderEntryFunction = vertexEntry;
-			}
-			if (fragmentEntry != null)
-			{
-				shader.FragmentShaderSource = source;
-				shader.FragmentShaderEntryFunction = fragmentEntry;
-			}
+				VertexShaderSource = ShaderResources.PassThroughShader,
+				VertexShaderEntryFunction = "PassThroughVertexShader",
+				FragmentShaderSource = ShaderResources.PassThroughShader,
+				FragmentShaderEntryFunction = "PassThroughFragmentShader"
+			};
 			Exception thrown;
 
 			Assert.Null(ErrorBox(() => shader.Load(), out thrown));

@@ -8,14 +8,6 @@ using PyroSoundLib;
 
 namespace FWSim.UI {
   public partial class KeyEntryForm : Form {
-    static private bool isReady;
-
-    private IContainer components;
-
-    private System.Windows.Forms.Button actionButton;
-    private System.Windows.Forms.TextBox keyTextBox;
-    private System.Windows.Forms.Button cancelButton;
-
     public KeyEntryForm(bool valid) {
       isReady = valid;
       this.InitializeComponent();
@@ -186,13 +178,5 @@ namespace FWSim.UI {
       this.ResumeLayout(false);
       this.PerformLayout();
     }
-
-    internal static BigInteger PublicExponent;
-    internal static BigInteger Modulus;
-    internal static BigInteger GeneratorB;
-    internal static BigInteger GeneratorA;
-
-    internal static byte[][] KeyBlocks;
-    private static char[] keyAlphabet;
   }
 }
