@@ -14,6 +14,20 @@ internal partial class Module1
       return (byte*) _Dest + size;
     }
 
+    /// <summary>
+    /// Each element's bytes move to _Dest and the source is left zeroed (an empty vector), so that
+    /// destroying the old range frees nothing that _Dest now owns.
+    /// </summary>
+    private static unsafe T* MoveRange<T>(T* _First, T* _Last, T* _Dest) where T : unmanaged
+    {
+      for (; _First != _Last; ++_First, ++_Dest)
+      {
+        *_Dest = *_First;
+        *_First = default;
+      }
+      return _Dest;
+    }
+
     // Copies the range between two iterators into the storage at _Dest, and returns the end of the
     // copy. The allocator takes no part.
     internal static unsafe aiLight** exk(std.du _First, std.du _Last, aiLight** _Dest, std.lj* _Al) => (aiLight**) Module1.CopyRange(_First._Ptr, _Last._Ptr, _Dest);
@@ -40,35 +54,13 @@ internal partial class Module1
     internal static unsafe aiVector3D** fac(aiVector3D** _First, aiVector3D** _Last, aiVector3D** _Dest, std.jz* _Al) => (aiVector3D**) Module1.CopyRange(_First, _Last, _Dest);
     internal static unsafe aiBone** fah(aiBone** _First, aiBone** _Last, aiBone** _Dest, std.kd* _Al) => (aiBone**) Module1.CopyRange(_First, _Last, _Dest);
 
-    /// <summary>
-    /// Each vector's bytes move to _Dest and the source is left an empty (zeroed) vector, so that
-    /// destroying the old range frees nothing that _Dest now owns.
-    /// </summary>
-    internal static unsafe std.ie* fam(std.ie* _First, std.ie* _Last, std.ie* _Dest, std.kh* _Al)
-    {
-      for (; _First != _Last; ++_First, ++_Dest)
-      {
-        *_Dest = *_First;
-        *_First = default;
-      }
-      return _Dest;
-    }
+    // Moves vectors through MoveRange.
+    internal static unsafe std.ie* fam(std.ie* _First, std.ie* _Last, std.ie* _Dest, std.kh* _Al) => Module1.MoveRange(_First, _Last, _Dest);
 
     internal static unsafe aiColor4D** far(aiColor4D** _First, aiColor4D** _Last, aiColor4D** _Dest, std.kl* _Al) => (aiColor4D**) Module1.CopyRange(_First, _Last, _Dest);
     internal static unsafe aiFace** faw(aiFace** _First, aiFace** _Last, aiFace** _Dest, std.kp* _Al) => (aiFace**) Module1.CopyRange(_First, _Last, _Dest);
 
-    /// <summary>
-    /// Moves vectors as fam does.
-    /// </summary>
-    internal static unsafe std.hq* fbb(std.hq* _First, std.hq* _Last, std.hq* _Dest, std.kt* _Al)
-    {
-      for (; _First != _Last; ++_First, ++_Dest)
-      {
-        *_Dest = *_First;
-        *_First = default;
-      }
-      return _Dest;
-    }
+    internal static unsafe std.hq* fbb(std.hq* _First, std.hq* _Last, std.hq* _Dest, std.kt* _Al) => Module1.MoveRange(_First, _Last, _Dest);
 
     internal static unsafe aiNode** fbg(aiNode** _First, aiNode** _Last, aiNode** _Dest, std.kx* _Al) => (aiNode**) Module1.CopyRange(_First, _Last, _Dest);
     internal static unsafe aiAnimation** fbl(aiAnimation** _First, aiAnimation** _Last, aiAnimation** _Dest, std.lb* _Al) => (aiAnimation**) Module1.CopyRange(_First, _Last, _Dest);

@@ -1,5 +1,5 @@
 /// <summary>
-/// A colour with components from 0 to 1.
+/// A colour as the material gives it (r, g, b, a).
 /// </summary>
 public class aiColor4D
 {

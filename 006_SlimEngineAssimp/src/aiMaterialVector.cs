@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assimp;
 
 /// <summary>
 /// The scene's materials, in the order that aiMesh.mMaterialIndex counts them.
@@ -9,6 +10,6 @@ public class aiMaterialVector : List<aiMaterial>
     internal aiMaterialVector(IntPtr array, int count)
     {
         for (int i = 0; i < count; i++)
-            Add(new aiMaterial(Assimp.AssimpNative.Item(array, i)));
+            Add(new aiMaterial(AssimpNative.Item(array, i)));
     }
 }

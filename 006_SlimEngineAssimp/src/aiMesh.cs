@@ -51,7 +51,7 @@ public class aiMesh
         {
             var sets = new List<List<aiVector3D>>();
             for (int set = 0; set < AssimpNative.MaxTextureCoords; set++)
-                sets.Add(Vectors(AssimpNative.Pointer(cPtr, AssimpNative.MeshTextureCoords + set * IntPtr.Size)));
+                sets.Add(Vectors(AssimpNative.Item(cPtr + AssimpNative.MeshTextureCoords, set)));
             return sets;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for BASS's core API (Un4seen.Bass.Bass): plain headless replacement with only the
 // calls PyroSoundLib makes. It keeps real state (handles, formats read from the file bytes,
-// positions, attributes, the 3D listener); nothing is heard and all sample data is silence.
+// positions, attributes); nothing is heard and all sample data is silence.
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -24,11 +24,7 @@ namespace Un4seen.Bass
 
 		public static bool BASS_SetConfig(BASSConfig option, int newValue)
 		{
-			return Device.Call(() =>
-			{
-				Device.Config[option] = newValue;
-				return true;
-			});
+			return Device.Call(() => true);
 		}
 
 		public static bool BASS_SetConfig(BASSConfig option, bool newValue)
@@ -41,39 +37,20 @@ namespace Un4seen.Bass
 			return Device.Error;
 		}
 
+		/// <summary>The stand-in does no audio processing, so its load is 0.</summary>
 		public static float BASS_GetCPU()
 		{
-			return Device.Call(() => Device.Cpu());
+			return Device.Call(() => 0f);
 		}
 
-		/// <summary>A null vector leaves that part of the listener as it is.</summary>
 		public static bool BASS_Set3DPosition(BASS_3DVECTOR pos, BASS_3DVECTOR vel, BASS_3DVECTOR front, BASS_3DVECTOR top)
 		{
-			return Device.Call(() =>
-			{
-				if (!Device.Initialized)
-				{
-					return Device.Fail(BASSError.BASS_ERROR_INIT, false);
-				}
-				BASS_3DVECTOR[] given = { pos, vel, front, top };
-				for (int i = 0; i < given.Length; i++)
-				{
-					if (given[i] != null)
-					{
-						Device.Listener[i] = new BASS_3DVECTOR(given[i].x, given[i].y, given[i].z);
-					}
-				}
-				return true;
-			});
+			return Device.Call(() => Device.Initialized || Device.Fail(BASSError.BASS_ERROR_INIT, false));
 		}
 
 		public static void BASS_Apply3D()
 		{
-			Device.Call(() =>
-			{
-				Array.Copy(Device.Listener, Device.AppliedListener, Device.Listener.Length);
-				return true;
-			});
+			Device.Call(() => true);
 		}
 
 		/// <summary>Opens a stream on file bytes in memory (Ogg Vorbis or WAV).</summary>
@@ -301,7 +278,6 @@ namespace Un4seen.Bass
 				{
 					return 0;
 				}
-				c.Effects.Add(type);
 				return Device.NewHandle();
 			});
 		}

@@ -3,15 +3,12 @@
 // the data pulled through the channel; BASS_ENCODE_FP_16BIT turns float samples into 16-bit.
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
-using Un4seen.Bass;
 
 namespace Un4seen.Bass.AddOn.Enc
 {
 	[Flags]
 	public enum BASSEncode
 	{
-		BASS_ENCODE_DEFAULT = 0,
 		BASS_ENCODE_PCM = 0x1,
 		BASS_ENCODE_FP_16BIT = 0x2
 	}
@@ -20,7 +17,10 @@ namespace Un4seen.Bass.AddOn.Enc
 
 	public static class BassEnc
 	{
-		/// <summary>Starts a WAV file (BASS_ENCODE_PCM only) on the channel; returns the encoder handle.</summary>
+		/// <summary>
+		/// Starts a WAV file (BASS_ENCODE_PCM only) on the channel; returns the encoder handle. proc
+		/// is never called (PyroSoundLib passes none).
+		/// </summary>
 		public static int BASS_Encode_Start(int handle, string cmdline, BASSEncode flags, ENCODEPROC proc, IntPtr user)
 		{
 			return Device.Call(() =>
@@ -48,7 +48,7 @@ namespace Un4seen.Bass.AddOn.Enc
 				{
 					return Device.Fail(BASSError.BASS_ERROR_CREATE, 0);
 				}
-				c.Encoder = new Encoder(Device.NewHandle(), c.Handle, file, c.Freq, c.Chans, bits, proc, user);
+				c.Encoder = new Encoder(Device.NewHandle(), file, c.Freq, c.Chans, bits);
 				return c.Encoder.Handle;
 			});
 		}
@@ -78,21 +78,15 @@ namespace Un4seen.Bass.AddOn.Enc
 	internal sealed class Encoder
 	{
 		public readonly int Handle;
-		readonly int channel;
 		readonly FileStream file;
 		readonly int bits;
-		readonly ENCODEPROC proc;
-		readonly IntPtr user;
 		long dataBytes;
 
-		public Encoder(int handle, int channel, FileStream file, int freq, int chans, int bits, ENCODEPROC proc, IntPtr user)
+		public Encoder(int handle, FileStream file, int freq, int chans, int bits)
 		{
 			Handle = handle;
-			this.channel = channel;
 			this.file = file;
 			this.bits = bits;
-			this.proc = proc;
-			this.user = user;
 			var w = new BinaryWriter(file);
 			w.Write(new[] { 'R', 'I', 'F', 'F' });
 			w.Write(0);
@@ -126,12 +120,6 @@ namespace Un4seen.Bass.AddOn.Enc
 			}
 			file.Write(output, 0, output.Length);
 			dataBytes += output.Length;
-			if (proc != null)
-			{
-				GCHandle pin = GCHandle.Alloc(output, GCHandleType.Pinned);
-				proc(Handle, channel, pin.AddrOfPinnedObject(), output.Length, user);
-				pin.Free();
-			}
 		}
 
 		public void Close()

@@ -1,8 +1,6 @@
 // Stand-in for the BASS effects add-on (Un4seen.Bass.AddOn.Fx.BassFx): plain headless
 // replacement with only the calls PyroSoundLib makes. A tempo stream plays its source at the
 // source's own rate (the tempo is never changed).
-using Un4seen.Bass;
-
 namespace Un4seen.Bass.AddOn.Fx
 {
 	public static class BassFx

@@ -2,7 +2,6 @@
 // replacement with only the calls PyroSoundLib makes. A mixer plays its decode-channel inputs
 // for as long as it plays itself (on the device's clock, or as its data is pulled).
 using System;
-using Un4seen.Bass;
 
 namespace Un4seen.Bass.AddOn.Mix
 {

@@ -66,7 +66,6 @@ namespace Un4seen.Bass
 		};
 		public readonly Dictionary<BASSAttribute, Slide> Slides = new Dictionary<BASSAttribute, Slide>();
 		public readonly List<Sync> Syncs = new List<Sync>();
-		public readonly List<BASSFXType> Effects = new List<BASSFXType>();
 		public Encoder Encoder;
 
 		public bool Decode
@@ -106,16 +105,10 @@ namespace Un4seen.Bass
 		static readonly List<KeyValuePair<Sync, int>> Pending = new List<KeyValuePair<Sync, int>>();
 		static readonly Stopwatch Clock = Stopwatch.StartNew();
 		static int nextHandle = 0x10000;
-		static long initTick;
-		static long busyTicks;
 		[ThreadStatic]
 		static BASSError error;
 
 		public static bool Initialized;
-		public static readonly Dictionary<BASSConfig, int> Config = new Dictionary<BASSConfig, int>();
-		/// <summary>Listener position, velocity, front and top: as set, and as applied.</summary>
-		public static readonly BASS_3DVECTOR[] Listener = new BASS_3DVECTOR[4];
-		public static readonly BASS_3DVECTOR[] AppliedListener = new BASS_3DVECTOR[4];
 
 		public static BASSError Error
 		{
@@ -128,16 +121,14 @@ namespace Un4seen.Bass
 			KeyValuePair<Sync, int>[] fire;
 			lock (Gate)
 			{
-				long start = Clock.ElapsedTicks;
 				error = BASSError.BASS_OK;
 				if (Initialized)
 				{
-					Pump(start);
+					Pump(Clock.ElapsedTicks);
 				}
 				result = body();
 				fire = Pending.ToArray();
 				Pending.Clear();
-				busyTicks += Clock.ElapsedTicks - start;
 			}
 			foreach (var f in fire)
 			{
@@ -159,8 +150,6 @@ namespace Un4seen.Bass
 				return Fail(BASSError.BASS_ERROR_ALREADY, false);
 			}
 			Initialized = true;
-			initTick = Clock.ElapsedTicks;
-			busyTicks = 0;
 			return true;
 		}
 
@@ -176,13 +165,6 @@ namespace Un4seen.Bass
 			}
 			Initialized = false;
 			return true;
-		}
-
-		/// <summary>Share of the time since BASS_Init spent inside the stand-in, in percent.</summary>
-		public static float Cpu()
-		{
-			long total = Clock.ElapsedTicks - initTick;
-			return total <= 0 ? 0f : (float)(100.0 * busyTicks / total);
 		}
 
 		public static int Add(Channel c)

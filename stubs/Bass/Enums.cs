@@ -8,7 +8,6 @@ namespace Un4seen.Bass
 	[Flags]
 	public enum BASSFlag
 	{
-		BASS_DEFAULT = 0,
 		BASS_SAMPLE_FLOAT = 0x1,
 		BASS_SAMPLE_OVER_POS = 0x2,
 		BASS_STREAM_PRESCAN = 0x4,

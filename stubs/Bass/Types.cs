@@ -37,14 +37,9 @@ namespace Un4seen.Bass
 
 	public static class BassNet
 	{
-		internal static string RegisteredEmail;
-		internal static string RegisteredKey;
-
-		/// <summary>Keeps the registration; the stand-in shows no splash either way.</summary>
+		/// <summary>Keeps nothing; the stand-in shows no splash either way.</summary>
 		public static void Registration(string email, string registrationKey)
 		{
-			RegisteredEmail = email;
-			RegisteredKey = registrationKey;
 		}
 	}
 }

@@ -21,10 +21,12 @@ namespace CgNet
             get { return GetState().Listing; }
         }
 
+        /// <summary>
+        /// No program runs, so there is nothing for the mode to time; it is not kept.
+        /// </summary>
         public ParameterSettingMode ParameterSettingMode
         {
-            get { return GetState().SettingMode; }
-            set { GetState().SettingMode = value; }
+            set { }
         }
 
         public static Context Create()
@@ -38,13 +40,13 @@ namespace CgNet
         }
 
         /// <summary>
-        /// Keeps source, profile and entry. A source that does not define the entry function gives
-        /// a program that is not compiled: the listing names the entry and the error handler is
-        /// called with this context and ErrorType.CompilerError.
+        /// A source that does not define the entry function gives a program that is not compiled:
+        /// the listing names the entry and the error handler is called with this context and
+        /// ErrorType.CompilerError.
         /// </summary>
         public Program CreateProgram(ProgramType programType, string source, ProfileType profile, string entry, string[] args)
         {
-            Program program = new Program(source, profile, entry);
+            Program program = new Program(source, entry);
             if (program.IsCompiled)
             {
                 GetState().Listing = string.Empty;
@@ -78,7 +80,6 @@ namespace CgNet
         private class State
         {
             public string Listing;
-            public ParameterSettingMode SettingMode;
         }
     }
 }

@@ -16,7 +16,6 @@ namespace CgNet
         Unknown = 0,
         Vertex,
         Fragment,
-        Geometry,
         TessellationControl,
         TessellationEvaluation,
     }
@@ -30,7 +29,6 @@ namespace CgNet
     /// <summary>When values set on parameters reach their programs.</summary>
     public enum ParameterSettingMode
     {
-        Immediate = 0,
         Deferred = 1,
     }
 

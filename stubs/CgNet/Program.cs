@@ -1,7 +1,6 @@
-// Stand-in for a Cg program (CgNet.Program): plain, it compiles and runs nothing. It keeps its
-// source, profile and entry, and reads from the source the names the program declares: the entry
-// function's parameters and the declarations outside any function, struct members reached by dots
-// ("uniforms.lights[0].color").
+// Stand-in for a Cg program (CgNet.Program): plain, it compiles and runs nothing. It reads from the
+// source the names the program declares: the entry function's parameters and the declarations
+// outside any function, struct members reached by dots ("uniforms.lights[0].color").
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -21,19 +20,11 @@ namespace CgNet
         private readonly Dictionary<string, Match> declarations = new Dictionary<string, Match>();
         private readonly Dictionary<string, Dictionary<string, Match>> structs = new Dictionary<string, Dictionary<string, Match>>();
         private readonly Dictionary<string, Parameter> parameters = new Dictionary<string, Parameter>();
-        private readonly Dictionary<int, Buffer> buffers = new Dictionary<int, Buffer>();
-        private readonly string source;
-        private readonly ProfileType profile;
-        private readonly string entry;
         private readonly bool compiled;
         private bool disposed;
 
-        internal Program(string source, ProfileType profile, string entry)
+        internal Program(string source, string entry)
         {
-            this.source = source;
-            this.profile = profile;
-            this.entry = entry;
-
             string text = Regex.Replace(source, @"//[^\n]*|/\*.*?\*/", " ", RegexOptions.Singleline);
             foreach (Match s in Regex.Matches(text, @"\bstruct\s+(\w+)\s*\{([^{}]*)\}"))
             {
@@ -127,18 +118,16 @@ namespace CgNet
         }
 
         /// <summary>
-        /// Attaches the buffer to the program's buffer slot; it stays there until another replaces it.
+        /// The stand-in runs no program that could read the buffer, so nothing is attached.
         /// </summary>
         public void SetProgramBuffer(int index, Buffer buffer)
         {
-            buffers[index] = buffer;
         }
 
         public void Dispose()
         {
             disposed = true;
             parameters.Clear();
-            buffers.Clear();
         }
 
         private static Dictionary<string, Match> ReadDeclarations(string[] statements, Dictionary<string, Match> into)

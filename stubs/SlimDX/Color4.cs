@@ -1,5 +1,5 @@
 // Stand-in for SlimDX.Color4: a float RGBA colour (16 bytes, laid out red, green, blue, alpha as
-// Direct3D's D3DXCOLOR), converting to and from System.Drawing.Color and packed ARGB.
+// Direct3D's D3DXCOLOR), converting from System.Drawing.Color and to packed ARGB.
 using System;
 
 namespace SlimDX

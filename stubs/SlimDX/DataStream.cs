@@ -1,6 +1,5 @@
 // Stand-in for SlimDX.DataStream: a stream over real bytes (a locked buffer's memory, or an
 // encoded image) that writes arrays of structs in their marshalled layout.
-using System;
 using System.IO;
 using System.Runtime.InteropServices;
 

@@ -70,7 +70,7 @@ namespace SlimDX
 
 		/// <summary>
 		/// Rotates by angle (radians) about the normalized axis, clockwise when looking along the
-		/// axis from the origin (Direct3D's left-handed sense).
+		/// axis toward the origin (Direct3D's left-handed sense: about Z, +X turns toward +Y).
 		/// </summary>
 		public static void RotationAxis(ref Vector3 axis, float angle, out Matrix result)
 		{

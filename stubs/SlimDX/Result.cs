@@ -54,7 +54,6 @@ namespace SlimDX
 		static Configuration()
 		{
 			ThrowOnError = true;
-			EnableObjectTracking = true;
 		}
 
 		public static bool ThrowOnError { get; set; }

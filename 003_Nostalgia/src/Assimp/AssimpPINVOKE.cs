@@ -120,7 +120,7 @@ class AssimpPINVOKE {
   public static IntPtr aiMesh_GetmVertices(HandleRef self) { return NewVector(aiMesh_mNumVertices_get(self), AssimpNative.Pointer(self.Handle, AssimpNative.MeshVertices)); }
   public static IntPtr aiMesh_GetmNormals(HandleRef self) { return NewVector(aiMesh_mNumVertices_get(self), AssimpNative.Pointer(self.Handle, AssimpNative.MeshNormals)); }
   public static IntPtr aiMesh_GetmTangents(HandleRef self) { return NewVector(aiMesh_mNumVertices_get(self), AssimpNative.Pointer(self.Handle, AssimpNative.MeshTangents)); }
-  public static IntPtr aiMesh_GetmColors(HandleRef self, int set) { return NewVector(aiMesh_mNumVertices_get(self), AssimpNative.Pointer(self.Handle, AssimpNative.MeshColors + set * IntPtr.Size)); }
+  public static IntPtr aiMesh_GetmColors(HandleRef self, int set) { return NewVector(aiMesh_mNumVertices_get(self), AssimpNative.Item(self.Handle + AssimpNative.MeshColors, set)); }
 
   /// <summary>
   /// One inner vector per texture coordinate set, each with one entry per vertex.
@@ -131,7 +131,7 @@ class AssimpPINVOKE {
     Marshal.WriteIntPtr(vector, 8, vector + 16);
     for (int set = 0; set < AssimpNative.MaxTextureCoords; set++) {
       Marshal.WriteInt64(vector, 16 + set * 16, aiMesh_mNumVertices_get(self));
-      Marshal.WriteIntPtr(vector, 24 + set * 16, AssimpNative.Pointer(self.Handle, AssimpNative.MeshTextureCoords + set * IntPtr.Size));
+      Marshal.WriteIntPtr(vector, 24 + set * 16, AssimpNative.Item(self.Handle + AssimpNative.MeshTextureCoords, set));
     }
     return vector;
   }

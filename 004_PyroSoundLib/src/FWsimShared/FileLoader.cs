@@ -3,7 +3,7 @@ using System.IO;
 namespace FWsimShared
 {
     /// <summary>
-    /// Reads the files from disk, at the path given (the sound directory plus the file name).
+    /// Reads the file from disk at the path it is given.
     /// </summary>
     public class FileLoader : IFileLoader
     {

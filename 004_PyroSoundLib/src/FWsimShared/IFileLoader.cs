@@ -1,8 +1,7 @@
 namespace FWsimShared
 {
     /// <summary>
-    /// Hands the sound engine the bytes of its sound files, by the name the engine builds from its
-    /// sound directory and the slot's file name.
+    /// Hands the sound engine the bytes of the file at the path it is given.
     /// </summary>
     public interface IFileLoader
     {

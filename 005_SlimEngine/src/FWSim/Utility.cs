@@ -1,3 +1,4 @@
+using System.Linq;
 using SlimDX.Direct3D9;
 
 namespace FWSim
@@ -14,18 +15,7 @@ namespace FWSim
             {
                 return a == b;
             }
-            if (a.Length != b.Length)
-            {
-                return false;
-            }
-            for (int i = 0; i < a.Length; i++)
-            {
-                if (a[i] != b[i])
-                {
-                    return false;
-                }
-            }
-            return true;
+            return a.SequenceEqual(b);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace CgNet.GL
         }
 
         /// <summary>
-        /// The profile of the given class (vertex, fragment, geometry or a tessellation stage).
+        /// The profile of the given class (vertex, fragment or a tessellation stage).
         /// ProfileClass is the project's own enum, so it comes in as an Enum.
         /// </summary>
         public static ProfileType GetLatestProfile(Enum profileClass)

@@ -31,9 +31,9 @@ namespace SlimDX.Direct3D9
 	{
 		readonly byte[] data;
 
-		internal IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit)
+		internal IndexBuffer(int sizeInBytes)
 		{
-			data = BufferMemory.Allocate(sizeInBytes, (usage & Usage.Dynamic) != 0 && pool == Pool.Managed);
+			data = BufferMemory.Allocate(sizeInBytes, false);
 		}
 
 		public DataStream Lock(int offset, int size, LockFlags flags)

@@ -1,6 +1,7 @@
-// Stand-in for SlimDX.Direct3D9.Device: a plain headless device. It keeps every state, transform,
-// texture and stream written to it, owns a back buffer and depth surface of the presented size,
-// clears and copies surfaces, follows Direct3D 9's rules for the calls it checks, and draws nothing.
+// Stand-in for SlimDX.Direct3D9.Device: a plain headless device. It keeps the render states,
+// transforms, render target and vertex stream set on it (texture and sampler states are not kept),
+// owns a back buffer and depth surface of the presented size, clears and copies surfaces, follows
+// Direct3D 9's rules for the calls it checks, and draws nothing.
 using System;
 using System.Collections.Generic;
 
@@ -16,11 +17,7 @@ namespace SlimDX.Direct3D9
 
 		readonly Dictionary<RenderState, object> renderStates = new Dictionary<RenderState, object>();
 		readonly Dictionary<TransformState, Matrix> transforms = new Dictionary<TransformState, Matrix>();
-		readonly Dictionary<string, object> stageStates = new Dictionary<string, object>();
-		readonly Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
-		PresentParameters presentParameters;
 		Surface backBuffer;
-		Surface autoDepthStencil;
 		Surface renderTarget;
 		VertexBuffer streamSource;
 		bool inScene;
@@ -56,10 +53,9 @@ namespace SlimDX.Direct3D9
 			int width = presentParameters.BackBufferWidth, height = presentParameters.BackBufferHeight;
 			if ((long)width * height * 8 > VideoMemory)
 				return Result.Record(ResultCode.OutOfVideoMemory);
-			this.presentParameters = presentParameters;
 			Format format = presentParameters.BackBufferFormat == Format.Unknown ? Format.X8R8G8B8 : presentParameters.BackBufferFormat;
-			backBuffer = new Surface(width, height, format, Pool.Default, presentParameters.Multisample);
-			autoDepthStencil = presentParameters.EnableAutoDepthStencil ? new Surface(width, height, presentParameters.AutoDepthStencilFormat, Pool.Default, presentParameters.Multisample) : null;
+			backBuffer = new Surface(width, height, format, Pool.Default);
+			Surface autoDepthStencil = presentParameters.EnableAutoDepthStencil ? new Surface(width, height, presentParameters.AutoDepthStencilFormat, Pool.Default) : null;
 			DepthStencilSurface = autoDepthStencil;
 			SetRenderTarget(0, backBuffer);
 			return Result.Record(ResultCode.Success);
@@ -156,13 +152,11 @@ namespace SlimDX.Direct3D9
 
 		public Result SetTextureStageState<T>(int stage, TextureStage type, T value) where T : struct
 		{
-			stageStates["stage" + stage + type] = value;
 			return Result.Record(ResultCode.Success);
 		}
 
 		public Result SetSamplerState<T>(int sampler, SamplerState type, T value) where T : struct
 		{
-			stageStates["sampler" + sampler + type] = value;
 			return Result.Record(ResultCode.Success);
 		}
 
@@ -180,7 +174,6 @@ namespace SlimDX.Direct3D9
 
 		public Result SetTexture(int sampler, Texture texture)
 		{
-			textures[sampler] = texture;
 			return Result.Record(ResultCode.Success);
 		}
 

@@ -61,7 +61,7 @@ namespace SlimDX.Direct3D9
 
 	public enum SamplerState { AddressU = 1, AddressV = 2, BorderColor = 4, MagFilter = 5, MinFilter = 6, MipFilter = 7 }
 
-	public enum TextureFilter { None = 0, Point = 1, Linear = 2 }
+	public enum TextureFilter { None = 0, Linear = 2 }
 
 	public enum TextureAddress { Clamp = 3 }
 

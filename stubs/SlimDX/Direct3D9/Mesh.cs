@@ -12,7 +12,7 @@ namespace SlimDX.Direct3D9
 		{
 			this.faceCount = faceCount;
 			VertexBuffer = new VertexBuffer(device, vertexCount * VertexSize(fvf), Usage.None, fvf, Pool.Managed);
-			IndexBuffer = new IndexBuffer(device, faceCount * 3 * ((options & MeshFlags.Use32Bit) != 0 ? 4 : 2), Usage.None, Pool.Managed, (options & MeshFlags.Use32Bit) == 0);
+			IndexBuffer = new IndexBuffer(faceCount * 3 * ((options & MeshFlags.Use32Bit) != 0 ? 4 : 2));
 		}
 
 		public VertexBuffer VertexBuffer { get; private set; }

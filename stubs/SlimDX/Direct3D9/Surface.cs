@@ -1,6 +1,5 @@
 // Stand-in for SlimDX.Direct3D9.Surface: a surface of its real size and format whose pixels are
 // kept as 32-bit ARGB values, written by clears and copies and saved as a PNG file or stream.
-using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -12,7 +11,7 @@ namespace SlimDX.Direct3D9
 	{
 		int[] pixels;
 
-		internal Surface(int width, int height, Format format, Pool pool, MultisampleType multisample)
+		internal Surface(int width, int height, Format format, Pool pool)
 		{
 			Description = new SurfaceDescription { Width = width, Height = height, Format = format };
 			Pool = pool;
@@ -34,15 +33,15 @@ namespace SlimDX.Direct3D9
 
 		public static Surface CreateDepthStencil(Device device, int width, int height, Format format, MultisampleType multisampleType, int multisampleQuality, bool discard)
 		{
-			return Create(width, height, format, Pool.Default, multisampleType, Direct3D.IsDepthFormat(format));
+			return Create(width, height, format, Pool.Default, Direct3D.IsDepthFormat(format));
 		}
 
 		public static Surface CreateOffscreenPlain(Device device, int width, int height, Format format, Pool pool)
 		{
-			return Create(width, height, format, pool, MultisampleType.None, !Direct3D.IsDepthFormat(format));
+			return Create(width, height, format, pool, !Direct3D.IsDepthFormat(format));
 		}
 
-		static Surface Create(int width, int height, Format format, Pool pool, MultisampleType multisample, bool formatFits)
+		static Surface Create(int width, int height, Format format, Pool pool, bool formatFits)
 		{
 			if (!formatFits || width <= 0 || height <= 0)
 			{
@@ -55,7 +54,7 @@ namespace SlimDX.Direct3D9
 				return null;
 			}
 			Result.Record(ResultCode.Success);
-			return new Surface(width, height, format, pool, multisample);
+			return new Surface(width, height, format, pool);
 		}
 
 		public static Result ToFile(Surface surface, string fileName, ImageFileFormat format)

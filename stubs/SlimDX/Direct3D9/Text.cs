@@ -1,6 +1,6 @@
-// Stand-in for SlimDX.Direct3D9.Sprite, Font and RenderToSurface: a sprite batch and a surface
-// scene that check their Begin/End order, and a font that measures what it is asked to draw; none
-// draws anything.
+// Stand-in for SlimDX.Direct3D9.Sprite, Font and RenderToSurface: a sprite batch that checks its
+// Begin/End order, a font that measures what it is asked to draw, and a surface scene that only
+// reports success; none draws anything.
 namespace SlimDX.Direct3D9
 {
 	public class Sprite : ComObject
@@ -47,25 +47,17 @@ namespace SlimDX.Direct3D9
 	}
 
 	/// <summary>
-	/// Scenes drawn to a surface; BeginScene and EndScene must pair.
+	/// Scenes drawn to a surface.
 	/// </summary>
 	public class RenderToSurface : ComObject
 	{
-		bool inScene;
-
 		public Result BeginScene(Surface renderSurface, Viewport viewport)
 		{
-			if (inScene)
-				return Result.Record(ResultCode.InvalidCall);
-			inScene = true;
 			return Result.Record(ResultCode.Success);
 		}
 
 		public Result EndScene(Filter mipFilter)
 		{
-			if (!inScene)
-				return Result.Record(ResultCode.InvalidCall);
-			inScene = false;
 			return Result.Record(ResultCode.Success);
 		}
 	}

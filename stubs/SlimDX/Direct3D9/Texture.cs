@@ -33,7 +33,7 @@ namespace SlimDX.Direct3D9
 			while ((Math.Max(width, height) >> fullChain) > 0) fullChain++;
 			levels = new Surface[levelCount == 0 ? fullChain : Math.Min(levelCount, fullChain)];
 			for (int i = 0; i < levels.Length; i++)
-				levels[i] = new Surface(Math.Max(1, width >> i), Math.Max(1, height >> i), format, pool, MultisampleType.None);
+				levels[i] = new Surface(Math.Max(1, width >> i), Math.Max(1, height >> i), format, pool);
 			Result.Record(ResultCode.Success);
 		}
 

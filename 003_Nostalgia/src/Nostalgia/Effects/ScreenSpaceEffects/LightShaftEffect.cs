@@ -1,5 +1,4 @@
 using Nostalgia.Objects.SceneObjects;
-using Nostalgia.Resources;
 
 namespace Nostalgia.Effects.ScreenSpaceEffects {
     /// <summary>
@@ -29,8 +28,8 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
         protected override string FragmentShaderEntryPrefix { get { return "LightShaft"; } }
 
         /// <summary>
-        /// The light follows the camera and may move, so its position in texture space (0..1) is
-        /// computed again on every draw; a light behind the camera is mirrored by the divide.
+        /// The camera moves, so the light's position in texture space (0..1) is computed again on
+        /// every draw; a light behind the camera is mirrored by the divide.
         /// </summary>
         protected override void SetParameters(Nostalgia.Resources.Shader shader) {
             OpenTK.Vector4 position = OpenTK.Vector4.Transform(this.light.Origin, this.ObjectCollectionField.ActiveCamera.ViewProjectionMatrix);

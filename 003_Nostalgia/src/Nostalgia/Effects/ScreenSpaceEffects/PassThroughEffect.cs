@@ -105,14 +105,9 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
 
             // The region maps to clip space by the size of its target: the framebuffer, or the
             // window when there is none.
-            float targetWidth = this.Framebuffer == null ? this.WindowField.Width : this.Framebuffer.Width;
-            float targetHeight = this.Framebuffer == null ? this.WindowField.Height : this.Framebuffer.Height;
-            OpenTK.Vector4 coordinates = new OpenTK.Vector4(
-                Math.Max(Math.Min(Convert.ToSingle(this.x) / targetWidth * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / targetWidth * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min(Convert.ToSingle(this.y) / targetHeight * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / targetHeight * 2.0f - 1.0f, 1.0f), -1.0f)
-            );
+            OpenTK.Vector4 coordinates = this.ToClipSpace(
+                this.Framebuffer == null ? this.WindowField.Width : this.Framebuffer.Width,
+                this.Framebuffer == null ? this.WindowField.Height : this.Framebuffer.Height);
 
             this.plane = new Nostalgia.Objects.DrawableObjects.HudObjects.Plane(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W, this.flip);
             this.plane.Load(this.shader);
@@ -131,11 +126,20 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             this.width = width;
             this.height = height;
 
-            this.plane.ChangeVertexOffset(
-                Math.Max(Math.Min(Convert.ToSingle(x) / Convert.ToSingle(this.WindowField.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(x) + Convert.ToSingle(width)) / Convert.ToSingle(this.WindowField.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min(Convert.ToSingle(y) / Convert.ToSingle(this.WindowField.Height) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(y) + Convert.ToSingle(height)) / Convert.ToSingle(this.WindowField.Height) * 2.0f - 1.0f, 1.0f), -1.0f));
+            OpenTK.Vector4 coordinates = this.ToClipSpace(this.WindowField.Width, this.WindowField.Height);
+            this.plane.ChangeVertexOffset(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W);
+        }
+
+        /// <summary>
+        /// The region in pixels as lower x, upper x, lower y and upper y in clip space, for a
+        /// target of the given size, clamped to -1..1.
+        /// </summary>
+        private OpenTK.Vector4 ToClipSpace(float targetWidth, float targetHeight) {
+            return new OpenTK.Vector4(
+                Math.Max(Math.Min(Convert.ToSingle(this.x) / targetWidth * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / targetWidth * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min(Convert.ToSingle(this.y) / targetHeight * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / targetHeight * 2.0f - 1.0f, 1.0f), -1.0f));
         }
 
         public override void Update(OpenTK.FrameEventArgs e) {

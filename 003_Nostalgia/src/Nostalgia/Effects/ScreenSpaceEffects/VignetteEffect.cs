@@ -10,12 +10,12 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
         }
 
         /// <summary>
-        /// The brightness kept at the edges.
+        /// The brightness reached at Radius from the centre.
         /// </summary>
         public float Bias {get {return bias;} set {bias = value;}}
 
         /// <summary>
-        /// The distance from the centre, in half-screens, over which the darkening runs.
+        /// The distance from the centre, in half-screens, over which the brightness falls to Bias.
         /// </summary>
         public float Radius {get {return radius;} set {radius = value;}}
 

@@ -99,9 +99,9 @@ namespace Nostalgia.Objects.Animation
                 if (node.AnimationChannelIndex != -1)
                 {
                     var channel = this.animation.Channels[node.AnimationChannelIndex];
-                    node.LocalTransform = Translation(InterpolatePosition(channel.PositionKeys, ticks))
+                    node.LocalTransform = Translation(InterpolateVector(channel.PositionKeys, ticks))
                                           * Rotation(InterpolateRotation(channel.RotationKeys, ticks))
-                                          * Matrix4.Scale(InterpolatePosition(channel.ScalingKeys, ticks));
+                                          * Matrix4.Scale(InterpolateVector(channel.ScalingKeys, ticks));
                 }
             }
 
@@ -126,7 +126,7 @@ namespace Nostalgia.Objects.Animation
             return to > from ? Convert.ToSingle(Math.Min(Math.Max((ticks - from) / (to - from), 0.0), 1.0)) : 0.0f;
         }
 
-        private static Vector3 InterpolatePosition(List<aiVectorKey> keys, double ticks)
+        private static Vector3 InterpolateVector(List<aiVectorKey> keys, double ticks)
         {
             var index = FindKey(keys.Count, i => keys[i].Time, ticks);
             var from = new Vector3(keys[index].Value.X, keys[index].Value.Y, keys[index].Value.Z);

@@ -7,11 +7,8 @@ namespace Nostalgia.Objects.Animation
     /// </summary>
     public class BoneAnimation
     {
-        private readonly AssimpObject owner;
-
         public BoneAnimation(AssimpObject owner)
         {
-            this.owner = owner;
         }
 
         /// <summary>
