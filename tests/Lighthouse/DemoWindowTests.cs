@@ -15,6 +15,7 @@ using OpenTK;
 using OpenTK.Input;
 using Xunit;
 using NostalgiaWindow = Nostalgia.Windows.Window;
+using static TestReflection;
 
 namespace Tests.Lighthouse
 {
@@ -25,11 +26,6 @@ namespace Tests.Lighthouse
 	public class DemoWindowTests
 	{
 		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, Private).GetValue(owner);
-		}
 
 		/// <summary>
 		/// Runs the constructor on this thread: the dialog is clicked Run with the given settings, or

@@ -1,10 +1,10 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
 using Nostalgia.Objects.DrawableObjects.SurfaceObjects;
 using Nostalgia.Objects.ObjectCollection;
 using OpenTK;
 using Xunit;
+using static NostalgiaHelpers;
 
 namespace Tests.Nostalgia
 {
@@ -32,27 +32,13 @@ namespace Tests.Nostalgia
 
 		/// <summary>
 		/// Loads the file as the demo does, closing any error box it shows; box is that box's
-		/// caption, or null.
+		/// caption and text, or null.
 		/// </summary>
 		private static AssimpObject Load(string name, string text, out string box, out Exception thrown)
 		{
 			string path = Write(name, text);
-			string caption = null;
 			AssimpObject model = null;
-			using (Timer timer = new Timer { Interval = 50 })
-			{
-				timer.Tick += (sender, e) =>
-				{
-					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
-					{
-						caption = form.Text;
-						form.Close();
-					}
-				};
-				timer.Start();
-				thrown = Record.Exception(() => model = new AssimpObject(new ObjectCollection(), path));
-			}
-			box = caption;
+			box = ErrorBox(() => model = new AssimpObject(new ObjectCollection(), path), out thrown);
 			return model;
 		}
 
@@ -130,7 +116,7 @@ namespace Tests.Nostalgia
 			Load("notamodel.obj", "this is not a model\n", out box, out thrown);
 
 			Assert.IsType<ApplicationException>(thrown);
-			Assert.Equal("Error loading model file", box);
+			Assert.StartsWith("Error loading model file: ", box);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using Nostalgia.Effects.ScreenSpaceEffects;
 using Nostalgia.Enumerations;
 using Nostalgia.Objects.DrawableObjects.HudObjects;
@@ -9,24 +8,12 @@ using Nostalgia.Objects.ObjectCollection;
 using Nostalgia.Resources;
 using Nostalgia.Tools;
 using OpenTK;
-using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using Xunit;
+using static NostalgiaHelpers;
 
 public class EffectAndObjectTests
 {
-	/// <summary>
-	/// A collection with an active Nostalgia window, as the demo builds it.
-	/// </summary>
-	private static ObjectCollection NewCollection()
-	{
-		ObjectCollection objectCollection = new ObjectCollection();
-		Nostalgia.Windows.Window window = new Nostalgia.Windows.Window(64, 64, GraphicsMode.Default, "EffectAndObjectTests", GameWindowFlags.Default, VSyncMode.Off);
-		objectCollection.Windows.Add(window);
-		objectCollection.ActiveWindow = window;
-		return objectCollection;
-	}
-
 	private static Texture2D Upload(ObjectCollection objectCollection, int width, int height, byte[] bgra)
 	{
 		Texture2D texture = objectCollection.ActiveWindow.TextureManager.GetTexture2D(null, "test", width, height);
@@ -127,9 +114,7 @@ public class EffectAndObjectTests
 		effect.Draw(1, 16);
 
 		Assert.Same(framebuffer.ColorTexture, effect.ResultColor);
-		byte[] pixels = new byte[4 * 8 * 8];
-		GL.BindTexture(TextureTarget.Texture2D, effect.ResultColor.TextureIndex);
-		GL.GetTexImage(TextureTarget.Texture2D, 0, PixelFormat.Bgra, PixelType.UnsignedByte, pixels);
+		byte[] pixels = ReadPixels(TextureTarget.Texture2D, effect.ResultColor.TextureIndex, TextureTarget.Texture2D, 8 * 8);
 		Assert.Equal(new byte[] { 255, 0, 0, 255 }, new[] { pixels[0], pixels[1], pixels[2], pixels[3] });
 		Assert.Equal(ErrorCode.NoError, GL.GetError());
 		// The pass leaves the window's framebuffer bound.
@@ -145,8 +130,7 @@ public class EffectAndObjectTests
 	/// </summary>
 	private static Vector4[] Corners(PassThroughEffect effect)
 	{
-		object plane = typeof(PassThroughEffect).GetField("plane", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(effect);
-		Vector4[] vertices = (Vector4[])plane.GetType().GetField("vertices", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plane);
+		Vector4[] vertices = TestReflection.Field<Vector4[]>(TestReflection.Field<object>(effect, "plane"), "vertices");
 		return new[] { vertices[0], vertices[2] };
 	}
 

@@ -7,9 +7,9 @@ using Nostalgia.Objects.ObjectCollection;
 using Nostalgia.Objects.SceneObjects;
 using Nostalgia.Resources;
 using OpenTK;
-using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using Xunit;
+using static NostalgiaHelpers;
 using GLPixelFormat = OpenTK.Graphics.OpenGL.PixelFormat;
 
 namespace Tests.Nostalgia
@@ -20,12 +20,6 @@ namespace Tests.Nostalgia
 	/// </summary>
 	public class ResourceTests
 	{
-		private static global::Nostalgia.Windows.Window NewWindow()
-		{
-			return new global::Nostalgia.Windows.Window(64, 64, new GraphicsMode(new ColorFormat(32), 0, 0, 0), "Test",
-			                                            GameWindowFlags.Default, VSyncMode.Off);
-		}
-
 		/// <summary>
 		/// Writes a PNG whose pixel (x, y) has the colour colors[y, x]; returns its path written
 		/// with backslashes, as the demo writes its paths.
@@ -43,15 +37,6 @@ namespace Tests.Nostalgia
 				bitmap.Save(path, ImageFormat.Png);
 			}
 			return path.Replace('/', '\\');
-		}
-
-		private static byte[] ReadPixels(TextureTarget target, int index, TextureTarget face, int count)
-		{
-			byte[] pixels = new byte[count * 4];
-			GL.BindTexture(target, index);
-			GL.GetTexImage(face, 0, GLPixelFormat.Bgra, PixelType.UnsignedByte, pixels);
-			GL.BindTexture(target, 0);
-			return pixels;
 		}
 
 		[Fact]

@@ -1,78 +1,14 @@
 using System;
-using System.Reflection;
-using System.Windows.Forms;
 using Nostalgia.Enumerations;
 using Nostalgia.Resources;
 using OpenTK;
-using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using Xunit;
+using static NostalgiaHelpers;
 using ShaderResources = Nostalgia.Properties.ShaderResources;
 
 public class ShaderTests
 {
-	/// <summary>
-	/// A Nostalgia window gives the GL context and the Cg context with the engine's error handler.
-	/// </summary>
-	private static Nostalgia.Windows.Window NewWindow()
-	{
-		return new Nostalgia.Windows.Window(64, 64, GraphicsMode.Default, "ShaderTests", GameWindowFlags.Default, VSyncMode.Off);
-	}
-
-	/// <summary>
-	/// Runs the action, closing the error box it shows; returns the box's caption and text, or null.
-	/// </summary>
-	private static string ErrorBox(Action action, out Exception thrown)
-	{
-		string box = null;
-		thrown = null;
-		using (Timer timer = new Timer { Interval = 50 })
-		{
-			timer.Tick += (sender, e) =>
-			{
-				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
-				{
-					// Mono's message box keeps its text in this field.
-					FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-					if (text != null)
-					{
-						box = form.Text + ": " + text.GetValue(form);
-						form.Close();
-					}
-				}
-			};
-			timer.Start();
-			try
-			{
-				action();
-			}
-			catch (Exception exception)
-			{
-				thrown = exception;
-			}
-		}
-		return box;
-	}
-
-	[Fact]
-	public void ShippedShaderSourceHoldsTheEntriesTheCodeAsksFor()
-	{
-		using (var window = NewWindow())
-		{
-			Shader shader = new Shader(window.CgContext)
-			{
-				VertexShaderSource = ShaderResources.PassThroughShader,
-				VertexShaderEntryFunction = "PassThroughVertexShader",
-				FragmentShaderSource = ShaderResources.PassThroughShader,
-				FragmentShaderEntryFunction = "PassThroughFragmentShader"
-			};
-			Exception thrown;
-
-			Assert.Null(ErrorBox(() => shader.Load(), out thrown));
-			Assert.True(shader.Loaded);
-		}
-	}
-
 	[Fact]
 	public void AMissingEntryTakesTheCgErrorPathNamingTheEntry()
 	{

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using FWsimShared;
 using PyroSoundLib;
@@ -10,8 +9,7 @@ using SlimDX;
 using Xunit;
 
 /// <summary>
-/// The engine over the placeholder sounds (2 s of silent 44.1 kHz stereo Ogg Vorbis each). One
-/// class, so the tests run one after another on the one audio device.
+/// The engine over the placeholder sounds (2 s of silent 44.1 kHz stereo Ogg Vorbis each).
 /// </summary>
 public class PyroSoundEngineTests
 {
@@ -36,8 +34,7 @@ public class PyroSoundEngineTests
 
 	static List<SoundSlot> Slots(PyroSoundEngine engine)
 	{
-		return (List<SoundSlot>)typeof(PyroSoundEngine)
-			.GetField("allRegisteredSounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engine);
+		return TestReflection.Field<List<SoundSlot>>(engine, "allRegisteredSounds");
 	}
 
 	static SoundSource Source(PyroSoundEngine engine, string file, bool capture = false)

@@ -10,7 +10,6 @@ namespace SlimEngineTests
 	using SlimEngine;
 	using Xunit;
 
-	[Collection("SlimEngine")]
 	public class EngineTests
 	{
 		/// <summary>

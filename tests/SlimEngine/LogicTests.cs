@@ -8,7 +8,6 @@ namespace SlimEngineTests
 	using SlimEngine;
 	using Xunit;
 
-	[Collection("SlimEngine")]
 	public class LogicTests
 	{
 		[Fact]

@@ -7,14 +7,6 @@ namespace SlimEngineTests
 	using System.Windows.Forms;
 	using SlimDX;
 	using SlimEngine;
-	using Xunit;
-
-	// SlimDX's Configuration and the engine's Direct3D object are process-wide, so SlimEngine
-	// tests run one at a time.
-	[CollectionDefinition("SlimEngine")]
-	public class SlimEngineCollection
-	{
-	}
 
 	/// <summary>
 	/// A window with the engine on it, as a caller sets it up: camera at (0,0,-5) looking at the

@@ -12,11 +12,11 @@ namespace SlimEngineAssimpTests
 	using SlimEngineAssimp;
 	using SlimEngineTests;
 	using Xunit;
+	using static TestReflection;
 
 	/// <summary>
 	/// Models written here, loaded through AssimpLoader and the real Assimp library.
 	/// </summary>
-	[Collection("SlimEngine")]
 	public class AssimpTests
 	{
 		// A textured quad (material red), a triangle whose texture is missing (material blue) and a line.
@@ -36,11 +36,6 @@ namespace SlimEngineAssimpTests
 			string file = Path.Combine(dir, name);
 			File.WriteAllText(file, Obj);
 			return file;
-		}
-
-		static T Field<T>(object o, string name)
-		{
-			return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
 		}
 
 		[Fact]
