@@ -35,7 +35,7 @@ internal sealed class SampleSource : SoundSource
 		var info = Bass.BASS_SampleGetInfo(sample);
 		if (info.origres != 0)
 		{
-			Duration = (float)info.length / (float)(info.freq * info.origres);
+			Duration = (float)info.length / (float)(info.freq * info.chans * info.origres / 8);
 		}
 	}
 
@@ -143,6 +143,7 @@ internal sealed class StreamSource : SoundSource
 	{
 		// Create an OGG stream
 		// Open a stream and pass it to the mixer
+		int lastStream = activeStream;
 		activeStream = CreateInternalOggStream(is2D);
 
 		if (engine.frameLabel != null)
@@ -172,10 +173,10 @@ internal sealed class StreamSource : SoundSource
 			Bass.BASS_ChannelSetAttribute(activeStream, BASSAttribute.BASS_ATTRIB_VOL, vol);
 			Bass.BASS_ChannelSetAttribute(activeStream, BASSAttribute.BASS_ATTRIB_PAN, pan);
 
-			// Only one position sync is tracked per source. The earlier handle is removed before a
-			// new one is set.
+			// Only one position sync is tracked per source. The earlier handle is removed from the
+			// earlier stream before a new one is set.
 			if (activeSyncHandle != 0) //Remove Last Sync
-				BassMix.BASS_Mixer_ChannelRemoveSync(activeStream, activeSyncHandle);
+				BassMix.BASS_Mixer_ChannelRemoveSync(lastStream, activeSyncHandle);
 			activeSyncHandle = 0;
 			//Set sync
 			if (needSync)
@@ -257,7 +258,8 @@ internal sealed class StreamSource : SoundSource
 				    finalData[i/SCinfo.chans] = data[i];
 			}
 
-			return new WaveData(finalData, Bass.BASS_ChannelGetInfo(stream).freq);
+			Bass.BASS_StreamFree(stream);
+			return new WaveData(finalData, SCinfo.freq);
 		}
 	}
 

@@ -110,7 +110,7 @@ namespace Un4seen.Bass
 			return Device.Call(() =>
 			{
 				Channel s = Sample(handle);
-				return s == null ? null : new BASS_SAMPLE { length = (int)s.Length, freq = s.Freq, origres = s.Bits };
+				return s == null ? null : new BASS_SAMPLE { length = (int)s.Length, freq = s.Freq, origres = s.Bits, chans = s.Chans };
 			});
 		}
 

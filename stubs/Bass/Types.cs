@@ -27,6 +27,7 @@ namespace Un4seen.Bass
 		public int freq;
 		/// <summary>Bits per sample of the original file; 0 when the format has none (Ogg Vorbis).</summary>
 		public int origres;
+		public int chans;
 	}
 
 	public sealed class BASS_CHANNELINFO

@@ -55,6 +55,21 @@ public class PyroSoundEngineTests
 		public byte[] GetFile(string fileName) { return new byte[64]; }
 	}
 
+	/// <summary>Serves one second of 44.1 kHz 16-bit stereo silence as a WAV file.</summary>
+	class WavLoader : IFileLoader
+	{
+		public bool FileExists(string fileName) { return true; }
+		public byte[] GetFile(string fileName)
+		{
+			var wav = new MemoryStream();
+			var w = new BinaryWriter(wav, System.Text.Encoding.ASCII);
+			w.Write("RIFF".ToCharArray()); w.Write(36 + 176400); w.Write("WAVEfmt ".ToCharArray());
+			w.Write(16); w.Write((short)1); w.Write((short)2); w.Write(44100); w.Write(176400); w.Write((short)4); w.Write((short)16);
+			w.Write("data".ToCharArray()); w.Write(176400); w.Write(new byte[176400]);
+			return wav.ToArray();
+		}
+	}
+
 	[Fact]
 	public void LoadingGivesEverySlotAStreamOfItsFile()
 	{
@@ -78,6 +93,15 @@ public class PyroSoundEngineTests
 		using (var engine = NewEngine(new JunkLoader(), null, false))
 		{
 			Assert.Contains("FILEFORM", Assert.Throws<SoundException>(() => engine.StartSoundLoading(SoundDir)).Message);
+		}
+	}
+
+	[Fact]
+	public void SampleLoadingMeasuresTheFilesDuration()
+	{
+		using (var engine = NewEngine(null, null, false))
+		{
+			Assert.Equal(1f, engine.LoadSource(new WavLoader(), "second.wav", 1f, false, null).Duration, 3);
 		}
 	}
 
@@ -178,6 +202,32 @@ public class PyroSoundEngineTests
 			// the others end with their 2 s of sound
 			engine.Frame(2.05f, Vector3.Zero, Front, Up, null);
 			Assert.Equal(0, engine.NrPlayingSounds);
+			engine.StopSoundCapture();
+		}
+		File.Delete(wav);
+	}
+
+	[Fact]
+	public void CrowdsFadeTheQuietestFirstAndEachOnlyOnce()
+	{
+		string wav = Path.GetTempFileName();
+		using (var engine = NewEngine())
+		{
+			engine.StartSoundCapture(wav);
+			engine.Frame(0f, Vector3.Zero, Front, Up, null);
+			for (int i = 0; i < 35; i++)
+			{
+				engine.PlaySound(new Vector3(0, 0, 100), PyroSoundUsage.Explosion, 60, i == 34 ? 0.5f : 1);
+			}
+			List<InstanceDescription> played = Source(engine, "explosion2_small.ogg", true).Instances;
+			Func<int[]> faded = () => Enumerable.Range(0, played.Count).Where(i => played[i].ScheduledCutoffAt >= 0).ToArray();
+			engine.Frame(0.4f, Vector3.Zero, Front, Up, null);
+			// one of the 5 too many in 0.2 s: the quiet one played last, then a loud one
+			engine.Frame(0.6f, Vector3.Zero, Front, Up, null);
+			Assert.Equal(new[] { 34 }, faded());
+			engine.Frame(0.8f, Vector3.Zero, Front, Up, null);
+			Assert.Equal(new[] { 0, 34 }, faded());
+			Assert.Equal(0.9f, played[34].ScheduledCutoffAt, 4);
 			engine.StopSoundCapture();
 		}
 		File.Delete(wav);

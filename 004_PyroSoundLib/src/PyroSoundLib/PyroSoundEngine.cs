@@ -464,9 +464,9 @@ namespace PyroSoundLib
 
         /// <summary>
         /// Throws FileNotFoundException if the loader does not know the name, and SoundException if
-        /// BASS rejects the data. The byte array stays pinned because BASS reads from that address.
+        /// BASS rejects the data. The byte array is pinned because BASS reads from that address.
         /// On the stream path the handle moves into the StreamSource, and it is freed only when the
-        /// stream cannot be created.
+        /// stream cannot be created. On the sample path it is freed once the sample is loaded.
         /// </summary>
         internal SoundSource CreateSource(IFileLoader fileLoader, SoundDescriptor sd)
         {
@@ -514,6 +514,8 @@ namespace PyroSoundLib
                 int handle = Bass.BASS_SampleLoad(hGC.AddrOfPinnedObject(), 0, len, 
                     25,
                     BASSFlag.BASS_SAMPLE_OVER_POS);
+                // BASS keeps its own copy of a sample's data.
+                hGC.Free();
                 if (handle != 0)
                 {
                     source = new SampleSource(Path.GetFileName(sd.Name),
@@ -686,15 +688,15 @@ namespace PyroSoundLib
 
                     // calculate freeable instances for the time delta
                     var freeable = (int)Math.Round(maxFreeable * timeDelta);
-                    // Louder instances sort earlier, with each unit of volume counting like 1.6 s
-                    // of age.
+                    // Older and quieter instances are faded first, with each unit of volume
+                    // counting like 1.6 s less age.
                     var lortFade = allInstances.Where(
                         x =>
-                            // do not bother sounds that are too young
-                            x.ElapsedTime >= x.EarliestCutoff
-                    ).Take(freeable).OrderBy(
+                            // do not bother sounds that are too young, nor those already fading
+                            x.ElapsedTime >= x.EarliestCutoff && x.ScheduledCutoffAt < 0
+                    ).OrderByDescending(
                         x => x.ElapsedTime - x.RealVolume * 1.6f
-                    ).ToArray();
+                    ).Take(freeable).ToArray();
 
                     foreach (var o in lortFade)
                     {
@@ -860,13 +862,16 @@ namespace PyroSoundLib
                 m_loadThread.Join(1000);
             }
 
-            // free loaded sound sources
-            foreach (SoundSource ss in loadedSoundSources)
+            // free loaded sound sources; the loader may still be adding to the list
+            lock (loadedSoundSources)
             {
-                ss.Dispose();
-            }
+                foreach (SoundSource ss in loadedSoundSources)
+                {
+                    ss.Dispose();
+                }
 
-            loadedSoundSources.Clear();
+                loadedSoundSources.Clear();
+            }
 
             Bass.BASS_Free();
         }
