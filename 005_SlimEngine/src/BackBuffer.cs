@@ -12,9 +12,9 @@ namespace SlimEngine {
 			// Multisampling is read once at construction and not refreshed by Load.
 			isMuultisampled = device.MultisamplingActive;
 			Load(device);
-			// The stencil check reads the depth surface from Load, so a device without one throws
-			// here.
-			HasStencil = SlimUtility.HasFormatStencil(DepthStencilSurface.Description.Format);
+			// The stencil check reads the depth surface from Load; a device without one has no
+			// stencil.
+			HasStencil = DepthStencilSurface != null && SlimUtility.HasFormatStencil(DepthStencilSurface.Description.Format);
 		}
 		public Surface DepthStencilSurface;
 		public DXTexture Texture { get { throw new NotSupportedException(); } }

@@ -33,14 +33,13 @@ namespace SlimEngine
             string measure;
 
             double etime = timer.ExactFrameTime;
-            // The unit is chosen from the total time before dividing per repetition. A
-            // per-repetition result can therefore show as a small number in a larger unit.
-            if (etime < 0.001)
+            // The unit is chosen from the time per repetition, the value that is shown.
+            if (etime / nrRep < 0.001)
             {
                 time = etime * 1000 * 1000;
                 measure = "µs";
             }
-            else if (etime < 1)
+            else if (etime / nrRep < 1)
             {
                 time = etime * 1000;
                 measure = "ms";

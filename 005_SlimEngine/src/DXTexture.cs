@@ -16,6 +16,8 @@ namespace SlimEngine {
 		public Texture Texture {
 			get { return dxtex; }
 			set {
+				// The surface of the texture set before is released with it.
+				if(Surface != null) Surface.Dispose();
 				dxtex = value;
 				if(value == null) {
 					// Size keeps its last value when the texture is cleared; only Surface is

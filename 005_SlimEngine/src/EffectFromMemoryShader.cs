@@ -31,8 +31,14 @@ namespace SlimEngine
             bool t = SlimDX.Configuration.ThrowOnError;
             SlimDX.Configuration.ThrowOnError = true;
             SlimDX.Configuration.ThrowOnShaderCompileError = true;
-            effect = Effect.FromString(device, code, preprocessorDirectives, null, null, shaderFlags, null, out compileErrors);
-            SlimDX.Configuration.ThrowOnError = t;
+            try
+            {
+                effect = Effect.FromString(device, code, preprocessorDirectives, null, null, shaderFlags, null, out compileErrors);
+            }
+            finally
+            {
+                SlimDX.Configuration.ThrowOnError = t;
+            }
 
             // With ThrowOnError on, a failed compile normally throws first; this check covers the
             // case where no exception is raised but no effect is returned.

@@ -156,9 +156,9 @@ namespace SlimEngine
             // Parameters are looked up before the default technique is chosen. Both need the
             // effect compiled before Load.
             InitParameters();
-            // The default technique is the first one in the effect. It is not added to the handle
-            // cache.
-            currentTechnique = new TechniqueHandle(this, effect.GetTechniqueDescription(effect.GetTechnique(0)).Name);
+            // The default technique is the first one in the effect. It goes into the handle cache,
+            // so Dispose releases it.
+            currentTechnique = GetTechniqueHandle(effect.GetTechniqueDescription(effect.GetTechnique(0)).Name);
             base.Load(device);
 
 

@@ -66,8 +66,8 @@ namespace SlimEngine
         public int PrimitiveCount
         {
             // Example: 7 vertices give 2 for TriangleList, 5 for TriangleStrip and 6 for
-            // LineStrip. With too few vertices the strip and fan cases go negative (0 vertices in
-            // a strip gives -2).
+            // LineStrip. With too few vertices the strip and fan cases give 0, not a negative
+            // count.
             get
             {
                 if (this.primitiveType == PrimitiveType.LineList)
@@ -80,11 +80,11 @@ namespace SlimEngine
                 }
                 else if (this.primitiveType == PrimitiveType.TriangleStrip)
                 {
-                    return this.usedVertices - 2;
+                    return Math.Max(0, this.usedVertices - 2);
                 }
                 else if (this.primitiveType == PrimitiveType.TriangleFan)
                 {
-                    return this.usedVertices - 2;
+                    return Math.Max(0, this.usedVertices - 2);
                 }
                 else if (this.primitiveType == PrimitiveType.PointList)
                 {
@@ -92,7 +92,7 @@ namespace SlimEngine
                 }
                 else if (this.primitiveType == PrimitiveType.LineStrip)
                 {
-                    return this.usedVertices - 1;
+                    return Math.Max(0, this.usedVertices - 1);
                 }
                 throw new Exception("Geometry.PrimitiveCount: Unknown Primitive Type " + this.primitiveType);
             }

@@ -389,11 +389,13 @@ technique TColoring
             result = new T[resultSize * 3];
 
             //for triangles 0_i-3, take vertices (i+i+1+i+2)/3 in the result;
+            //every odd triangle swaps its last two, so all keep the strip's winding
             for (int i = 0; i < result.Length; i += 3)
             {
+                int odd = (i / 3) % 2;
                 result[i] = vertices[i / 3];
-                result[i + 1] = vertices[i / 3 + 1];
-                result[i + 2] = vertices[i / 3 + 2];
+                result[i + 1] = vertices[i / 3 + 1 + odd];
+                result[i + 2] = vertices[i / 3 + 2 - odd];
             }
         }
 

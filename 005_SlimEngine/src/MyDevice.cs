@@ -252,7 +252,7 @@ namespace SlimEngine
         /// </summary>
         public Format DepthStencilFormat
         {
-            get { return Format.D24S8; }
+            get { return PresentParameters.AutoDepthStencilFormat; }
         }
 
         public static bool CheckFormat(Format format)
@@ -332,9 +332,9 @@ namespace SlimEngine
                 presentParameters.PresentationInterval = PresentInterval.Immediate; 
             }
 
-            // Unknown lets Direct3D use the current display format. This only works in windowed
-            // mode, yet it is also set for full screen.
-            presentParameters.BackBufferFormat = Format.Unknown;
+            // Full screen needs a concrete format, and so does the multisample check below; the
+            // display format serves both. Windowed mode switches to Unknown after the check.
+            presentParameters.BackBufferFormat = dispFormat;
 
             // Multisampling activated?
             if (multiSampling)
@@ -385,12 +385,12 @@ namespace SlimEngine
                 {
                     // These extra attempts only record which setup would have worked, for the
                     // error message. The exception is always thrown afterwards, and any device
-                    // they create is never returned.
+                    // they create is disposed at once.
                     bool worksWithSoftProcessing = true;
                     try
                     {
-                        device = Create(defaultAdapter, DeviceType.Software, control, CreateFlags.SoftwareVertexProcessing | CreateFlags.FpuPreserve,
-                        presentParameters);
+                        Create(defaultAdapter, DeviceType.Software, control, CreateFlags.SoftwareVertexProcessing | CreateFlags.FpuPreserve,
+                        presentParameters).Dispose();
                     }
                     catch (Direct3D9Exception)
                     {
@@ -400,8 +400,8 @@ namespace SlimEngine
                     bool worksWithouFPUPreserve = true;
                     try
                     {
-                        device = Create(defaultAdapter, DeviceType.Hardware, control,
-                            CreateFlags.SoftwareVertexProcessing, presentParameters);
+                        Create(defaultAdapter, DeviceType.Hardware, control,
+                            CreateFlags.SoftwareVertexProcessing, presentParameters).Dispose();
                     }
                     catch (Direct3D9Exception)
                     {

@@ -67,8 +67,9 @@ namespace SlimEngine
             double divisor = a.Length() * b.Length();
             if (divisor == 0)
                 return 0;
-            // Rounding can push the cosine just past 1 or -1, and Acos then returns NaN.
-            double angle = Vector3.Dot(a, b) / divisor;
+            // Rounding can push the cosine just past 1 or -1, where Acos returns NaN, so it is
+            // clamped.
+            double angle = Math.Max(-1, Math.Min(1, Vector3.Dot(a, b) / divisor));
 
             return (float)Math.Acos(angle);
         }

@@ -208,7 +208,7 @@ namespace SlimEngine
         {
             MyMath.PolarToCartesian(
                 GetRadian(),
-                GetFloat(-maxVerticalAngle, maxVerticalAngle) + 1.5707964f,
+                GetFloat(-maxVerticalAngle, maxVerticalAngle),
                 radius,
                 out result);
         }
@@ -234,7 +234,7 @@ namespace SlimEngine
         {
             MyMath.PolarToCartesian(
                 GetRadian(),
-                GetFloat(-MaxVerticalAngle, MaxVerticalAngle) + 1.5707964f,
+                GetFloat(-MaxVerticalAngle, MaxVerticalAngle),
                 GetFloat(min, max),
                 out result);
         }
@@ -246,7 +246,7 @@ namespace SlimEngine
         {
             MyMath.PolarToCartesian(
                 GetRadian(),
-                GetFloat(minVerticalAngle, maxVerticalAngle) + 1.5707964f,
+                GetFloat(minVerticalAngle, maxVerticalAngle),
                 GetFloat(min, max),
                 out result);
         }

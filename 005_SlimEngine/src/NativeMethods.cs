@@ -46,10 +46,10 @@ namespace SlimEngine
 			public IntPtr hWnd;
 
 			/// <summary>
-			/// Sits in the message-id slot of the native layout. Changing its type changes the
+			/// The message id, a 32-bit UINT in the native layout. Changing its type changes the
 			/// struct layout.
 			/// </summary>
-			public System.Windows.Forms.Message msg;
+			public uint msg;
 
 			public IntPtr wParam;
 

@@ -9,11 +9,11 @@ namespace SlimEngine {
     /// </summary>
     public struct PositionDiffuseVertex : IVertexType, IDiffuseVertex, IPositionVertex {
         private Vector3 position;
-        private Color4 diffuse;
+        private int diffuse;
 
         public PositionDiffuseVertex(float x, float y, float z, Color4 color) {
             position = new Vector3(x, y, z);
-            this.diffuse = color;
+            this.diffuse = color.ToArgb();
         }
 
         #region IPositionVertex Members
@@ -23,14 +23,17 @@ namespace SlimEngine {
         #endregion
 
         #region IDiffuseVertex Members
-        public Color4 Diffuse { get => diffuse; set => diffuse = value; }
+        /// <summary>
+        /// Kept packed as 0xAARRGGBB, the 4-byte colour that the format's Diffuse flag reads.
+        /// </summary>
+        public Color4 Diffuse { get => new Color4(System.Drawing.Color.FromArgb(diffuse)); set => diffuse = value.ToArgb(); }
         #endregion
 
         #region IVertex Members
 
         public int Size => size;
         /// <summary>
-        /// The marshalled stride is 28 bytes: 12 for the position plus 16 for a float4 colour.
+        /// The marshalled stride is 16 bytes: 12 for the position plus 4 for a packed colour.
         /// </summary>
         public readonly static int size = Marshal.SizeOf(typeof(PositionDiffuseVertex));
 
@@ -43,14 +46,14 @@ namespace SlimEngine {
         public static VertexElement[] elements = new VertexElement[] {
             new VertexElement(0, 0, DeclarationType.Float3,
                 DeclarationMethod.Default, DeclarationUsage.Position, 0),
-            new VertexElement(0, 12, DeclarationType.Float4,
+            new VertexElement(0, 12, DeclarationType.Color,
                 DeclarationMethod.Default, DeclarationUsage.Color, 0),
             VertexElement.VertexDeclarationEnd,
         };
 
         /// <summary>
-        /// This flexible format describes the diffuse colour as a packed 32-bit value, while the
-        /// struct stores four floats; the declaration above matches the memory layout.
+        /// This flexible format describes the diffuse colour as a packed 32-bit value, as the
+        /// struct stores it and the declaration above reads it.
         /// </summary>
         public readonly static VertexFormat format = VertexFormat.Position | VertexFormat.Diffuse;
 

@@ -12,25 +12,26 @@ namespace SlimEngine
         public static readonly int size = Marshal.SizeOf(typeof(PositionRhwTextured));
 
         /// <summary>
-        /// Declares only x, y and z as PositionTransformed with no separate rhw, so the declaration
-        /// and format describe the same 20-byte layout.
+        /// Declares x, y, z and rhw as PositionTransformed, so the declaration and format describe
+        /// the same 24-byte layout.
         /// </summary>
         public static VertexElement[] elements = new VertexElement[]
 		{
-			new VertexElement(0, 0, DeclarationType.Float3, DeclarationMethod.Default, DeclarationUsage.PositionTransformed, 0),
-			new VertexElement(0, 12, DeclarationType.Float2, DeclarationMethod.Default, DeclarationUsage.TextureCoordinate, 0),
+			new VertexElement(0, 0, DeclarationType.Float4, DeclarationMethod.Default, DeclarationUsage.PositionTransformed, 0),
+			new VertexElement(0, 16, DeclarationType.Float2, DeclarationMethod.Default, DeclarationUsage.TextureCoordinate, 0),
 			VertexElement.VertexDeclarationEnd
 		};
 
         /// <summary>
-        /// The FVF is Position, not PositionRhw, so drawing with the FVF alone treats these as
-        /// untransformed vertices. Only the declaration marks them as transformed.
+        /// The FVF is PositionRhw, so drawing with the FVF alone also treats these as transformed
+        /// vertices, as the declaration does.
         /// </summary>
-        public static readonly VertexFormat format = VertexFormat.Position | VertexFormat.Texture1;
+        public static readonly VertexFormat format = VertexFormat.PositionRhw | VertexFormat.Texture1;
 
         public PositionRhwTextured(float x, float y, float z, float tu, float tv)
         {
             position = new Vector3(x, y, z);
+            rhw = 1;
             this.tu = tu;
             this.tv = tv;
         }
@@ -42,12 +43,15 @@ namespace SlimEngine
         }
 
         /// <summary>
-        /// Here the texture coordinates come before position in memory, while elements put position
-        /// at offset 0. Field order decides the actual byte layout.
+        /// Position and rhw come first in memory, as elements and format put them at offset 0, then
+        /// the texture coordinates. Field order decides the actual byte layout.
         /// </summary>
+        Vector3 position;
+#pragma warning disable 414 // read by the device from the vertex buffer, not by this code
+        private float rhw;
+#pragma warning restore 414
         private float tu;
         private float tv;
-        Vector3 position;
 
         #region ITexturedVertex Members
 

@@ -26,9 +26,9 @@ namespace SlimEngine
 
         public void Begin()
         {
-            // The scene is set up with the device viewport, not the viewport that was stored at
-            // construction. Begin and End must be called as a pair.
-            RenderToSurface.BeginScene(texture.GetSurfaceLevel(0), device.Viewport);
+            // The scene is set up with the viewport stored at construction, the texture's, not
+            // the device's current one. Begin and End must be called as a pair.
+            RenderToSurface.BeginScene(texture.GetSurfaceLevel(0), viewport);
             HasBegun = true;
         }
 

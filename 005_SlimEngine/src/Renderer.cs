@@ -161,8 +161,9 @@ namespace SlimEngine {
 
         public void SetMaterial(ComplexMaterial material) {
             if (material == null) {
-                // Null applies the null material but does not update the cache, so the next
-                // non-null material is always applied.
+                // Null applies the null material and caches it, so the next non-null material is
+                // applied again.
+                this.material = ComplexMaterial.Null;
                 ComplexMaterial.Null.Apply(this);
                 return;
             }

@@ -73,12 +73,13 @@ namespace SlimEngine
                         else throw new Exception("Cannot write frame, the error is not devicelost. " +
                             "Result: " + SlimDX.Result.Last.Name);
                     }
-                    Bitmap immReturn = new Bitmap(stream);
-
-                    // Copies the bitmap because a Bitmap built on a stream needs that stream
-                    // alive, and the stream is disposed when this block ends.
-                    Bitmap ret = new Bitmap(immReturn);
-                    return ret;
+                    using (Bitmap immReturn = new Bitmap(stream))
+                    {
+                        // Copies the bitmap because a Bitmap built on a stream needs that stream
+                        // alive, and the stream is disposed when this block ends.
+                        Bitmap ret = new Bitmap(immReturn);
+                        return ret;
+                    }
 
                 }
             }

@@ -8,10 +8,10 @@ namespace SlimEngine {
 		public EffectShader Effect { get; private set; }
 		protected EffectHandle Handle { get; private set; }
 		/// <summary>
-		/// Holds the last value sent by the single-value Set; starts as the default value, so first
-		/// setting the default is skipped.
+		/// Holds the last value sent by the single-value Set; starts empty, and empties on each
+		/// Load, so the first Set to a (re)loaded effect is always sent.
 		/// </summary>
-		Type previousValue;
+		Type? previousValue;
 
 		internal ShaderParameter(EffectShader effect, string paramName) : base(paramName) {
 			Effect = effect;
@@ -22,6 +22,7 @@ namespace SlimEngine {
 
 		internal override void Load(MyDevice device) {
 		   Handle = Effect.effect.GetParameter(null, Name);
+			previousValue = null;
 			ParameterDescription pd = Effect.effect.GetParameterDescription(Handle);
 			NumRows = pd.Rows;
 			Elements = pd.Elements;

@@ -154,8 +154,8 @@ namespace SlimEngine
             try {
                 // Any exception, including one for an unsupported image format, is reported as
                 // false.
-                System.Drawing.Image img = System.Drawing.Image.FromFile(filename);
-                return img != null;
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(filename))
+                    return img != null;
             } catch{
                 return false;
             }

@@ -3,11 +3,13 @@ namespace SlimEngineTests
 	using System;
 	using System.Drawing;
 	using System.IO;
+	using System.Runtime.InteropServices;
 	using System.Threading;
 	using System.Windows.Forms;
 	using SlimDX;
 	using SlimDX.Direct3D9;
 	using SlimEngine;
+	using SlimEngine.Vertex_Formats;
 	using Xunit;
 
 	public class EngineTests
@@ -76,7 +78,46 @@ namespace SlimEngineTests
 				Assert.Equal(new Vector3(4, 2, 0), corner[3].Position);
 				Assert.Equal(new[] { 0f, 3f }, new[] { corner[1].Tv, corner[2].Tv });
 				Assert.Equal(3f, corner[3].Tu);
+
+				// As a list, the strip's second triangle keeps its winding: 1, 3, 2.
+				int[] list;
+				GeometryFactory.StripToList(new[] { 0, 1, 2, 3 }, out list);
+				Assert.Equal(new[] { 0, 1, 2, 1, 3, 2 }, list);
 			}
+		}
+
+		/// <summary>
+		/// The struct, its flexible format and its declaration describe one layout: the fields,
+		/// named in declaration order, sit at the declared offsets, the format's size and the
+		/// last element's end are the struct's size, and only a PositionRhw format is transformed.
+		/// </summary>
+		static void SameLayout<T>(params string[] fields) where T : struct, IVertexType
+		{
+			T vertex = new T();
+			int size = Marshal.SizeOf(typeof(T)), f = (int)vertex.Format;
+			// Format bytes: position 12 (16 with rhw), normal 12, diffuse 4, 8 per texture set.
+			Assert.Equal(size, ((f & 0xE) == 0x4 ? 16 : (f & 0xE) == 0x2 ? 12 : 0) + ((f & 0x10) != 0 ? 12 : 0) + ((f & 0x40) != 0 ? 4 : 0) + 8 * ((f >> 8) & 0xF));
+			VertexElement[] e = vertex.Elements;
+			for (int i = 0; i < fields.Length; i++)
+				Assert.Equal((int)Marshal.OffsetOf(typeof(T), fields[i]), e[i].Offset);
+			Assert.Equal(size, e[fields.Length - 1].Offset + new[] { 0, 8, 12, 16, 4 }[(int)e[fields.Length - 1].Type]);
+			Assert.Equal((f & 0xE) == 0x4, e[0].Usage == DeclarationUsage.PositionTransformed);
+		}
+
+		[Fact]
+		public void VertexAndMessageStructsHaveTheLayoutTheyDeclare()
+		{
+			SameLayout<PositionVertex>("position");
+			SameLayout<PositionTextured>("position", "tu");
+			SameLayout<PositionNormalTextured>("position", "normal", "tu");
+			SameLayout<PositionRhwTextured>("position", "tu");
+			SameLayout<PositionDiffuseVertex>("position", "diffuse");
+			SameLayout<PositionDiffuseTextured>("position", "diffuse", "tu");
+			SameLayout<PositionNormalDiffuseTextured>("position", "normal", "diffuse", "tu");
+			Assert.Equal((Color4)Color.Red, new PositionDiffuseVertex(0, 0, 0, (Color4)Color.Red).Diffuse);
+
+			// Win32 MSG: hwnd, a 32-bit message id, then wParam at the next pointer slot.
+			Assert.Equal(2 * IntPtr.Size, (int)Marshal.OffsetOf(typeof(NativeMethods.Message), "wParam"));
 		}
 
 		[Fact]
@@ -136,6 +177,26 @@ namespace SlimEngineTests
 		}
 
 		[Fact]
+		public void ShaderParameterSendsItsFirstValueAndSendsAgainAfterAReset()
+		{
+			using (Engine e = new Engine())
+			{
+				EffectShader effect = e.Pool.CompileEffectFromMemory(ColoringPixelShader.Code, "coloring", null);
+				ShaderParameter<Color4> color = effect.GetParameter<Color4>("Color");
+				// A value the effect holds before the first Set, as from its source.
+				effect.effect.SetValue(effect.effect.GetParameter(null, "Color"), new Color4(1, 1, 1, 1));
+				color.Set(new Color4());
+				Assert.Equal(new Color4(), color.Get());
+
+				// The reset compiles the effect anew, without the value set before.
+				color.Set((Color4)Color.Red);
+				e.Graphics.ResetDevice(320, 240);
+				color.Set((Color4)Color.Red);
+				Assert.Equal((Color4)Color.Red, color.Get());
+			}
+		}
+
+		[Fact]
 		public void PoolLoadsTexturesAndReloadsEverythingOnDeviceReset()
 		{
 			using (Engine e = new Engine())
@@ -182,6 +243,25 @@ namespace SlimEngineTests
 		}
 
 		[Fact]
+		public void TextureTargetsUseTheirOwnViewportAndReleaseTheirSurface()
+		{
+			using (Engine e = new Engine())
+			{
+				// The 320x240 back buffer is current; the scene on a 64x64 texture takes its own viewport.
+				Texture texture = new Texture(e.Graphics.Device, 64, 64, 1, Usage.RenderTarget, Format.X8R8G8B8, Pool.Default);
+				RTS rts = new RTS(e.Graphics.Device, texture, new RenderToSurface(), new Viewport { Width = 64, Height = 64, MaxZ = 1 });
+				rts.Begin();
+				Assert.False(Result.Last.IsFailure);
+				rts.End();
+
+				RenderTarget rt = e.Pool.CreateRenderTarget(40, 30, false, MultisampleType.None, 0);
+				Surface surface = rt.Surface;
+				rt.Dispose();
+				Assert.True(surface.Disposed);
+			}
+		}
+
+		[Fact]
 		public void RendererCachesMatricesAndDeviceCachesStates()
 		{
 			using (Engine e = new Engine())
@@ -211,6 +291,13 @@ namespace SlimEngineTests
 				Assert.Same(first, ((Device)d).VertexDeclaration);
 				d.VertexDeclaration = new VertexDeclaration(d, PositionVertex.elements);
 				Assert.Equal(PositionVertex.elements, ((Device)d).VertexDeclaration.Elements);
+
+				// A material set again after null is applied again.
+				ComplexMaterial additive = new ComplexMaterial(null, new AlphaBlendState(true, Blend.One, Blend.One));
+				r.SetMaterial(additive);
+				r.SetMaterial(null);
+				r.SetMaterial(additive);
+				Assert.True(d.GetRenderState<bool>(RenderState.AlphaBlendEnable));
 			}
 		}
 
@@ -284,7 +371,7 @@ namespace SlimEngineTests
 		{
 			using (Engine e = new Engine())
 			{
-				Assert.Equal(MultisampleType.FourSamples, MyDevice.GetMaximumMultisampleLevel(0, DeviceType.Hardware, new PresentParameters()));
+				Assert.Equal(MultisampleType.FourSamples, MyDevice.GetMaximumMultisampleLevel(0, DeviceType.Hardware, new PresentParameters { BackBufferFormat = Format.X8R8G8B8 }));
 				bool throwOnError = Configuration.ThrowOnError;
 				Configuration.ThrowOnError = true;
 				try
@@ -298,6 +385,25 @@ namespace SlimEngineTests
 				{
 					Configuration.ThrowOnError = throwOnError;
 				}
+			}
+		}
+
+		[Fact]
+		public void DeviceIsCreatedWithoutDepthMultisampledAndInFullScreen()
+		{
+			using (Form form = new Form())
+			{
+				// Without a depth surface the back buffer has no stencil; the multisample search
+				// checks the display format.
+				SlimGraphics windowed = new SlimGraphics(form, true, true, false, Vector3.Zero, new Vector3(0, 0, 1), false, false, new Size(64, 48));
+				Assert.False(windowed.Renderer.BackBuffer.HasStencil);
+				Assert.Equal(MultisampleType.FourSamples, windowed.Device.PresentParameters.Multisample);
+				windowed.Dispose();
+
+				// Full screen needs a concrete back buffer format.
+				SlimGraphics full = new SlimGraphics(form, false, false, false, Vector3.Zero, new Vector3(0, 0, 1), true, false, Size.Empty);
+				Assert.Equal(Format.X8R8G8B8, full.Device.BackBufferFormat);
+				full.Dispose();
 			}
 		}
 	}

@@ -57,6 +57,8 @@ namespace SlimEngineTests
 			Assert.Equal((float)Math.PI / 2, MyMath.SignedAngleBetween(new Vector2(1, 0), new Vector2(0, 1)), 5);
 			Assert.Equal(-(float)Math.PI / 2, MyMath.Signed2DAngleBetweenXZ(new Vector3(0, 5, 1), new Vector3(1, 0, 0)), 5);
 			Assert.Equal(0f, MyMath.AngleBetween(Vector3.Zero, new Vector3(1, 0, 0)));
+			// Rounding puts the cosine of (1,1,0) with itself just above 1.
+			Assert.Equal(new[] { 0f, (float)Math.PI }, new[] { MyMath.AngleBetween(new Vector3(1, 1, 0), new Vector3(1, 1, 0)), MyMath.AngleBetween(new Vector3(1, 1, 0), new Vector3(-1, -1, 0)) });
 			Vector3 polar;
 			MyMath.PolarToCartesian((float)Math.PI / 2, 0, 2, out polar);
 			Assert.True(SlimUtility.ApproxEquals(new Vector3(2, 0, 0), polar, 1e-5f));
@@ -68,6 +70,17 @@ namespace SlimEngineTests
 			Matrix rotation;
 			MyMath.GetRotationMatrix(a, b, out rotation);
 			Assert.True(SlimUtility.ApproxEquals(b, Vector3.TransformCoordinate(a, rotation), 1e-5f));
+		}
+
+		[Fact]
+		public void RandomRingLiesAboutTheHorizontalPlane()
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				Vector3 v;
+				MyRandom.GetVector3WithinRadius(1, 2, 0.1f, out v);
+				Assert.InRange(Math.Abs(v.Y), 0, v.Length() * Math.Sin(0.1) + 1e-5);
+			}
 		}
 
 		class Spring : RK4PositionIntegrator

@@ -31,7 +31,8 @@ namespace SlimDX.Direct3D9
 
 		/// <summary>
 		/// Fails when the Direct3D object is gone, the window handle is null, the device type is
-		/// not the hardware one, or the back buffer does not fit in video memory.
+		/// not the hardware one, a full-screen back buffer has no format, or the back buffer does
+		/// not fit in video memory.
 		/// </summary>
 		public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, PresentParameters presentParameters)
 		{
@@ -46,11 +47,13 @@ namespace SlimDX.Direct3D9
 
 		/// <summary>
 		/// Makes new back buffer and depth surfaces for the parameters; a back buffer format of
-		/// Unknown takes the display format.
+		/// Unknown takes the display format, in windowed mode only.
 		/// </summary>
 		public Result Reset(PresentParameters presentParameters)
 		{
 			int width = presentParameters.BackBufferWidth, height = presentParameters.BackBufferHeight;
+			if (!presentParameters.Windowed && presentParameters.BackBufferFormat == Format.Unknown)
+				return Result.Record(ResultCode.InvalidCall);
 			if ((long)width * height * 8 > VideoMemory)
 				return Result.Record(ResultCode.OutOfVideoMemory);
 			Format format = presentParameters.BackBufferFormat == Format.Unknown ? Format.X8R8G8B8 : presentParameters.BackBufferFormat;

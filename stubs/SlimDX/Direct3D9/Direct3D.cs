@@ -41,7 +41,7 @@ namespace SlimDX.Direct3D9
 
 		public bool CheckDeviceMultisampleType(int adapter, DeviceType deviceType, Format surfaceFormat, bool windowed, MultisampleType multisampleType)
 		{
-			return adapter == 0 && Array.IndexOf(multisampleTypes, multisampleType) >= 0;
+			return adapter == 0 && surfaceFormat != Format.Unknown && Array.IndexOf(multisampleTypes, multisampleType) >= 0;
 		}
 
 		internal static bool IsDepthFormat(Format format)

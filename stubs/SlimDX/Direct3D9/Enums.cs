@@ -73,14 +73,14 @@ namespace SlimDX.Direct3D9
 	public enum Cull { None = 1, Counterclockwise = 3 }
 
 	[Flags]
-	public enum VertexFormat { None = 0, Position = 0x2, PositionNormal = 0x12, Diffuse = 0x40, Texture1 = 0x100 }
+	public enum VertexFormat { None = 0, Position = 0x2, PositionRhw = 0x4, PositionNormal = 0x12, Diffuse = 0x40, Texture1 = 0x100 }
 
 	public enum PrimitiveType { PointList = 1, LineList = 2, LineStrip = 3, TriangleList = 4, TriangleStrip = 5, TriangleFan = 6 }
 
 	[Flags]
 	public enum LockFlags { None = 0 }
 
-	public enum DeclarationType { Float2 = 1, Float3 = 2, Float4 = 3, Unused = 17 }
+	public enum DeclarationType { Float2 = 1, Float3 = 2, Float4 = 3, Color = 4, Unused = 17 }
 
 	public enum DeclarationMethod { Default = 0 }
 

@@ -1,6 +1,6 @@
 // Stand-in for SlimDX.Direct3D9.Sprite, Font and RenderToSurface: a sprite batch that checks its
-// Begin/End order, a font that measures what it is asked to draw, and a surface scene that only
-// reports success; none draws anything.
+// Begin/End order, a font that measures what it is asked to draw, and a surface scene that checks
+// its viewport lies within the surface; none draws anything.
 namespace SlimDX.Direct3D9
 {
 	public class Sprite : ComObject
@@ -51,9 +51,13 @@ namespace SlimDX.Direct3D9
 	/// </summary>
 	public class RenderToSurface : ComObject
 	{
+		/// <summary>
+		/// A viewport reaching past the surface is an invalid call, as for Direct3D's SetViewport.
+		/// </summary>
 		public Result BeginScene(Surface renderSurface, Viewport viewport)
 		{
-			return Result.Record(ResultCode.Success);
+			SurfaceDescription d = renderSurface.Description;
+			return Result.Record(viewport.X + viewport.Width > d.Width || viewport.Y + viewport.Height > d.Height ? ResultCode.InvalidCall : ResultCode.Success);
 		}
 
 		public Result EndScene(Filter mipFilter)
