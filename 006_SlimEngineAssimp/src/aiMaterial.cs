@@ -35,13 +35,13 @@ public class aiMaterial
         get { return Color("$clr.specular"); }
     }
 
-    public float ShininessStrength
+    public float Shininess
     {
         get
         {
             float[] value = new float[1];
             uint max = 1;
-            AssimpNative.aiGetMaterialFloatArray(cPtr, "$mat.shinpercent", 0, 0, value, ref max);
+            AssimpNative.aiGetMaterialFloatArray(cPtr, "$mat.shininess", 0, 0, value, ref max);
             return value[0];
         }
     }

@@ -5,6 +5,7 @@ namespace SlimEngineAssimpTests
 	using System.Drawing;
 	using System.IO;
 	using System.Linq;
+	using System.Runtime.InteropServices;
 	using SlimDX;
 	using SlimDX.Direct3D9;
 	using SlimEngine;
@@ -22,7 +23,7 @@ namespace SlimEngineAssimpTests
 		// A textured quad (material red), a triangle whose texture is missing (material blue) and a line.
 		const string Obj = "mtllib m.mtl\no quad\nv 0 0 0\nv 2 0 0\nv 2 4 0\nv 0 4 0\nvt 0 0\nvt 1 0\nvt 1 1\nvt 0 1\nvn 0 0 1\nusemtl red\nf 1/1/1 2/2/1 3/3/1 4/4/1\n"
 			+ "o tri\nv 5 0 0\nv 6 0 0\nv 5 1 0\nusemtl blue\nf 5 6 7\no line\nv 9 9 9\nv 9 8 9\nl 8 9\n";
-		const string Mtl = "newmtl red\nKa 0.1 0.2 0.3\nKd 1 0 0\nKs 0.5 0.5 0.5\nmap_Kd red.png\nnewmtl blue\nKd 0 0 1\nmap_Kd missing.png\n";
+		const string Mtl = "newmtl red\nKa 0.1 0.2 0.3\nKd 1 0 0\nKs 0.5 0.5 0.5\nNs 20\nmap_Kd red.png\nnewmtl blue\nKd 0 0 1\nmap_Kd missing.png\n";
 
 		/// <summary>
 		/// Writes the model, its material file and its texture into a folder of its own.
@@ -62,6 +63,7 @@ namespace SlimEngineAssimpTests
 			Assert.Equal(new Color4(1, 1, 0, 0), quad.Material.MaterialD3D.Diffuse);
 			Assert.Equal(new Color4(1, 0.1f, 0.2f, 0.3f), quad.Material.MaterialD3D.Ambient);
 			Assert.Equal(new Color4(1, 0.5f, 0.5f, 0.5f), quad.Material.MaterialD3D.Specular);
+			Assert.Equal(20f, quad.Material.MaterialD3D.Power);
 			Assert.Equal("missing.png", tri.Material.TextureFileName);
 			Assert.Equal(new Color4(1, 0, 0, 1), tri.Material.MaterialD3D.Diffuse);
 			Assert.Equal(Path.Combine(Path.GetDirectoryName(file), "red.png"), data.GetTexturePath("red.png"));
@@ -84,9 +86,9 @@ namespace SlimEngineAssimpTests
 				var progress = new List<float>();
 				string error;
 				Assert.True(model.Preload(engine.Pool, progress.Add, out error));
-				Assert.Equal("", error);
 				Assert.True(model.IsPreloaded);
-				// missing.png can't be read and is skipped: one of two listed textures loads.
+				// missing.png can't be read and is skipped and counted: one of two listed textures loads.
+				Assert.Equal("1", error);
 				Assert.Equal(new[] { "red.png" }, Field<SlimEngineAssimp.TextureCache>(model, "Textures").Keys);
 				Assert.Equal(new[] { 0.5f }, progress);
 
@@ -110,6 +112,48 @@ namespace SlimEngineAssimpTests
 				model.Render(engine.Renderer);
 				model.Dispose();
 				Assert.Empty(meshes);
+			}
+		}
+
+		/// <summary>
+		/// Reads the renderer's world each time Render takes one of the node's meshes.
+		/// </summary>
+		class WorldAtDraw : List<AssimpMeshData>, IList<AssimpMeshData>
+		{
+			public Renderer Renderer;
+			public readonly List<Matrix> Seen = new List<Matrix>();
+
+			AssimpMeshData IList<AssimpMeshData>.this[int index]
+			{
+				get { Seen.Add(Renderer.World); return this[index]; }
+				set { this[index] = value; }
+			}
+		}
+
+		[Fact]
+		public void NodesDrawTheirMeshesInTheirPlaceWithinTheCallersWorld()
+		{
+			string file = WriteModel("nodes.obj");
+			// Assimp's matrix keeps a translation in its fourth column: a4, b4, c4.
+			IntPtr native = Marshal.AllocHGlobal(64);
+			Marshal.Copy(new float[] { 1, 0, 0, 1, 0, 1, 0, 2, 0, 0, 1, 3, 0, 0, 0, 1 }, 0, native, 16);
+			Matrix translation = AssimpUtility.ToMatrix(new aiMatrix4x4(native));
+			Marshal.FreeHGlobal(native);
+			Assert.Equal(Matrix.Translation(1, 2, 3), translation);
+
+			using (Engine engine = new Engine())
+			{
+				var meshes = new WorldAtDraw { Renderer = engine.Renderer };
+				meshes.Add(AssimpLoader.Instance.Load(file).GetAllMeshes()[0]);
+				var leaf = new AssimpNode(new List<AssimpNode>(), meshes, translation);
+				var model = new AssimpModel(new AssimpModelData(file, new AssimpNode(new List<AssimpNode> { leaf }, new List<AssimpMeshData>(), Matrix.Scaling(2, 2, 2))), true);
+				string error;
+				model.Preload(engine.Pool, null, out error);
+				Matrix world = Matrix.Translation(0, 0, 10);
+				engine.Renderer.World = world;
+				model.Render(engine.Renderer);
+				Assert.Equal(translation * (Matrix.Scaling(2, 2, 2) * world), Assert.Single(meshes.Seen.Distinct()));
+				Assert.Equal(world, engine.Renderer.World);
 			}
 		}
 

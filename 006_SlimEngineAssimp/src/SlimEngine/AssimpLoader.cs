@@ -241,7 +241,7 @@ namespace SlimEngine
 					Diffuse = AssimpUtility.ToColor(material.Diffuse),
 					Emissive = AssimpUtility.ToColor(material.Emissive),
 					Specular = AssimpUtility.ToColor(material.Specular),
-					Power = material.ShininessStrength
+					Power = material.Shininess
 				};
 				if (!string.IsNullOrEmpty(material.TextureDiffuse0))
 				{

@@ -39,8 +39,6 @@ namespace SlimEngineAssimp
 		private Format texFormat = Format.Dxt1;
 		private bool mipmaps = true;
 
-        private Matrix nodeMatrix = Matrix.Identity;
-
         public AssimpModel(AssimpModelData data, bool mipmapping) 
 		{
 			this.Data = data;
@@ -100,6 +98,7 @@ namespace SlimEngineAssimp
 			try
 			{
 				errorMessage = "";
+				int errors = 0;
                 var clock = new Benchmark("Texloading for the cathedral", 1);
 				bool loadSingle = false;
 
@@ -135,8 +134,9 @@ namespace SlimEngineAssimp
 							}
 							catch (Exception)
 							{
-								// A file that can't be read is skipped, so fewer textures end up
-								// loaded than were listed.
+								// A file that can't be read is skipped and counted, so fewer
+								// textures end up loaded than were listed.
+								errors++;
 								continue;
 							}
 							loadedData.Enqueue(new TextureLoadingInfo() { data = data, filename = texFile });
@@ -156,14 +156,11 @@ namespace SlimEngineAssimp
 						if (updateProgress != null)
 							updateProgress(Textures.Count / (float)texFiles.Count);
 					}
-					if (texFiles.Count > Textures.Count)
+					if (errors > 0)
 					{
-						int errors = 0;
-						errorMessage = (++errors).ToString();
+						errorMessage = errors.ToString();
 					}
 				}
-
-				errorMessage = "";
 
                 CacheMeshes(Data.GetAllMeshes(), pool);
 				IsPreloaded = true;
@@ -199,15 +196,20 @@ namespace SlimEngineAssimp
 			if (!IsPreloaded)
 				throw new Exception("Model " + Data + " is not preloaded.");
 
-			Render(renderer, Data.RootNode, Transformation);
+			// Nodes are placed within the world the caller has set, which is restored afterwards.
+			Matrix world = renderer.World;
+			Render(renderer, Data.RootNode, Transformation * world);
+			renderer.World = world;
 		}
 		private void Render(Renderer ren, AssimpNode node, Matrix parentMatrix)
 		{
+			Matrix nodeMatrix = node.Transformation * parentMatrix;
 			foreach (var child in node.Children)
 			{
 				Render(ren, child, nodeMatrix);
 			}
 
+			ren.World = nodeMatrix;
 			var meshes = node.Meshes;
 			for (int i = 0; i < meshes.Count; i++)
 			{
@@ -296,6 +298,7 @@ namespace SlimEngineAssimp
 			foreach (var t in Textures.Values)
 				t.Dispose();
 			Textures.Clear();
+			IsPreloaded = false;
 
 			base.Dispose();
 		}

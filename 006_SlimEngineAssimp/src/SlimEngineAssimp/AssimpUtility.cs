@@ -21,27 +21,28 @@ namespace SlimEngineAssimp
         }
 
         /// <summary>
-        /// Copies the components in matching order: row a goes to M11..M14, row d to M41..M44.
+        /// Transposes: Assimp keeps the translation in column 4 (a4, b4, c4), Direct3D in row 4
+        /// (M41..M43), so column a goes to M11..M14 and column 4 to M41..M44.
         /// </summary>
         public static Matrix ToMatrix(aiMatrix4x4 aimat)
         {
             return new Matrix()
             {
                 M11 = aimat.a1,
-                M12 = aimat.a2,
-                M13 = aimat.a3,
-                M14 = aimat.a4,
-                M21 = aimat.b1,
+                M12 = aimat.b1,
+                M13 = aimat.c1,
+                M14 = aimat.d1,
+                M21 = aimat.a2,
                 M22 = aimat.b2,
-                M23 = aimat.b3,
-                M24 = aimat.b4,
-                M31 = aimat.c1,
-                M32 = aimat.c2,
+                M23 = aimat.c2,
+                M24 = aimat.d2,
+                M31 = aimat.a3,
+                M32 = aimat.b3,
                 M33 = aimat.c3,
-                M34 = aimat.c4,
-                M41 = aimat.d1,
-                M42 = aimat.d2,
-                M43 = aimat.d3,
+                M34 = aimat.d3,
+                M41 = aimat.a4,
+                M42 = aimat.b4,
+                M43 = aimat.c4,
                 M44 = aimat.d4
             };
         }
