@@ -2,9 +2,12 @@ using System;
 using System.IO;
 using Nostalgia.Objects.DrawableObjects.SurfaceObjects;
 using Nostalgia.Objects.ObjectCollection;
+using Nostalgia.Objects.SceneObjects;
+using Nostalgia.Resources;
 using OpenTK;
 using Xunit;
 using static NostalgiaHelpers;
+using ShaderResources = Nostalgia.Properties.ShaderResources;
 
 namespace Tests.Nostalgia
 {
@@ -105,18 +108,53 @@ namespace Tests.Nostalgia
 		}
 
 		/// <summary>
-		/// A file the library can't read takes AssimpObject's error path: the error box, then the
-		/// exception that ends every error message.
+		/// A file the library can't read takes AssimpObject's error path: the error box, and an
+		/// empty model that loads and unloads as usual.
 		/// </summary>
 		[Fact]
 		public void UnreadableFileShowsTheLoadError()
 		{
 			string box;
 			Exception thrown;
-			Load("notamodel.obj", "this is not a model\n", out box, out thrown);
+			AssimpObject model = Load("notamodel.obj", "this is not a model\n", out box, out thrown);
 
-			Assert.IsType<ApplicationException>(thrown);
+			Assert.Null(thrown);
 			Assert.StartsWith("Error loading model file: ", box);
+			model.Load();
+			model.Unload();
+			Assert.Empty(model.Meshes);
+		}
+
+		[Fact]
+		public void AnimatedNodesDrawTheirOwnMeshesAndAnAnimationOutOfRangeIsIgnored()
+		{
+			ObjectCollection collection = NewCollection();
+			collection.ActiveCamera = new Camera { Width = 4, Height = 3 };
+			// Two triangles, each in its own node under the root; the first node is animated.
+			AssimpObject model = new AssimpObject(collection, Write("two.gltf", ("{'asset':{'version':'2.0'},'scene':0,'scenes':[{'nodes':[2]}],'nodes':[{'mesh':0},{'mesh':1},{'children':[0,1]}]," +
+			                                       "'meshes':[{'primitives':[{'attributes':{'POSITION':0}}]},{'primitives':[{'attributes':{'POSITION':1}}]}]," +
+			                                       "'animations':[{'channels':[{'sampler':0,'target':{'node':0,'path':'translation'}}],'samplers':[{'input':2,'output':3}]}]," +
+			                                       "'accessors':[{'bufferView':0,'componentType':5126,'count':3,'type':'VEC3','min':[0,0,0],'max':[1,1,0]}," +
+			                                       "{'bufferView':0,'byteOffset':36,'componentType':5126,'count':3,'type':'VEC3','min':[0,0,1],'max':[1,1,1]}," +
+			                                       "{'bufferView':0,'byteOffset':72,'componentType':5126,'count':2,'type':'SCALAR','min':[0],'max':[1]}," +
+			                                       "{'bufferView':0,'byteOffset':80,'componentType':5126,'count':2,'type':'VEC3'}],'bufferViews':[{'buffer':0,'byteLength':104}]," +
+			                                       "'buffers':[{'byteLength':104,'uri':'data:application/octet-stream;base64,AAAAAAAAAAAAAAAAAACAPwAAAAAAAAAAAAAAAAAAgD8AAAAAAAAAAAAA" +
+			                                       "AAAAAIA/AACAPwAAAAAAAIA/AAAAAAAAgD8AAIA/AAAAAAAAgD8AAAAAAAAAAAAAAAAAAIA/AAAAAAAAAAA='}]}").Replace('\'', '"')));
+			Assert.Equal(2, model.Meshes.Count);
+			foreach (Mesh mesh in model.Meshes)
+			{
+				mesh.Material = new Material { Shader = new Shader(collection.ActiveWindow.CgContext) { VertexShaderSource = ShaderResources.DefaultMeshShader, VertexShaderEntryFunction = "DefaultMeshVertexShader", FragmentShaderSource = ShaderResources.DefaultMeshShader, FragmentShaderEntryFunction = "OpaqueMeshFragmentShader" } };
+				Assert.True(mesh.Material.Load());
+			}
+			model.Load();
+
+			model.SetAnimation(1);
+			model.SetAnimation(-2);
+			model.Draw(1, 16);
+
+			Assert.All(model.Meshes, mesh => Assert.NotNull(mesh.Material.Shader.GetVertexShaderParameter("modelMatrix").Value));
+			model.Unload();
+			collection.ActiveWindow.Dispose();
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Nostalgia.Effects;
 using Nostalgia.Effects.ScreenSpaceEffects;
 using Nostalgia.Enumerations;
 using Nostalgia.Objects.DrawableObjects.HudObjects;
@@ -126,9 +127,9 @@ public class EffectAndObjectTests
 	}
 
 	/// <summary>
-	/// The lower-left and upper-right corners of the quad a pass-through effect draws.
+	/// The lower-left and upper-right corners of the quad a screen-space effect draws.
 	/// </summary>
-	private static Vector4[] Corners(PassThroughEffect effect)
+	private static Vector4[] Corners(Effect effect)
 	{
 		Vector4[] vertices = TestReflection.Field<Vector4[]>(TestReflection.Field<object>(effect, "plane"), "vertices");
 		return new[] { vertices[0], vertices[2] };
@@ -154,5 +155,34 @@ public class EffectAndObjectTests
 		pass.Unload();
 		fpsText.Unload();
 		window.Dispose();
+	}
+
+	[Fact]
+	public void BlurOfTheRightHalfOfItsFramebufferCoversThatHalf()
+	{
+		ObjectCollection objectCollection = NewCollection();
+		Framebuffer framebuffer = objectCollection.ActiveWindow.FramebufferManager.GetFramebuffer("Blur", 0, false, FramebufferType.ColorOnly, 8, 8);
+		framebuffer.Load();
+		BlurTextureEffect blur = new BlurTextureEffect(objectCollection, true, FramebufferBehavior.ColorOnly, framebuffer, 4, 4, 0, 8, 1) { Texture = Upload(objectCollection, 1, 1, new byte[4]) };
+		blur.Load();
+
+		Assert.Equal(new[] { new Vector4(0, -1, 0, 1), new Vector4(1, 1, 0, 1) }, Corners(blur));
+		blur.Unload();
+		objectCollection.ActiveWindow.Dispose();
+	}
+
+	[Fact]
+	public void WireframeOutlinesBothFaces()
+	{
+		ObjectCollection objectCollection = NewCollection();
+		Cube cube = new Cube(objectCollection) { DrawingMode = DrawingMode.Wireframe | DrawingMode.NoCulling };
+
+		cube.Draw(0, 0, null, new Material { Shader = new Shader(objectCollection.ActiveWindow.CgContext) });
+
+		int[] modes = new int[2];
+		GL.GetInteger(GetPName.PolygonMode, modes);
+		Assert.Equal((int)PolygonMode.Line, modes[0]);
+		Assert.Equal(ErrorCode.NoError, GL.GetError());
+		objectCollection.ActiveWindow.Dispose();
 	}
 }

@@ -33,7 +33,8 @@ internal static class NostalgiaHelpers
 	}
 
 	/// <summary>
-	/// Runs the action, closing the error box it shows; returns the box's caption and text, or null.
+	/// Runs the action, closing the error boxes it shows; returns their captions and texts, one a
+	/// line, or null.
 	/// </summary>
 	internal static string ErrorBox(Action action, out Exception thrown)
 	{
@@ -49,7 +50,7 @@ internal static class NostalgiaHelpers
 					FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 					if (text != null)
 					{
-						box = form.Text + ": " + text.GetValue(form);
+						box = (box == null ? "" : box + "\n") + form.Text + ": " + text.GetValue(form);
 						form.Close();
 					}
 				}

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -210,10 +211,84 @@ namespace Tests.Nostalgia
 			collection.UpdateAllCameras(new FrameEventArgs(0.1));
 			collection.UpdateAllObjects(new FrameEventArgs(0.1));
 
-			// A third-person camera at distance 5, pitch and yaw 0, sits 5 along +Z of its target.
+			// A third-person camera at distance 5, pitch and yaw 0, sits 5 along +Z of its target
+			// and looks down -Z.
 			Assert.Equal(new Vector4(10, 0, 5, 1), camera.Origin);
+			Assert.True((camera.ForwardVector + Vector3.UnitZ).Length < 1e-5f, camera.ForwardVector.ToString());
 			Assert.Equal(1, lamp.Updates);
 			Assert.Equal(1, shaft.Updates);
+		}
+
+		[Fact]
+		public void SpectatorAwayFromTheOriginLooksDownZWithAFiniteDefaultProjection()
+		{
+			Camera camera = new Camera { CameraType = CameraType.Spectator, Origin = new Vector4(10, 2, 0, 1), Width = 4, Height = 3 };
+
+			camera.Refresh();
+
+			Assert.True((camera.ForwardVector + Vector3.UnitZ).Length < 1e-5f, camera.ForwardVector.ToString());
+			Matrix4 projection = camera.ProjectionMatrix;
+			Assert.All(new[] { projection.Row0, projection.Row1, projection.Row2, projection.Row3 }, row => Assert.False(float.IsInfinity(row.Length) || float.IsNaN(row.Length), row.ToString()));
+		}
+
+		/// <summary>
+		/// The origin stays where the model matrix puts the object through moves, scaling and
+		/// rotation, so MoveTo lands on its destination.
+		/// </summary>
+		[Fact]
+		public void OriginFollowsTheModelMatrix()
+		{
+			NamedObject box = new NamedObject(new ObjectCollection(), "Box");
+
+			box.Move(new Vector3(1, 2, 3));
+			box.Move(new Vector3(1, 0, 0));
+			Assert.Equal(new Vector4(2, 2, 3, 1), box.Origin);
+			box.Scale(new Vector3(2, 2, 2));
+			Assert.Equal(new Vector4(4, 4, 6, 1), box.Origin);
+			box.Rotate(new Vector3(0, 90, 0));
+			box.MoveTo(new Vector4(5, 5, 5, 1));
+
+			Assert.True((box.GetModelMatrix().Row3 - new Vector4(5, 5, 5, 1)).Length < 1e-5f, box.GetModelMatrix().Row3.ToString());
+		}
+
+		/// <summary>
+		/// Textures given to a framebuffer built for custom attachments are kept, and Bind sizes the
+		/// viewport by them.
+		/// </summary>
+		[Fact]
+		public void CustomFramebufferSizesTheViewportByItsTextures()
+		{
+			using (var window = NewWindow())
+			{
+				Texture2D texture = window.TextureManager.GetTexture2D(name: "attached", width: 4, height: 2);
+				Framebuffer[] framebuffers = new Framebuffer[3];
+				for (int i = 0; i < 3; i++)
+				{
+					framebuffers[i] = window.FramebufferManager.GetFramebuffer("Custom " + i, 0, false, FramebufferType.CustomAttachments, 8, 8);
+					framebuffers[i].Load();
+				}
+
+				// The setters attach to the bound framebuffer.
+				framebuffers[0].Bind();
+				framebuffers[0].ColorTexture = texture;
+				framebuffers[1].Bind();
+				framebuffers[1].DepthTexture = texture;
+				// The stencil attachment is not implemented; it throws, keeping the texture.
+				Assert.Throws<NotImplementedException>(() => framebuffers[2].AttachTexture(texture, FramebufferAttachment.StencilAttachment, true));
+
+				Assert.Same(texture, framebuffers[0].ColorTexture);
+				Assert.Same(texture, framebuffers[1].DepthTexture);
+				foreach (Framebuffer framebuffer in framebuffers)
+				{
+					int[] viewport = new int[4];
+					GL.Viewport(0, 0, 1, 1);
+					framebuffer.Bind();
+					GL.GetInteger(GetPName.Viewport, viewport);
+					Assert.Equal(new[] { 0, 0, 4, 2 }, viewport);
+				}
+				framebuffers[1].Resize(6, 6);
+				Assert.Equal(6, texture.Width);
+			}
 		}
 
 		[Fact]

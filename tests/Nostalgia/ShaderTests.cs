@@ -20,12 +20,16 @@ public class ShaderTests
 				VertexShaderEntryFunction = "NoSuchVertexShader"
 			};
 			Exception thrown;
+			bool loaded = true;
 
-			string box = ErrorBox(() => shader.Load(), out thrown);
+			string box = ErrorBox(() => loaded = shader.Load(), out thrown);
 
-			Assert.IsType<ApplicationException>(thrown);
+			// The error boxes return, and Load reports the failure.
+			Assert.Null(thrown);
+			Assert.False(loaded);
 			Assert.StartsWith("Cg error: CompilerError", box);
 			Assert.Contains("NoSuchVertexShader", box);
+			Assert.EndsWith("The vertex shader program could not be created.", box);
 			Assert.False(shader.Loaded);
 		}
 	}
@@ -47,19 +51,38 @@ public class ShaderTests
 
 			string box = ErrorBox(() => shader.Set(ShaderType.FragmentShader, "noSuchParameter", 1.0f, ignoreMismatch), out thrown);
 
+			Assert.Null(thrown);
 			if (ignoreMismatch)
 			{
 				// Silent, and the miss stays cached: a later strict lookup is silent too.
 				Assert.Null(box);
-				Assert.Null(thrown);
 				Assert.Null(shader.GetFragmentShaderParameter("noSuchParameter"));
 			}
 			else
 			{
-				Assert.IsType<ApplicationException>(thrown);
 				Assert.Contains("The parameter noSuchParameter is unknown.", box);
 			}
 			Assert.NotNull(shader.GetFragmentShaderParameter("colorCube"));
+		}
+	}
+
+	[Fact]
+	public void AFragmentOnlyShaderUnbindsItsStage()
+	{
+		using (var window = NewWindow())
+		{
+			Shader shader = new Shader(window.CgContext)
+			{
+				FragmentShaderSource = ShaderResources.SkyboxShader,
+				FragmentShaderEntryFunction = "SkyboxFragmentShader"
+			};
+			Assert.True(shader.Load());
+
+			shader.Bind();
+			Assert.True(TestReflection.Field<bool>(shader, "boundFragmentProgram"));
+			shader.Unbind();
+
+			Assert.False(TestReflection.Field<bool>(shader, "boundFragmentProgram"));
 		}
 	}
 

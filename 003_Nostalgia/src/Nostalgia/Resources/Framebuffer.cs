@@ -4,6 +4,7 @@ using Nostalgia.Windows;
 using OpenTK.Graphics.OpenGL;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Nostalgia.Resources
 {
@@ -197,9 +198,9 @@ namespace Nostalgia.Resources
             }
             set
             {
-                // The setter only adds the Color flag and attaches the texture; it never stores
-                // value in colorTexture, so the getter keeps returning the previous texture. The
+                // The setter stores the texture, adds the Color flag and attaches the texture. The
                 // framebuffer must already be bound, because the attach goes to whatever is bound.
+                this.colorTexture = value;
                 this.type |= FramebufferType.Color;  
                 
                 GL.FramebufferTexture(
@@ -266,8 +267,9 @@ namespace Nostalgia.Resources
             }
             set
             {
-                // As with ColorTexture, depthTexture is not replaced here; only the type flag and
-                // the bound framebuffer's depth attachment change.
+                // As with ColorTexture, the texture is stored, and the type flag and the bound
+                // framebuffer's depth attachment change.
+                this.depthTexture = value;
                 this.type |= FramebufferType.Depth;              
 
                 GL.FramebufferTexture(FramebufferTarget.Framebuffer, FramebufferAttachment.DepthAttachment, value.TextureIndex, 0);
@@ -500,10 +502,9 @@ namespace Nostalgia.Resources
             {
                 if (this.attachments.Count > 0)
                 {
-                    // The dictionary is keyed by FramebufferAttachment, so index 0 is looked up as
-                    // an enum key (ColorAttachment0's underlying value is not 0), not as the first
-                    // entry.
-                    this.ChangeViewport(0, 0, this.attachments[0].Width, this.attachments[0].Height);
+                    // The dictionary is keyed by FramebufferAttachment, so the first entry is taken
+                    // from its values rather than looked up by an index.
+                    this.ChangeViewport(0, 0, this.attachments.Values.First().Width, this.attachments.Values.First().Height);
                 }
             }
         }

@@ -176,20 +176,17 @@ namespace Nostalgia.Resources
                     CgGL.EnableProfile(fragmentShaderProfile);
                 }
 
-                // The evaluation stage is bound only inside the control-stage branch. A shader
-                // that has an evaluation program but no control program therefore never binds its
-                // evaluation program here.
                 if (tessellationControlShaderProgram != null)
                 {
                     CgGLProgram.Bind(tessellationControlShaderProgram);
                     boundTessellationControlProgram = true;
                     CgGL.EnableProfile(tessellationControlShaderProfile);
-                    if (tessellationEvaluationShaderProgram != null)
-                    {
-                        CgGLProgram.Bind(tessellationEvaluationShaderProgram);
-                        boundTessellationEvaluationProgram = true;
-                        CgGL.EnableProfile(tessellationEvaluationShaderProfile);
-                    }
+                }
+                if (tessellationEvaluationShaderProgram != null)
+                {
+                    CgGLProgram.Bind(tessellationEvaluationShaderProgram);
+                    boundTessellationEvaluationProgram = true;
+                    CgGL.EnableProfile(tessellationEvaluationShaderProfile);
                 }
             }
             else
@@ -1134,33 +1131,30 @@ namespace Nostalgia.Resources
         /// </summary>
         public void Unbind()
         {
+            // Each stage is checked on its own, in the same order that Bind used.
             if (boundVertexProgram)
             {
                 CgGL.UnbindProgram(vertexShaderProfile);
                 CgGL.DisableProfile(vertexShaderProfile);
                 boundVertexProgram = false;
-                // Each later stage is checked only inside the branch of the stage before it, in
-                // the same order that Bind used.
-                if (boundFragmentProgram)
-                {
-                    CgGL.UnbindProgram(fragmentShaderProfile);
-                    CgGL.DisableProfile(fragmentShaderProfile);
-                    boundFragmentProgram = false;
-
-                    if (boundTessellationControlProgram)
-                    {
-                        CgGL.UnbindProgram(tessellationControlShaderProfile);
-                        CgGL.DisableProfile(tessellationControlShaderProfile);
-                        boundTessellationControlProgram = false;
-
-                        if (boundTessellationEvaluationProgram)
-                        {
-                            CgGL.UnbindProgram(tessellationEvaluationShaderProfile);
-                            CgGL.DisableProfile(tessellationEvaluationShaderProfile);
-                            boundTessellationEvaluationProgram = false;
-                        }
-                    }
-                }
+            }
+            if (boundFragmentProgram)
+            {
+                CgGL.UnbindProgram(fragmentShaderProfile);
+                CgGL.DisableProfile(fragmentShaderProfile);
+                boundFragmentProgram = false;
+            }
+            if (boundTessellationControlProgram)
+            {
+                CgGL.UnbindProgram(tessellationControlShaderProfile);
+                CgGL.DisableProfile(tessellationControlShaderProfile);
+                boundTessellationControlProgram = false;
+            }
+            if (boundTessellationEvaluationProgram)
+            {
+                CgGL.UnbindProgram(tessellationEvaluationShaderProfile);
+                CgGL.DisableProfile(tessellationEvaluationShaderProfile);
+                boundTessellationEvaluationProgram = false;
             }
         }
 

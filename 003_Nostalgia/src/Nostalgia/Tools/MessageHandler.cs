@@ -28,17 +28,15 @@ namespace Nostalgia.Tools
 
         public static void ErrorMessage(string caption, string text)
         {
-            // Only one error box is shown at a time across threads; the throw below releases the
-            // lock as it leaves.
+            // Only one error box is shown at a time across threads. The call returns when the box
+            // closes, so callers go on with their own error path (return false, null, ...) and no
+            // exception crosses the native Cg callback.
             lock (typeof(MessageHandler))
             {
                 System.Windows.Forms.MessageBox.Show(text, caption,
                     System.Windows.Forms.MessageBoxButtons.OK,
                     System.Windows.Forms.MessageBoxIcon.Error,
                     System.Windows.Forms.MessageBoxDefaultButton.Button1);
-                // Every call ends in this exception after the box closes, so callers never
-                // continue past an error message.
-                throw new ApplicationException();
             }
         }
         public static void ErrorMessageFromException(string text, System.Exception exception)

@@ -84,6 +84,13 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
                     verticalPassMSShader = this.verticalPassShader;
                 }
             }
+            else if (this.Framebuffer.ColorTexture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample) {
+                // Source is not multisampled but the framebuffer is: pass 0 reads the source
+                // with verticalPassMSShader, which is then plain, and passes 1 and up read the
+                // multisampled horizontal target with verticalPassShader, which is then MS.
+                verticalPassShader = this.verticalPassMSShader;
+                verticalPassMSShader = this.verticalPassShader;
+            }
             else {
                 verticalPassShader = this.verticalPassShader;
                 verticalPassMSShader = null;
@@ -162,13 +169,13 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
                 VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
                 VertexShaderEntryFunction = "PassThroughVertexShader",
                 FragmentShaderSource = Nostalgia.Properties.ShaderResources.BlurTextureFragmentShader,
-                FragmentShaderEntryFunction = "BlurTextureVerticalMSFragmentShader"
+                FragmentShaderEntryFunction = (this.texture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample ? "BlurTextureVerticalMSFragmentShader" : "BlurTextureVerticalFragmentShader")
             };
             this.verticalPassShader = new Nostalgia.Resources.Shader(this.WindowField.CgContext) {
                 VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
                 VertexShaderEntryFunction = "PassThroughVertexShader",
                 FragmentShaderSource = Nostalgia.Properties.ShaderResources.BlurTextureFragmentShader,
-                FragmentShaderEntryFunction = "BlurTextureVerticalFragmentShader"
+                FragmentShaderEntryFunction = (this.Framebuffer.ColorTexture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample ? "BlurTextureVerticalMSFragmentShader" : "BlurTextureVerticalFragmentShader")
             };
 
             this.horizontalPassShader.Load();
@@ -194,14 +201,14 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
                 this.verticalPassShader.GetFragmentShaderParameter("numSamples", false).Set(this.Framebuffer.ColorTexture.Multisampling);
             this.verticalPassShader.Unbind();
 
-            // Here x and y are divided by the region's own width and height, not the window's.
-            // Example: x=0, width=800 gives -1..1; x=400, width=800 gives 0..1 and then clamps to
-            // 1, hiding the right edge. Values are clamped to the -1..1 clip range.
+            // The region maps to clip space by the size of its target, the framebuffer, as
+            // PassThroughEffect maps it. Example: a framebuffer 800 wide, x=0, width=800 gives
+            // -1..1; x=400, width=400 gives 0..1. Values are clamped to the -1..1 clip range.
             this.coordinates = new OpenTK.Vector4(
-                Math.Max(Math.Min(Convert.ToSingle(this.x) / Convert.ToSingle(this.width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / Convert.ToSingle(this.width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min(Convert.ToSingle(this.y) / Convert.ToSingle(this.height) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / Convert.ToSingle(this.height) * 2.0f - 1.0f, 1.0f), -1.0f)
+                Math.Max(Math.Min(Convert.ToSingle(this.x) / Convert.ToSingle(this.Framebuffer.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(this.width)) / Convert.ToSingle(this.Framebuffer.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min(Convert.ToSingle(this.y) / Convert.ToSingle(this.Framebuffer.Height) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(this.height)) / Convert.ToSingle(this.Framebuffer.Height) * 2.0f - 1.0f, 1.0f), -1.0f)
             );
 
             this.plane = new Nostalgia.Objects.DrawableObjects.HudObjects.Plane(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W, flip);
@@ -240,12 +247,28 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
         }
 
         /// <summary>
-        /// Only the horizontal shader and the plane are released here.
+        /// Releases the shaders, the temporary vertical target and the plane; the horizontal
+        /// target is the framebuffer's own texture and stays.
         /// </summary>
         public override void Unload() {
             if (this.horizontalPassShader != null) {
                 this.horizontalPassShader.Unload();
                 this.horizontalPassShader = null;
+            }
+
+            if (this.verticalPassMSShader != null) {
+                this.verticalPassMSShader.Unload();
+                this.verticalPassMSShader = null;
+            }
+
+            if (this.verticalPassShader != null) {
+                this.verticalPassShader.Unload();
+                this.verticalPassShader = null;
+            }
+
+            if (this.verticalPassTargetTexture != null) {
+                this.ObjectCollectionField.ActiveWindow.TextureManager.Remove(this.verticalPassTargetTexture);
+                this.verticalPassTargetTexture = null;
             }
 
             if (this.plane != null) {

@@ -53,8 +53,9 @@ namespace Nostalgia.Effects.SurfaceEffects
             }
             if (shadowMappingMode)
             {
-                // Offsets written depth so later depth comparisons against this map are less prone
-                // to self-shadowing.
+                // Offsets written depth and records back faces, so later depth comparisons
+                // against this map are less prone to self-shadowing.
+                GL.CullFace(CullFaceMode.Front);
                 GL.Enable(EnableCap.PolygonOffsetFill);
                 GL.PolygonOffset(1.1f, 4.0f);
             }

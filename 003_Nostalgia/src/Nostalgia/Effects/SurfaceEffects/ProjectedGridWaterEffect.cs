@@ -1017,12 +1017,11 @@ namespace Nostalgia.Effects.SurfaceEffects
             {
                 for (int j = 1; j < this.gridSizeX - 1; ++j)
                 {
-                    // Writes the averaged height to the right neighbour (j + 1), not to the centre
-                    // vertex j, and does so in place, so later cells in the same row read values
-                    // already smoothed in this pass. The loop bounds keep every read index inside
-                    // the grid: j + 1 reaches at most gridSizeX - 1 and i + 1 at most gridSizeY -
-                    // 1.
-                    gridVertices[i * this.gridSizeX + j + 1].Y = 0.2f * (gridVertices[i * this.gridSizeX + j].Y + gridVertices[i * this.gridSizeX + j + 1].Y + gridVertices[i * this.gridSizeX + j - 1].Y + gridVertices[(i + 1) * this.gridSizeX + j].Y + gridVertices[(i - 1) * this.gridSizeX + j].Y);
+                    // Writes the averaged height to the centre vertex j, and does so in place, so
+                    // later cells in the same row read values already smoothed in this pass. The
+                    // loop bounds keep every read index inside the grid: j + 1 reaches at most
+                    // gridSizeX - 1 and i + 1 at most gridSizeY - 1.
+                    gridVertices[i * this.gridSizeX + j].Y = 0.2f * (gridVertices[i * this.gridSizeX + j].Y + gridVertices[i * this.gridSizeX + j + 1].Y + gridVertices[i * this.gridSizeX + j - 1].Y + gridVertices[(i + 1) * this.gridSizeX + j].Y + gridVertices[(i - 1) * this.gridSizeX + j].Y);
                 }
             }
 

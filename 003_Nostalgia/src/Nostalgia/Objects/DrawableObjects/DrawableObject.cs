@@ -189,10 +189,8 @@ namespace Nostalgia.Objects.DrawableObjects
 
             Matrix4.Mult(ref this.modelMatrix, ref temp, out this.modelMatrix);
 
-            // The new origin is the old origin pushed through the updated model matrix. An origin
-            // that was already translated picks up that translation again, so origin and matrix
-            // drift apart after more than one move away from zero.
-            this.origin = Vector4.Transform(this.origin, this.modelMatrix);
+            // The origin follows the matrix translation, which moved by direction in world axes.
+            this.origin.Xyz += direction;
         }
 
         /// <summary>
@@ -217,13 +215,15 @@ namespace Nostalgia.Objects.DrawableObjects
         public void Rotate(Vector3 angles)
         {
             // Rotations are applied X, then Y, then Z, each multiplied on the right about the
-            // world axes, so the order changes the result. Zero angles are skipped. Input is in
-            // degrees; for example, 90 becomes about 1.5708 radians.
+            // world axes, so the order changes the result and a moved object's origin turns about
+            // the world origin with its matrix. Zero angles are skipped. Input is in degrees; for
+            // example, 90 becomes about 1.5708 radians.
             if (angles.X != 0)
             {
                 Matrix4 temp = Matrix4.CreateRotationX(angles.X * Convert.ToSingle(Math.PI / 180));
 
                 Matrix4.Mult(ref this.modelMatrix, ref temp, out this.modelMatrix);
+                this.origin = Vector4.Transform(this.origin, temp);
             }
 
             if (angles.Y != 0)
@@ -231,6 +231,7 @@ namespace Nostalgia.Objects.DrawableObjects
                 Matrix4 temp = Matrix4.CreateRotationY(angles.Y * Convert.ToSingle(Math.PI / 180));
 
                 Matrix4.Mult(ref this.modelMatrix, ref temp, out this.modelMatrix);
+                this.origin = Vector4.Transform(this.origin, temp);
             }
 
             if (angles.Z != 0)
@@ -238,6 +239,7 @@ namespace Nostalgia.Objects.DrawableObjects
                 Matrix4 temp = Matrix4.CreateRotationZ(angles.Z * Convert.ToSingle(Math.PI / 180));
 
                 Matrix4.Mult(ref this.modelMatrix, ref temp, out this.modelMatrix);
+                this.origin = Vector4.Transform(this.origin, temp);
             }
         }
 
@@ -248,10 +250,11 @@ namespace Nostalgia.Objects.DrawableObjects
         public void Scale(Vector3 factors)
         {
             // A right-hand multiply scales the translation too, so scaling after a move also
-            // scales the object's distance from the world origin.
+            // scales the object's distance from the world origin; the origin follows it.
             Matrix4 temp = Matrix4.Scale(factors);
 
             Matrix4.Mult(ref this.modelMatrix, ref temp, out this.modelMatrix);
+            this.origin = Vector4.Transform(this.origin, temp);
         }
 
         /// <summary>

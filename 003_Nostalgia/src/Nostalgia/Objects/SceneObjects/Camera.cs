@@ -23,7 +23,7 @@ namespace Nostalgia.Objects.SceneObjects
 		private DrawableObject referenceObject;
 		private float distance = 5f;
 		private float distanceSaved = 5f;
-		private float farPlane = float.MaxValue;
+		private float farPlane = 1000f;
 		private float fieldOfView = (float)Math.PI / 4;
 		private float fogDensity;
 		private float fogLimit = 1f;
@@ -277,9 +277,9 @@ namespace Nostalgia.Objects.SceneObjects
 				Matrix4.Mult(ref translationMatrix, ref this.viewMatrix, out this.viewMatrix);
 				this.inverseViewMatrix = this.viewMatrix;
 				this.inverseViewMatrix.Invert();
-				// (0,0,-1) is forward in view space, so carrying it through the inverse view gives
-				// the world-space look direction.
-				this.forwardVector = Vector3.Transform(new Vector3(0f, 0f, -1f), this.inverseViewMatrix);
+				// (0,0,-1) is forward in view space, so carrying it through the inverse view as a
+				// direction (without the camera's translation) gives the world-space look direction.
+				this.forwardVector = Vector3.TransformVector(new Vector3(0f, 0f, -1f), this.inverseViewMatrix);
 				this.forwardVector.Normalize();
 			} 
 			else if (this.cameraType == CameraType.ThirdPerson) 
@@ -299,7 +299,7 @@ namespace Nostalgia.Objects.SceneObjects
 				this.viewMatrix = Matrix4.LookAt(this.origin.Xyz, this.target + this.targetOffset, this.up);
 				this.inverseViewMatrix = this.viewMatrix;
 				this.inverseViewMatrix.Invert();
-				this.forwardVector = Vector3.Transform(new Vector3(0f, 0f, -1f), this.inverseViewMatrix);
+				this.forwardVector = Vector3.TransformVector(new Vector3(0f, 0f, -1f), this.inverseViewMatrix);
 				this.forwardVector.Normalize();
 			} 
 			else if (this.cameraType == CameraType.Projector)

@@ -172,8 +172,7 @@ namespace Nostalgia.Objects.DrawableObjects.HudObjects
         }
 
         /// <summary>
-        /// Handles are reset to -1 so a second Unload skips them; the vertex array is not deleted
-        /// here.
+        /// Handles, the vertex array's too, are reset to -1 so a second Unload skips them.
         /// </summary>
         public void Unload()
         {
@@ -193,6 +192,11 @@ namespace Nostalgia.Objects.DrawableObjects.HudObjects
             {
                 GL.DeleteBuffers(1, ref texCoordBuffer);
                 texCoordBuffer = -1;
+            }
+            if (vertexArray != -1)
+            {
+                GL.DeleteVertexArrays(1, ref vertexArray);
+                vertexArray = -1;
             }
         }
     }

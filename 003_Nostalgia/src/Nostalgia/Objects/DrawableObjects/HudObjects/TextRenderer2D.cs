@@ -141,9 +141,10 @@ namespace Nostalgia.Objects.DrawableObjects.HudObjects
         /// </summary>
         public void Clear()
         {
-            // The texture is not cleared here, so the old text stays on screen until the next
-            // UpdateText with at least one line.
+            // The texture is cleared too, since UpdateText skips an empty list.
             texts.Clear();
+            texture.Graphics.Clear(Color.FromArgb(0, 0, 0, 0));
+            texture.UpdateFromBitmap();
         }
 
         /// <summary>

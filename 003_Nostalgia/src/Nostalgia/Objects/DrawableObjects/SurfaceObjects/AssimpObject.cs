@@ -62,6 +62,9 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
         // Current animation index
         private int animationIndex;
 
+        // Scene mesh index of each entry in Meshes, which leaves out the meshes that fail the check
+        private readonly List<int> sceneMeshIndices = new List<int>();
+
         // Animator for handling all the animations
         private Animator animator;
 
@@ -87,7 +90,7 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
             var importer = new Importer();
 
             // ReadFile returns null on failure, which leaves Meshes empty and only shows an error
-            // message, so later calls that use scene need a loaded file.
+            // message; Load, Draw and Unload then have nothing to do.
             scene = importer.ReadFile(this.filePath, PostProcessingFlags);
 
             // Check if model file loaded
@@ -97,7 +100,8 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
                 for (var meshIndex = 0; meshIndex < scene.NumMeshes; meshIndex++)
                 {
                     // Meshes holds only the meshes that pass the check below, so its indices stop
-                    // matching scene mesh indices once any mesh is skipped.
+                    // matching scene mesh indices once any mesh is skipped; sceneMeshIndices maps
+                    // them back.
                     var mesh = scene.Meshes[meshIndex];
                     var newMesh = new Mesh(ObjectCollection);
 
@@ -111,6 +115,7 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
                     {
                         // Register mesh data
                         Meshes.Add(newMesh);
+                        sceneMeshIndices.Add(meshIndex);
 
                         // Initialize arrays
                         var vertices = new Vector4[newMesh.NumVertices];
@@ -376,7 +381,7 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
                 return;
             }
 
-            // Wireframe is set on both faces, but filled mode is set only on front faces.
+            // Wireframe and filled mode are both set on both faces.
             if ((DrawingMode & DrawingMode.Wireframe) == DrawingMode.Wireframe)
             {
                 // Draw object with wireframe
@@ -385,7 +390,7 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
             else
             {
                 // Draw filled object
-                GL.PolygonMode(MaterialFace.Front, PolygonMode.Fill);
+                GL.PolygonMode(MaterialFace.FrontAndBack, PolygonMode.Fill);
             }
 
             // Disable face culling
@@ -498,8 +503,8 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
         /// </summary>
         public override void Load()
         {
-            // Check if animations exists
-            if (scene.HasAnimations())
+            // Check if animations exists; a file that failed to load has no scene and no meshes
+            if (scene != null && scene.HasAnimations())
             {
                 // Iterate over all meshes in AssimpObject
                 foreach (var mesh in Meshes)
@@ -565,17 +570,20 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
                 return;
             }
 
-            // The index is stored even when it is out of range, so Draw will still read animations
-            // at that index.
-            this.animationIndex = animationIndex;
-
-            if (this.animationIndex >= scene.NumAnimations)
+            // An index out of range is ignored; -1 stops the animation and does not reach the
+            // animator.
+            if (animationIndex < -1 || animationIndex >= scene.NumAnimations)
             {
                 return;
             }
 
+            this.animationIndex = animationIndex;
+
             // Only valid indices reach the animator.
-            animator.SetAnimationIndex(this.animationIndex);
+            if (this.animationIndex != -1)
+            {
+                animator.SetAnimationIndex(this.animationIndex);
+            }
         }
 
         /// <summary>
@@ -584,7 +592,10 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
         public override void Unload()
         {
             // Delete file
-            scene.Dispose();
+            if (scene != null)
+            {
+                scene.Dispose();
+            }
 
             // Iterate over all meshes
             foreach (var mesh in Meshes)
@@ -651,7 +662,15 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
 
                 // Now what's left is the drawing part
 
-                var drawMesh = Meshes[meshIndex];
+                // The node's scene mesh index is found in Meshes; a mesh skipped on loading has
+                // nothing to draw.
+                var drawMeshIndex = sceneMeshIndices.IndexOf(Convert.ToInt32(nodeMeshes[meshIndex]));
+                if (drawMeshIndex == -1)
+                {
+                    continue;
+                }
+
+                var drawMesh = Meshes[drawMeshIndex];
 
                 // Bind material
                 drawMesh.Material.Shader.Bind();

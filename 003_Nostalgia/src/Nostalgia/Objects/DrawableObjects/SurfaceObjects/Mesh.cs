@@ -426,7 +426,7 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
                         // stored.
                         Vector3 bitangent = tan2[i];
                         // Gram-Schmidt orthogonalize
-                        Vector3 orthogonalizedTangent = tangent - normal * Vector3.Dot(normal, tangent);
+                        Vector3 orthogonalizedTangent = Vector3.Normalize(tangent - normal * Vector3.Dot(normal, tangent));
                         // Calculate handedness
                         if(Vector3.Dot(Vector3.Cross(normal, tangent), bitangent) < 0.0f)
                         {

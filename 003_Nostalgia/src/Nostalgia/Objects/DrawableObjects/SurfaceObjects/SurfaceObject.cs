@@ -115,9 +115,8 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
             // Wireframe or Filled mode
             if ((this.DrawingMode & DrawingMode.Wireframe) == DrawingMode.Wireframe)
             {
-                // Wireframe is set only for front faces; back faces keep whatever polygon mode was
-                // set earlier. The Filled branch resets both faces.
-                GL.PolygonMode(MaterialFace.Front, PolygonMode.Line);
+                // Both faces, as in the Filled branch: a core profile takes no other face value.
+                GL.PolygonMode(MaterialFace.FrontAndBack, PolygonMode.Line);
             }
             else
             {
