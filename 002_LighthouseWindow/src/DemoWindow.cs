@@ -127,7 +127,7 @@ namespace Lighthouse.Window
 			BusyWindow busyWindow = new BusyWindow();
 			// The upper limit is the span of the bar. Each IncrementProgress call below advances
 			// it by one step.
-			busyWindow.SetProgressbarLimits(0, 24);
+			busyWindow.SetProgressbarLimits(0, 25);
 			busyWindow.Show();
 
 			busyWindow.SetLoadingText("Setting up contexts.");
@@ -471,7 +471,7 @@ namespace Lighthouse.Window
 			Framebuffer regularBlurPolygonalLightFramebuffer = window.FramebufferManager.GetFramebuffer("BlurPolygonalLightFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
 																									        , this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-			                                                                                        , this.quality == 0 ? window.Width : Convert.ToInt32(window.Height / 2));
+			                                                                                        , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
 			regularBlurPolygonalLightFramebuffer.Load();
 
 			// The quality value also sets this count, with 0 mapped to 1. The high-intensity blur
@@ -496,7 +496,7 @@ namespace Lighthouse.Window
 			Framebuffer extractFramebuffer = window.FramebufferManager.GetFramebuffer("ExtractHighIntensitiesFramebuffer", 0, false
 			                                                                            , FramebufferType.ColorOnly
 																						, this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-			                                                                            , this.quality == 0 ? window.Width : Convert.ToInt32(window.Height / 2));
+			                                                                            , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
 			extractFramebuffer.Load();
 
 			ExtractHighIntensitiesEffect extractHighIntensitiesEffect = new ExtractHighIntensitiesEffect(this.objectCollection, true
@@ -514,7 +514,7 @@ namespace Lighthouse.Window
 			Framebuffer highIntensityBlurFramebuffer = window.FramebufferManager.GetFramebuffer("BlurHighIntensitiesFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
 				                                                                                    , this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-				                                                                                    , this.quality == 0 ? window.Width : Convert.ToInt32(window.Height / 2));
+				                                                                                    , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
 			highIntensityBlurFramebuffer.Load();
 
 			BlurTextureEffect blurHighIntensityEffect = new BlurTextureEffect(this.objectCollection, true
@@ -1978,12 +1978,12 @@ namespace Lighthouse.Window
 			this.objectCollection.OffScreenEffects.Add(mainEffect);
 			this.objectCollection.OffScreenEffects.Add(waterEffect);
 			this.objectCollection.OffScreenEffects.Add(polygonalLightPass);
-			this.objectCollection.OffScreenEffects.Add(blurHighIntensityEffect);
 			this.objectCollection.OffScreenEffects.Add(translucentEffect);
+			this.objectCollection.OffScreenEffects.Add(extractHighIntensitiesEffect);
+			this.objectCollection.OffScreenEffects.Add(blurHighIntensityEffect);
+			this.objectCollection.OffScreenEffects.Add(this.lightPass);
 			this.objectCollection.OffScreenEffects.Add(lightShaftEffect);
 			this.objectCollection.OffScreenEffects.Add(lightShaftBlurEffect);
-			this.objectCollection.OffScreenEffects.Add(extractHighIntensitiesEffect);
-			this.objectCollection.OffScreenEffects.Add(this.lightPass);
 			this.objectCollection.OffScreenEffects.Add(polygonalBlurEffect);
 			// On-screen effects are drawn in this order onto the default framebuffer. Each later
 			// pass blends (Blend or Additive) over what the earlier ones left. Reordering changes
