@@ -313,16 +313,14 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.ct* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* efq(
       std.random_access_iterator_tag* _Left,
       std.cu* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     /// <summary>
@@ -331,10 +329,8 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe float* efs(std.cu* _It)
     {
-      float* floatPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      floatPtr = Module1.fku(_It, checkedIteratorBaseTypeTag);
-      return floatPtr;
+      return Module1.fku(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
@@ -359,10 +355,8 @@ internal unsafe partial class Module1
 
     internal static unsafe float* efu(std.ct* _It)
     {
-      float* floatPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      floatPtr = Module1.fkw(_It, checkedIteratorBaseTypeTag);
-      return floatPtr;
+      return Module1.fkw(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* efv(
@@ -370,30 +364,27 @@ internal unsafe partial class Module1
       std.ct* _Right,
       std.cu* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     /// <summary>
     /// Only the return type matters here. _Scalar_ptr_iterator_tag marks the ct/cu pair as plain
-    /// pointers over scalar elements, and the returned value is never set.
+    /// pointers over scalar elements, and the value returned is the default one.
     /// </summary>
     internal static unsafe std._Scalar_ptr_iterator_tag efw(std.ct* _Left, std.cu* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
     /// Linear search for the first float equal to *_Val. It returns _Last when nothing matches, and
-    /// at once when the range is empty. The compare widens both sides to double, which keeps the
-    /// result the same as a float compare. A NaN key never matches, so the search then runs to
-    /// _Last. Positive and negative zero do compare equal.
+    /// at once when the range is empty. A NaN key never matches, so the search then runs to _Last.
+    /// Positive and negative zero do compare equal.
     /// </summary>
     internal static unsafe float* efy(float* _First, float* _Last, float* _Val)
     {
       // The end test comes first, so *_First is never read at _Last.
-      while ((IntPtr) _First != (IntPtr) _Last && ((double) *_First != (double) *_Val))
+      while (_First != _Last && *_First != *_Val)
         _First = (float*) ((IntPtr) _First + 4);
       return _First;
     }
@@ -405,16 +396,14 @@ internal unsafe partial class Module1
     internal static unsafe void efz(std.cu* _Dest, float** _Src) => Module1.fdu(_Dest, *(int*) _Src);
 
     /// <summary>
-    /// Fills the caller's storage at __unnamed000 from _It through fkx, then returns that same
+    /// Fills the caller's storage at _Dest from _It through fkx, then returns that same
     /// pointer so the call can be chained. No new storage is allocated.
     /// </summary>
-    internal static unsafe std.gl* ega(std.gl* __unnamed000, std.cv* _It)
+    internal static unsafe std.gl* ega(std.gl* _Dest, std.cv* _It)
     {
-      std.gl* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.fkx(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.fkx(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     /// <summary>
@@ -436,24 +425,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.cw* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* egh(
       std.random_access_iterator_tag* _Left,
       std.cx* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe uint* egj(std.cx* _It)
     {
-      uint* numPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      numPtr = Module1.flc(_It, checkedIteratorBaseTypeTag);
-      return numPtr;
+      return Module1.flc(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void egk(
@@ -473,10 +458,8 @@ internal unsafe partial class Module1
 
     internal static unsafe uint* egl(std.cw* _It)
     {
-      uint* numPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      numPtr = Module1.fle(_It, checkedIteratorBaseTypeTag);
-      return numPtr;
+      return Module1.fle(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* egm(
@@ -484,14 +467,12 @@ internal unsafe partial class Module1
       std.cw* _Right,
       std.cx* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag egn(std.cw* _Left, std.cx* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
@@ -500,7 +481,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe uint* egp(uint* _First, uint* _Last, uint* _Val)
     {
-      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+      while (_First != _Last && *(int*) _First != *(int*) _Val)
         _First = (uint*) ((IntPtr) _First + 4);
       return _First;
     }
@@ -510,13 +491,11 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe void egq(std.cx* _Dest, uint** _Src) => Module1.fdy(_Dest, *(int*) _Src);
 
-    internal static unsafe std.gm* egr(std.gm* __unnamed000, std.cy* _It)
+    internal static unsafe std.gm* egr(std.gm* _Dest, std.cy* _It)
     {
-      std.gm* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.flf(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.flf(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     internal static unsafe void egt(std.cy* _Dest, std.gm* _Src) => Module1.fea(_Dest, *_Src);
@@ -535,24 +514,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.cz* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* egy(
       std.random_access_iterator_tag* _Left,
       std.da* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe aiAnimation** eha(std.da* _It)
     {
-      aiAnimation** aiAnimationPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiAnimationPtr = Module1.flk(_It, checkedIteratorBaseTypeTag);
-      return aiAnimationPtr;
+      return Module1.flk(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void ehb(
@@ -572,10 +547,8 @@ internal unsafe partial class Module1
 
     internal static unsafe aiAnimation** ehc(std.cz* _It)
     {
-      aiAnimation** aiAnimationPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiAnimationPtr = Module1.flm(_It, checkedIteratorBaseTypeTag);
-      return aiAnimationPtr;
+      return Module1.flm(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* ehd(
@@ -583,14 +556,12 @@ internal unsafe partial class Module1
       std.cz* _Right,
       std.da* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag ehe(std.cz* _Left, std.da* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
@@ -600,7 +571,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe aiAnimation** ehg(aiAnimation** _First, aiAnimation** _Last, aiAnimation** _Val)
     {
-      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+      while (_First != _Last && *(int*) _First != *(int*) _Val)
         _First = (aiAnimation**) ((IntPtr) _First + 4);
       return _First;
     }
@@ -610,13 +581,11 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe void ehh(std.da* _Dest, aiAnimation*** _Src) => Module1.fec(_Dest, *(int*) _Src);
 
-    internal static unsafe std.gn* ehi(std.gn* __unnamed000, std.db* _It)
+    internal static unsafe std.gn* ehi(std.gn* _Dest, std.db* _It)
     {
-      std.gn* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.fln(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.fln(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     internal static unsafe void ehk(std.db* _Dest, std.gn* _Src) => Module1.fee(_Dest, *_Src);
@@ -631,24 +600,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.dc* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* ehp(
       std.random_access_iterator_tag* _Left,
       std.dd* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe aiAnimMesh** ehr(std.dd* _It)
     {
-      aiAnimMesh** aiAnimMeshPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiAnimMeshPtr = Module1.fls(_It, checkedIteratorBaseTypeTag);
-      return aiAnimMeshPtr;
+      return Module1.fls(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void ehs(
@@ -668,10 +633,8 @@ internal unsafe partial class Module1
 
     internal static unsafe aiAnimMesh** eht(std.dc* _It)
     {
-      aiAnimMesh** aiAnimMeshPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiAnimMeshPtr = Module1.flu(_It, checkedIteratorBaseTypeTag);
-      return aiAnimMeshPtr;
+      return Module1.flu(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* ehu(
@@ -679,14 +642,12 @@ internal unsafe partial class Module1
       std.dc* _Right,
       std.dd* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag ehv(std.dc* _Left, std.dd* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
@@ -695,20 +656,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe aiAnimMesh** ehx(aiAnimMesh** _First, aiAnimMesh** _Last, aiAnimMesh** _Val)
     {
-      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+      while (_First != _Last && *(int*) _First != *(int*) _Val)
         _First = (aiAnimMesh**) ((IntPtr) _First + 4);
       return _First;
     }
 
     internal static unsafe void ehy(std.dd* _Dest, aiAnimMesh*** _Src) => Module1.feg(_Dest, *(int*) _Src);
 
-    internal static unsafe std.go* ehz(std.go* __unnamed000, std.de* _It)
+    internal static unsafe std.go* ehz(std.go* _Dest, std.de* _It)
     {
-      std.go* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.flv(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.flv(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     internal static unsafe void eib(std.de* _Dest, std.go* _Src) => Module1.fei(_Dest, *_Src);
@@ -723,24 +682,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.df* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* eig(
       std.random_access_iterator_tag* _Left,
       std.dg* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe aiBone** eii(std.dg* _It)
     {
-      aiBone** aiBonePtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiBonePtr = Module1.fma(_It, checkedIteratorBaseTypeTag);
-      return aiBonePtr;
+      return Module1.fma(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void eij(
@@ -760,10 +715,8 @@ internal unsafe partial class Module1
 
     internal static unsafe aiBone** eik(std.df* _It)
     {
-      aiBone** aiBonePtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiBonePtr = Module1.fmc(_It, checkedIteratorBaseTypeTag);
-      return aiBonePtr;
+      return Module1.fmc(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* eil(
@@ -771,14 +724,12 @@ internal unsafe partial class Module1
       std.df* _Right,
       std.dg* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag eim(std.df* _Left, std.dg* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
@@ -787,20 +738,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe aiBone** eio(aiBone** _First, aiBone** _Last, aiBone** _Val)
     {
-      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+      while (_First != _Last && *(int*) _First != *(int*) _Val)
         _First = (aiBone**) ((IntPtr) _First + 4);
       return _First;
     }
 
     internal static unsafe void eip(std.dg* _Dest, aiBone*** _Src) => Module1.fek(_Dest, *(int*) _Src);
 
-    internal static unsafe std.gp* eiq(std.gp* __unnamed000, std.dh* _It)
+    internal static unsafe std.gp* eiq(std.gp* _Dest, std.dh* _It)
     {
-      std.gp* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.fmd(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.fmd(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     internal static unsafe void eis(std.dh* _Dest, std.gp* _Src) => Module1.fem(_Dest, *_Src);
@@ -815,24 +764,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.di* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* eix(
       std.random_access_iterator_tag* _Left,
       std.dj* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe aiCamera** eiz(std.dj* _It)
     {
-      aiCamera** aiCameraPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiCameraPtr = Module1.fmi(_It, checkedIteratorBaseTypeTag);
-      return aiCameraPtr;
+      return Module1.fmi(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void eja(
@@ -852,10 +797,8 @@ internal unsafe partial class Module1
 
     internal static unsafe aiCamera** ejb(std.di* _It)
     {
-      aiCamera** aiCameraPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiCameraPtr = Module1.fmk(_It, checkedIteratorBaseTypeTag);
-      return aiCameraPtr;
+      return Module1.fmk(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* ejc(
@@ -863,14 +806,12 @@ internal unsafe partial class Module1
       std.di* _Right,
       std.dj* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag ejd(std.di* _Left, std.dj* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
@@ -879,20 +820,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe aiCamera** ejf(aiCamera** _First, aiCamera** _Last, aiCamera** _Val)
     {
-      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+      while (_First != _Last && *(int*) _First != *(int*) _Val)
         _First = (aiCamera**) ((IntPtr) _First + 4);
       return _First;
     }
 
     internal static unsafe void ejg(std.dj* _Dest, aiCamera*** _Src) => Module1.feo(_Dest, *(int*) _Src);
 
-    internal static unsafe std.gq* ejh(std.gq* __unnamed000, std.dk* _It)
+    internal static unsafe std.gq* ejh(std.gq* _Dest, std.dk* _It)
     {
-      std.gq* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.fml(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.fml(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     internal static unsafe void ejj(std.dk* _Dest, std.gq* _Src) => Module1.feq(_Dest, *_Src);
@@ -907,24 +846,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.dl* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* ejo(
       std.random_access_iterator_tag* _Left,
       std.dm* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.ie* ejq(std.dm* _It)
     {
-      std.ie* ieStar;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      ieStar = Module1.fmq(_It, checkedIteratorBaseTypeTag);
-      return ieStar;
+      return Module1.fmq(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void ejr(
@@ -946,10 +881,8 @@ internal unsafe partial class Module1
 
     internal static unsafe std.ie* ejs(std.dl* _It)
     {
-      std.ie* ieStar;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      ieStar = Module1.fms(_It, checkedIteratorBaseTypeTag);
-      return ieStar;
+      return Module1.fms(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* ejt(
@@ -957,8 +890,7 @@ internal unsafe partial class Module1
       std.dl* _Right,
       std.dm* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     /// <summary>
@@ -968,32 +900,27 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe std._Nonscalar_ptr_iterator_tag eju(std.dl* _Left, std.dm* _Right)
     {
-      std._Nonscalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     internal static unsafe std.random_access_iterator_tag* ejw(
       std.random_access_iterator_tag* _Left,
       std.dn* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* ejy(
       std.random_access_iterator_tag* _Left,
       std.dp* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe aiColor4D** eka(std.dp* _It)
     {
-      aiColor4D** colorPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      colorPtr = Module1.fmw(_It, checkedIteratorBaseTypeTag);
-      return colorPtr;
+      return Module1.fmw(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe void ekb(
@@ -1013,10 +940,8 @@ internal unsafe partial class Module1
 
     internal static unsafe aiColor4D** ekc(std.dn* _It)
     {
-      aiColor4D** colorPtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      colorPtr = Module1.fmy(_It, checkedIteratorBaseTypeTag);
-      return colorPtr;
+      return Module1.fmy(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static unsafe std.random_access_iterator_tag* ekd(
@@ -1024,14 +949,12 @@ internal unsafe partial class Module1
       std.dn* _Right,
       std.dp* _Right2)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag eke(std.dn* _Left, std.dp* _Right)
     {
-      std._Scalar_ptr_iterator_tag random_access_iteratorTag;
-      return random_access_iteratorTag;
+      return default;
     }
 
     /// <summary>
@@ -1040,7 +963,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe aiColor4D** ekg(aiColor4D** _First, aiColor4D** _Last, aiColor4D** _Val)
     {
-      while ((IntPtr) _First != (IntPtr) _Last && *(int*) _First != *(int*) _Val)
+      while (_First != _Last && *(int*) _First != *(int*) _Val)
         _First = (aiColor4D**) ((IntPtr) _First + 4);
       return _First;
     }
@@ -1050,13 +973,11 @@ internal unsafe partial class Module1
     /// </summary>
     internal static unsafe void ekh(std.dp* _Dest, aiColor4D*** _Src) => Module1.fes(_Dest, *(int*) _Src);
 
-    internal static unsafe std.gr* eki(std.gr* __unnamed000, std.dq* _It)
+    internal static unsafe std.gr* eki(std.gr* _Dest, std.dq* _It)
     {
-      std.gr* __unnamed001;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      Module1.fmz(__unnamed000, _It, checkedIteratorBaseTypeTag);
-      __unnamed001 = __unnamed000;
-      return __unnamed001;
+      Module1.fmz(_Dest, _It, checkedIteratorBaseTypeTag);
+      return _Dest;
     }
 
     internal static unsafe void ekk(std.dq* _Dest, std.gr* _Src) => Module1.feu(_Dest, *_Src);
@@ -1073,24 +994,20 @@ internal unsafe partial class Module1
       std.random_access_iterator_tag* _Left,
       std.dr* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe std.random_access_iterator_tag* ekp(
       std.random_access_iterator_tag* _Left,
       std.ds* _Right)
     {
-      std.random_access_iterator_tag* random_access_iteratorTag = _Left;
-      return random_access_iteratorTag;
+      return _Left;
     }
 
     internal static unsafe aiFace** ekr(std.ds* _It)
     {
-      aiFace** aiFacePtr;
       std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag;
-      aiFacePtr = Module1.fne(_It, checkedIteratorBaseTypeTag);
-      return aiFacePtr;
+      return Module1.fne(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
