@@ -1016,9 +1016,8 @@ internal unsafe partial class Module1
     /// five elements the swaps are (0,4) and (1,3), and element 2 stays where it is. An empty or
     /// one-element range never enters the loop.
     /// </summary>
-    internal static void eks(aiFace** _First, aiFace** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void eks(aiFace** _First, aiFace** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         // Strict less-than stops the loop once the ends meet or cross, so no pair is swapped back.
         while (_First < _Last)
         {
@@ -1036,11 +1035,8 @@ internal unsafe partial class Module1
     /// </summary>
     internal static aiFace** ekt(std.dr* _It)
     {
-        _ = _It;
-        aiFace** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fng(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fng(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
@@ -1058,10 +1054,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static std._Scalar_ptr_iterator_tag ekv(std.dr* _First, std.ds* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1076,8 +1069,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiFace** result = _First;
-        return result;
+        return _First;
     }
 
     /// <summary>
@@ -1093,12 +1085,9 @@ internal unsafe partial class Module1
     /// </summary>
     internal static std.gs* ekz(std.gs* _Dest, std.dt* _It)
     {
-        _ = _It;
-        std.gs* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fnh(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fnh(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void elb(std.dt* _Dest, std.gs* _Src)
@@ -1113,40 +1102,31 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool elc(std.dt* _Left, std.dt* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fnj((std.ph*)_Left, (std.ph*)_Right);
-        return result;
+        return fnj((std.ph*)_Left, (std.ph*)_Right);
     }
 
     internal static std.random_access_iterator_tag* ele(std.random_access_iterator_tag* result, std.du* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* elg(std.random_access_iterator_tag* result, std.dv* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiLight** eli(std.dv* _It)
     {
-        _ = _It;
-        aiLight** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fnm(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fnm(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Same in-place reversal as for faces, applied to light pointers. Empty and single-element
     /// ranges are left unchanged.
     /// </summary>
-    internal static void elj(aiLight** _First, aiLight** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void elj(aiLight** _First, aiLight** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1157,11 +1137,8 @@ internal unsafe partial class Module1
 
     internal static aiLight** elk(std.du* _It)
     {
-        _ = _It;
-        aiLight** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fno(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fno(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* ell(std.random_access_iterator_tag* result, std.du* _First, std.dv* _Last)
@@ -1171,10 +1148,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag elm(std.du* _First, std.dv* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1187,8 +1161,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiLight** result = _First;
-        return result;
+        return _First;
     }
 
     /// <summary>
@@ -1201,12 +1174,9 @@ internal unsafe partial class Module1
 
     internal static std.gt* elq(std.gt* _Dest, std.dw* _It)
     {
-        _ = _It;
-        std.gt* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fnp(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fnp(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void els(std.dw* _Dest, std.gt* _Src)
@@ -1220,39 +1190,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool elt(std.dw* _Left, std.dw* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fnr((std.pi*)_Left, (std.pi*)_Right);
-        return result;
+        return fnr((std.pi*)_Left, (std.pi*)_Right);
     }
 
     internal static std.random_access_iterator_tag* elv(std.random_access_iterator_tag* result, std.dx* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* elx(std.random_access_iterator_tag* result, std.dy* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiMaterial** elz(std.dy* _It)
     {
-        _ = _It;
-        aiMaterial** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fnu(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fnu(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the material pointers in place. An odd-length range keeps its middle element.
     /// </summary>
-    internal static void ema(aiMaterial** _First, aiMaterial** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void ema(aiMaterial** _First, aiMaterial** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1263,11 +1224,8 @@ internal unsafe partial class Module1
 
     internal static aiMaterial** emb(std.dx* _It)
     {
-        _ = _It;
-        aiMaterial** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fnw(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fnw(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* emc(std.random_access_iterator_tag* result, std.dx* _First, std.dy* _Last)
@@ -1277,10 +1235,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag emd(std.dx* _First, std.dy* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1292,8 +1247,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiMaterial** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void emg(std.dy* _Dest, aiMaterial*** _Src)
@@ -1303,12 +1257,9 @@ internal unsafe partial class Module1
 
     internal static std.gu* emh(std.gu* _Dest, std.dz* _It)
     {
-        _ = _It;
-        std.gu* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fnx(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fnx(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void emj(std.dz* _Dest, std.gu* _Src)
@@ -1322,40 +1273,31 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool emk(std.dz* _Left, std.dz* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fnz((std.pj*)_Left, (std.pj*)_Right);
-        return result;
+        return fnz((std.pj*)_Left, (std.pj*)_Right);
     }
 
     internal static std.random_access_iterator_tag* emm(std.random_access_iterator_tag* result, std.ea* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* emo(std.random_access_iterator_tag* result, std.eb* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiMeshAnim** emq(std.eb* _It)
     {
-        _ = _It;
-        aiMeshAnim** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = foc(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return foc(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the mesh-animation pointers. _Last is stepped back before each swap because it
     /// marks one past the end.
     /// </summary>
-    internal static void emr(aiMeshAnim** _First, aiMeshAnim** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void emr(aiMeshAnim** _First, aiMeshAnim** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1366,11 +1308,8 @@ internal unsafe partial class Module1
 
     internal static aiMeshAnim** ems(std.ea* _It)
     {
-        _ = _It;
-        aiMeshAnim** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = foe(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return foe(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* emt(std.random_access_iterator_tag* result, std.ea* _First, std.eb* _Last)
@@ -1380,10 +1319,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag emu(std.ea* _First, std.eb* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1395,8 +1331,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiMeshAnim** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void emx(std.eb* _Dest, aiMeshAnim*** _Src)
@@ -1406,12 +1341,9 @@ internal unsafe partial class Module1
 
     internal static std.gv* emy(std.gv* _Dest, std.ec* _It)
     {
-        _ = _It;
-        std.gv* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fof(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fof(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void ena(std.ec* _Dest, std.gv* _Src)
@@ -1425,39 +1357,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool enb(std.ec* _Left, std.ec* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = foh((std.pk*)_Left, (std.pk*)_Right);
-        return result;
+        return foh((std.pk*)_Left, (std.pk*)_Right);
     }
 
     internal static std.random_access_iterator_tag* end(std.random_access_iterator_tag* result, std.ed* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* enf(std.random_access_iterator_tag* result, std.ee* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiMeshKey** enh(std.ee* _It)
     {
-        _ = _It;
-        aiMeshKey** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fok(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fok(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the mesh-key pointers in place. Two elements give a single swap.
     /// </summary>
-    internal static void eni(aiMeshKey** _First, aiMeshKey** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void eni(aiMeshKey** _First, aiMeshKey** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1468,11 +1391,8 @@ internal unsafe partial class Module1
 
     internal static aiMeshKey** enj(std.ed* _It)
     {
-        _ = _It;
-        aiMeshKey** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fom(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fom(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* enk(std.random_access_iterator_tag* result, std.ed* _First, std.ee* _Last)
@@ -1482,10 +1402,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag enl(std.ed* _First, std.ee* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1497,8 +1414,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiMeshKey** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void eno(std.ee* _Dest, aiMeshKey*** _Src)
@@ -1508,12 +1424,9 @@ internal unsafe partial class Module1
 
     internal static std.gw* enp(std.gw* _Dest, std.ef* _It)
     {
-        _ = _It;
-        std.gw* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fon(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fon(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void enr(std.ef* _Dest, std.gw* _Src)
@@ -1527,39 +1440,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool ens(std.ef* _Left, std.ef* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fop((std.pl*)_Left, (std.pl*)_Right);
-        return result;
+        return fop((std.pl*)_Left, (std.pl*)_Right);
     }
 
     internal static std.random_access_iterator_tag* enu(std.random_access_iterator_tag* result, std.eg* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* enw(std.random_access_iterator_tag* result, std.eh* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiMesh** eny(std.eh* _It)
     {
-        _ = _It;
-        aiMesh** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fot(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fot(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the mesh pointers. The loop runs floor(n/2) times, so 6 meshes take 3 swaps.
     /// </summary>
-    internal static void enz(aiMesh** _First, aiMesh** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void enz(aiMesh** _First, aiMesh** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1570,11 +1474,8 @@ internal unsafe partial class Module1
 
     internal static aiMesh** eoa(std.eg* _It)
     {
-        _ = _It;
-        aiMesh** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fov(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fov(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* eob(std.random_access_iterator_tag* result, std.eg* _First, std.eh* _Last)
@@ -1584,10 +1485,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag eoc(std.eg* _First, std.eh* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1599,8 +1497,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiMesh** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void eof(std.eh* _Dest, aiMesh*** _Src)
@@ -1610,12 +1507,9 @@ internal unsafe partial class Module1
 
     internal static std.gx* eog(std.gx* _Dest, std.ei* _It)
     {
-        _ = _It;
-        std.gx* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fow(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fow(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void eoi(std.ei* _Dest, std.gx* _Src)
@@ -1629,39 +1523,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool eoj(std.ei* _Left, std.ei* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = foy((std.pm*)_Left, (std.pm*)_Right);
-        return result;
+        return foy((std.pm*)_Left, (std.pm*)_Right);
     }
 
     internal static std.random_access_iterator_tag* eol(std.random_access_iterator_tag* result, std.ej* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* eon(std.random_access_iterator_tag* result, std.ek* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiNode** eop(std.ek* _It)
     {
-        _ = _It;
-        aiNode** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpb(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpb(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the node pointers in place. The middle node of an odd count is not moved.
     /// </summary>
-    internal static void eoq(aiNode** _First, aiNode** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void eoq(aiNode** _First, aiNode** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1672,11 +1557,8 @@ internal unsafe partial class Module1
 
     internal static aiNode** eor(std.ej* _It)
     {
-        _ = _It;
-        aiNode** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpd(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpd(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* eos(std.random_access_iterator_tag* result, std.ej* _First, std.ek* _Last)
@@ -1686,10 +1568,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag eot(std.ej* _First, std.ek* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1701,8 +1580,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiNode** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void eow(std.ek* _Dest, aiNode*** _Src)
@@ -1712,12 +1590,9 @@ internal unsafe partial class Module1
 
     internal static std.gy* eox(std.gy* _Dest, std.el* _It)
     {
-        _ = _It;
-        std.gy* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fpe(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fpe(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void eoz(std.el* _Dest, std.gy* _Src)
@@ -1731,40 +1606,31 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool epa(std.el* _Left, std.el* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fpg((std.pn*)_Left, (std.pn*)_Right);
-        return result;
+        return fpg((std.pn*)_Left, (std.pn*)_Right);
     }
 
     internal static std.random_access_iterator_tag* epc(std.random_access_iterator_tag* result, std.em* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* epe(std.random_access_iterator_tag* result, std.en* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiNodeAnim** epg(std.en* _It)
     {
-        _ = _It;
-        aiNodeAnim** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpj(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpj(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the node-animation pointers. The same decrement-then-swap order keeps _Last inside
     /// the range.
     /// </summary>
-    internal static void eph(aiNodeAnim** _First, aiNodeAnim** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void eph(aiNodeAnim** _First, aiNodeAnim** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1775,11 +1641,8 @@ internal unsafe partial class Module1
 
     internal static aiNodeAnim** epi(std.em* _It)
     {
-        _ = _It;
-        aiNodeAnim** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpl(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpl(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* epj(std.random_access_iterator_tag* result, std.em* _First, std.en* _Last)
@@ -1789,10 +1652,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag epk(std.em* _First, std.en* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1804,8 +1664,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiNodeAnim** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void epn(std.en* _Dest, aiNodeAnim*** _Src)
@@ -1815,12 +1674,9 @@ internal unsafe partial class Module1
 
     internal static std.gz* epo(std.gz* _Dest, std.eo* _It)
     {
-        _ = _It;
-        std.gz* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fpm(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fpm(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void epq(std.eo* _Dest, std.gz* _Src)
@@ -1834,39 +1690,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool epr(std.eo* _Left, std.eo* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fpo((std.po*)_Left, (std.po*)_Right);
-        return result;
+        return fpo((std.po*)_Left, (std.po*)_Right);
     }
 
     internal static std.random_access_iterator_tag* ept(std.random_access_iterator_tag* result, std.ep* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* epv(std.random_access_iterator_tag* result, std.eq* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiQuatKey** epx(std.eq* _It)
     {
-        _ = _It;
-        aiQuatKey** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpr(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpr(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the quaternion-key pointers in place.
     /// </summary>
-    internal static void epy(aiQuatKey** _First, aiQuatKey** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void epy(aiQuatKey** _First, aiQuatKey** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1877,11 +1724,8 @@ internal unsafe partial class Module1
 
     internal static aiQuatKey** epz(std.ep* _It)
     {
-        _ = _It;
-        aiQuatKey** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpt(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpt(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* eqa(std.random_access_iterator_tag* result, std.ep* _First, std.eq* _Last)
@@ -1891,10 +1735,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag eqb(std.ep* _First, std.eq* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -1906,8 +1747,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiQuatKey** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void eqe(std.eq* _Dest, aiQuatKey*** _Src)
@@ -1917,12 +1757,9 @@ internal unsafe partial class Module1
 
     internal static std.ha* eqf(std.ha* _Dest, std.er* _It)
     {
-        _ = _It;
-        std.ha* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fpu(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fpu(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void eqh(std.er* _Dest, std.ha* _Src)
@@ -1936,39 +1773,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool eqi(std.er* _Left, std.er* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fpw((std.pp*)_Left, (std.pp*)_Right);
-        return result;
+        return fpw((std.pp*)_Left, (std.pp*)_Right);
     }
 
     internal static std.random_access_iterator_tag* eqk(std.random_access_iterator_tag* result, std.es* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* eqm(std.random_access_iterator_tag* result, std.et* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiTexture** eqo(std.et* _It)
     {
-        _ = _It;
-        aiTexture** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fpz(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fpz(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the texture pointers in place. Empty ranges are skipped by the loop test.
     /// </summary>
-    internal static void eqp(aiTexture** _First, aiTexture** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void eqp(aiTexture** _First, aiTexture** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -1979,11 +1807,8 @@ internal unsafe partial class Module1
 
     internal static aiTexture** eqq(std.es* _It)
     {
-        _ = _It;
-        aiTexture** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fqb(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fqb(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* eqr(std.random_access_iterator_tag* result, std.es* _First, std.et* _Last)
@@ -1993,10 +1818,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag eqs(std.es* _First, std.et* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -2008,8 +1830,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiTexture** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void eqv(std.et* _Dest, aiTexture*** _Src)
@@ -2019,12 +1840,9 @@ internal unsafe partial class Module1
 
     internal static std.hb* eqw(std.hb* _Dest, std.eu* _It)
     {
-        _ = _It;
-        std.hb* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fqc(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fqc(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void eqy(std.eu* _Dest, std.hb* _Src)
@@ -2038,39 +1856,30 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool eqz(std.eu* _Left, std.eu* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fqe((std.pq*)_Left, (std.pq*)_Right);
-        return result;
+        return fqe((std.pq*)_Left, (std.pq*)_Right);
     }
 
     internal static std.random_access_iterator_tag* erb(std.random_access_iterator_tag* result, std.ev* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* erd(std.random_access_iterator_tag* result, std.ew* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static aiVector3D** erf(std.ew* _It)
     {
-        _ = _It;
-        aiVector3D** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fqh(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fqh(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
     /// Reverses the vector pointers in place, swapping the two end slots each pass.
     /// </summary>
-    internal static void erg(aiVector3D** _First, aiVector3D** _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void erg(aiVector3D** _First, aiVector3D** _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         while (_First < _Last)
         {
             _Last--;
@@ -2081,11 +1890,8 @@ internal unsafe partial class Module1
 
     internal static aiVector3D** erh(std.ev* _It)
     {
-        _ = _It;
-        aiVector3D** result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fqj(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fqj(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* eri(std.random_access_iterator_tag* result, std.ev* _First, std.ew* _Last)
@@ -2095,10 +1901,7 @@ internal unsafe partial class Module1
 
     internal static std._Scalar_ptr_iterator_tag erj(std.ev* _First, std.ew* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Scalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     /// <summary>
@@ -2110,8 +1913,7 @@ internal unsafe partial class Module1
         {
             ++_First;
         }
-        aiVector3D** result = _First;
-        return result;
+        return _First;
     }
 
     internal static void erm(std.ew* _Dest, aiVector3D*** _Src)
@@ -2121,12 +1923,9 @@ internal unsafe partial class Module1
 
     internal static std.hc* ern(std.hc* _Dest, std.ex* _It)
     {
-        _ = _It;
-        std.hc* result;
-        result = _Dest;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        fqk(result, _It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        fqk(_Dest, _It, checkedIteratorBaseTypeTag);
+        return _Dest;
     }
 
     internal static void erp(std.ex* _Dest, std.hc* _Src)
@@ -2140,21 +1939,16 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool erq(std.ex* _Left, std.ex* _Right)
     {
-        _ = _Left;
-        _ = _Right;
-        bool result = fqm((std.pr*)_Left, (std.pr*)_Right);
-        return result;
+        return fqm((std.pr*)_Left, (std.pr*)_Right);
     }
 
     internal static std.random_access_iterator_tag* ers(std.random_access_iterator_tag* result, std.ey* _It)
     {
-        _ = _It;
         return result;
     }
 
     internal static std.random_access_iterator_tag* eru(std.random_access_iterator_tag* result, std.ez* _It)
     {
-        _ = _It;
         return result;
     }
 
@@ -2163,11 +1957,8 @@ internal unsafe partial class Module1
     /// </summary>
     internal static std.hq* erw(std.ez* _It)
     {
-        _ = _It;
-        std.hq* result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fqp(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fqp(_It, checkedIteratorBaseTypeTag);
     }
 
     /// <summary>
@@ -2176,9 +1967,8 @@ internal unsafe partial class Module1
     /// elements span 72 bytes. The first pass swaps offsets 0 and 48, after which both ends sit at
     /// 24 and the loop stops.
     /// </summary>
-    internal static void erx(std.hq* _First, std.hq* _Last, std.random_access_iterator_tag __unnamed002)
+    internal static void erx(std.hq* _First, std.hq* _Last, std.random_access_iterator_tag _First_nv)
     {
-        _ = __unnamed002;
         // Compares the byte addresses. Both ends must start on element boundaries of the same
         // array for this to terminate at the middle.
         while (_First < _Last)
@@ -2193,11 +1983,8 @@ internal unsafe partial class Module1
 
     internal static std.hq* ery(std.ey* _It)
     {
-        _ = _It;
-        std.hq* result;
-        std._Different_checked_iterator_base_type_tag __unnamed001 = default;
-        result = fqr(_It, __unnamed001);
-        return result;
+        std._Different_checked_iterator_base_type_tag checkedIteratorBaseTypeTag = default;
+        return fqr(_It, checkedIteratorBaseTypeTag);
     }
 
     internal static std.random_access_iterator_tag* erz(std.random_access_iterator_tag* result, std.ey* _First, std.ez* _Last)
@@ -2211,9 +1998,6 @@ internal unsafe partial class Module1
     /// </summary>
     internal static std._Nonscalar_ptr_iterator_tag esa(std.ey* _First, std.ez* _Last)
     {
-        _ = _First;
-        _ = _Last;
-        std._Nonscalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 }
