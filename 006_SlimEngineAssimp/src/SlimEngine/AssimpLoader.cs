@@ -150,9 +150,7 @@ namespace SlimEngine
 			if (cache.ContainsKey(filename))
 				return cache[filename];
 
-            aiPostProcessSteps steps = ppsteps;
-            
-            scene = Importer.ReadFile(filename, steps);
+            scene = Importer.ReadFile(filename, ppsteps);
 
 			if (scene != null)
 			{
