@@ -203,7 +203,7 @@ namespace SlimEngine
 				{
 					var doc = new System.Xml.XmlDocument();
 					doc.Load(filename);
-					var unitElement = (System.Xml.XmlElement)doc["COLLADA"]["asset"]["unit"];
+					var unitElement = doc["COLLADA"]["asset"]["unit"];
 					var meterStr = unitElement.Attributes["meter"].Value;
 					scaling = float.Parse(meterStr, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 				}
