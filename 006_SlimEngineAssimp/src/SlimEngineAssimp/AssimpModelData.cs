@@ -166,7 +166,6 @@ namespace SlimEngineAssimp
 
 
 			newAllNodes.AddRange(noImg);
-			var allAtlasNodes = newAllNodes;
 
 			var newAtlasNodes = new List<AssimpNode>();
 			var newAtlasMeshes = new List<AssimpMeshData>();
@@ -175,7 +174,7 @@ namespace SlimEngineAssimp
 			var allAtlasIndices = allIndices.ToArray();
 
 			newAtlasMeshes.Add(new AssimpMeshData(newAtlasVertices, allAtlasIndices, new SlimDX.Direct3D9.ExtendedMaterial() { TextureFileName = atlasFilename }));
-			allAtlasNodes.Add(new AssimpNode(newAtlasNodes, newAtlasMeshes, Matrix.Identity));
+			newAllNodes.Add(new AssimpNode(newAtlasNodes, newAtlasMeshes, Matrix.Identity));
 
 			var newRootNode = new AssimpNode(newAllNodes, new List<AssimpMeshData>(), Matrix.Identity);
 			var newData = new AssimpModelData(string.Copy(filename), newRootNode);
