@@ -49,9 +49,9 @@ namespace SlimEngineAssimp
             Matrix m2 = m * piMatrix;
 
             var meshes = piNode.mMeshes;
-            for (int i = meshes.Count, a = 0; a < i; a++)
+            for (int n = meshes.Count, i = 0; i < n; i++)
             {
-                var meshId = meshes[a];
+                var meshId = meshes[i];
                 Vector3 tmp = Vector3.TransformCoordinate(meshBoundsMin[(int)meshId], m2);
 
                 min.X = Math.Min(min.X, tmp.X);
@@ -65,9 +65,9 @@ namespace SlimEngineAssimp
             }
 
             var children = piNode.mChildren;
-            for (int i = children.Count, a = 0; a < i; a++)
+            for (int n = children.Count, i = 0; i < n; i++)
             {
-                CalculateBounds(children[a], ref min, ref max, m2, meshBoundsMin, meshBoundsMax);
+                CalculateBounds(children[i], ref min, ref max, m2, meshBoundsMin, meshBoundsMax);
             }
 
         }
