@@ -81,8 +81,7 @@ namespace SlimEngineAssimp
 		private void TileTexture(ref Image img, float maxWidth, float maxHeight, float uRepetition, float vRepetition)
 		{
 
-			var resized = img;
-			resized.Dispose();
+			img.Dispose();
 		}
 
 		/// <summary>
@@ -214,7 +213,7 @@ namespace SlimEngineAssimp
 			for (int i = 0; i < meshes.Count; i++)
 			{
 				var mesh = node.Meshes[i];
-				var dxMaterial = node.Meshes[i].Material;
+				var dxMaterial = mesh.Material;
 				ren.Device.Material = dxMaterial.MaterialD3D;
 				DXTexture tex = null;
 				// A material without a texture, or one whose texture failed to load, clears stage
