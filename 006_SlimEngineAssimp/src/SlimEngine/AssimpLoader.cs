@@ -150,9 +150,7 @@ namespace SlimEngine
 			if (cache.ContainsKey(filename))
 				return cache[filename];
 
-            aiPostProcessSteps steps = ppsteps;
-            
-            scene = Importer.ReadFile(filename, steps);
+            scene = Importer.ReadFile(filename, ppsteps);
 
 			if (scene != null)
 			{
@@ -205,7 +203,7 @@ namespace SlimEngine
 				{
 					var doc = new System.Xml.XmlDocument();
 					doc.Load(filename);
-					var unitElement = (System.Xml.XmlElement)doc["COLLADA"]["asset"]["unit"];
+					var unitElement = doc["COLLADA"]["asset"]["unit"];
 					var meterStr = unitElement.Attributes["meter"].Value;
 					scaling = float.Parse(meterStr, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 				}

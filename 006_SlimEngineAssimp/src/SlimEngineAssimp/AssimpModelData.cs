@@ -49,9 +49,9 @@ namespace SlimEngineAssimp
             Matrix m2 = m * piMatrix;
 
             var meshes = piNode.mMeshes;
-            for (int i = meshes.Count, a = 0; a < i; a++)
+            for (int n = meshes.Count, i = 0; i < n; i++)
             {
-                var meshId = meshes[a];
+                var meshId = meshes[i];
                 Vector3 tmp = Vector3.TransformCoordinate(meshBoundsMin[(int)meshId], m2);
 
                 min.X = Math.Min(min.X, tmp.X);
@@ -65,9 +65,9 @@ namespace SlimEngineAssimp
             }
 
             var children = piNode.mChildren;
-            for (int i = children.Count, a = 0; a < i; a++)
+            for (int n = children.Count, i = 0; i < n; i++)
             {
-                CalculateBounds(children[a], ref min, ref max, m2, meshBoundsMin, meshBoundsMax);
+                CalculateBounds(children[i], ref min, ref max, m2, meshBoundsMin, meshBoundsMax);
             }
 
         }
@@ -166,7 +166,6 @@ namespace SlimEngineAssimp
 
 
 			newAllNodes.AddRange(noImg);
-			var allAtlasNodes = newAllNodes;
 
 			var newAtlasNodes = new List<AssimpNode>();
 			var newAtlasMeshes = new List<AssimpMeshData>();
@@ -175,7 +174,7 @@ namespace SlimEngineAssimp
 			var allAtlasIndices = allIndices.ToArray();
 
 			newAtlasMeshes.Add(new AssimpMeshData(newAtlasVertices, allAtlasIndices, new SlimDX.Direct3D9.ExtendedMaterial() { TextureFileName = atlasFilename }));
-			allAtlasNodes.Add(new AssimpNode(newAtlasNodes, newAtlasMeshes, Matrix.Identity));
+			newAllNodes.Add(new AssimpNode(newAtlasNodes, newAtlasMeshes, Matrix.Identity));
 
 			var newRootNode = new AssimpNode(newAllNodes, new List<AssimpMeshData>(), Matrix.Identity);
 			var newData = new AssimpModelData(string.Copy(filename), newRootNode);
