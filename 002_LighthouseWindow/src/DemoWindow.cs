@@ -417,8 +417,8 @@ namespace Lighthouse.Window
 			// 640×360, and an odd width of 1281 gives 640.
 			Framebuffer lightShaftFramebuffer = window.FramebufferManager.GetFramebuffer("LightShaftFramebuffer", 0, false
 			                                                                             , FramebufferType.ColorOnly
-			                                                                             , Convert.ToInt32(window.Width / 2)
-			                                                                             , Convert.ToInt32(window.Height / 2));
+			                                                                             , window.Width / 2
+			                                                                             , window.Height / 2);
 			lightShaftFramebuffer.Load();
 
 			LightShaftEffect lightShaftEffect = new LightShaftEffect(this.objectCollection, true
@@ -436,8 +436,8 @@ namespace Lighthouse.Window
 
 			Framebuffer regularBlurLightShaftFramebuffer = window.FramebufferManager.GetFramebuffer("BlurLightShaftFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
-			                                                                                        , Convert.ToInt32(window.Width / 2)
-			                                                                                        , Convert.ToInt32(window.Height / 2));
+			                                                                                        , window.Width / 2
+			                                                                                        , window.Height / 2);
 			regularBlurLightShaftFramebuffer.Load();
 
 			// This blur reads the half-size light shaft texture and writes to a second half-size
@@ -470,8 +470,8 @@ namespace Lighthouse.Window
 
 			Framebuffer regularBlurPolygonalLightFramebuffer = window.FramebufferManager.GetFramebuffer("BlurPolygonalLightFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
-																									        , this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-			                                                                                        , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
+																									        , this.quality == 0 ? window.Width : window.Width / 2
+			                                                                                        , this.quality == 0 ? window.Height : window.Height / 2);
 			regularBlurPolygonalLightFramebuffer.Load();
 
 			// The quality value also sets this count, with 0 mapped to 1. The high-intensity blur
@@ -495,8 +495,8 @@ namespace Lighthouse.Window
 			// it sits in the off-screen list relative to mainEffect.
 			Framebuffer extractFramebuffer = window.FramebufferManager.GetFramebuffer("ExtractHighIntensitiesFramebuffer", 0, false
 			                                                                            , FramebufferType.ColorOnly
-																						, this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-			                                                                            , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
+																						, this.quality == 0 ? window.Width : window.Width / 2
+			                                                                            , this.quality == 0 ? window.Height : window.Height / 2);
 			extractFramebuffer.Load();
 
 			ExtractHighIntensitiesEffect extractHighIntensitiesEffect = new ExtractHighIntensitiesEffect(this.objectCollection, true
@@ -513,8 +513,8 @@ namespace Lighthouse.Window
 
 			Framebuffer highIntensityBlurFramebuffer = window.FramebufferManager.GetFramebuffer("BlurHighIntensitiesFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
-				                                                                                    , this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-				                                                                                    , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
+				                                                                                    , this.quality == 0 ? window.Width : window.Width / 2
+				                                                                                    , this.quality == 0 ? window.Height : window.Height / 2);
 			highIntensityBlurFramebuffer.Load();
 
 			BlurTextureEffect blurHighIntensityEffect = new BlurTextureEffect(this.objectCollection, true
