@@ -1667,13 +1667,13 @@ namespace Lighthouse.Window
 			Texture2D normalmap = window.TextureManager.GetTexture2D(@".\Resources\Textures\normalmap.png", "Terrain normalmap", 0, 0, true, false, false, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, false);
 			
 			// This high-detail, displacement-tessellated terrain is drawn only by the main effect.
-			Terrain terrain1 = new Terrain(this.objectCollection, heightmap, normalmap, new Vector3(30.0f, 4.5f, 30.0f));
-			terrain1.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PreRender;
-			terrain1.Name = "Terrain";
-			terrain1.Move(new Vector3(0.0f, -0.5f, 0.0f));
+			Terrain highDetailTerrain = new Terrain(this.objectCollection, heightmap, normalmap, new Vector3(30.0f, 4.5f, 30.0f));
+			highDetailTerrain.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PreRender;
+			highDetailTerrain.Name = "Terrain";
+			highDetailTerrain.Move(new Vector3(0.0f, -0.5f, 0.0f));
 
 			// Get the terrain mesh so we can set its material.
-			Mesh terrainMesh = terrain1.Mesh;
+			Mesh terrainMesh = highDetailTerrain.Mesh;
 
 			#region Create terrain material
 
@@ -1744,19 +1744,19 @@ namespace Lighthouse.Window
 			#endregion
 
 			// Load the terrain
-			terrain1.Load();
+			highDetailTerrain.Load();
 
 			// Set the clipping constant.
-			terrain1.Mesh.Material.Shader.Bind();
+			highDetailTerrain.Mesh.Material.Shader.Bind();
 			// The clipping uniforms can only be set after Load and while the shader is bound, the
 			// same as for the light shaft.
-			terrain1.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 2, false);
-			terrain1.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clippingPlane"
+			highDetailTerrain.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 2, false);
+			highDetailTerrain.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clippingPlane"
 			                                                                           , -0.35f, false);
-			terrain1.Mesh.Material.Shader.Unbind();
+			highDetailTerrain.Mesh.Material.Shader.Unbind();
 
 			// Add it to the collection
-			this.objectCollection.Objects.Add(terrain1);
+			this.objectCollection.Objects.Add(highDetailTerrain);
 
 			#region Create terrain secondary
 
@@ -1767,13 +1767,13 @@ namespace Lighthouse.Window
 			// This lower-detail terrain, with a static shader, is used for the shadow map and the
 			// water reflection and refraction. That keeps the extra passes cheaper than the
 			// tessellated terrain.
-			Terrain terrain2 = new Terrain(this.objectCollection, heightmapSecondary, normalmapSecondary, new Vector3(30.0f, 4.5f, 30.0f));
-			terrain2.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PostRender;
-			terrain2.Name = "Terrain low";
-			terrain2.Move(new Vector3(0.0f, -0.5f, 0.0f));
+			Terrain lowDetailTerrain = new Terrain(this.objectCollection, heightmapSecondary, normalmapSecondary, new Vector3(30.0f, 4.5f, 30.0f));
+			lowDetailTerrain.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PostRender;
+			lowDetailTerrain.Name = "Terrain low";
+			lowDetailTerrain.Move(new Vector3(0.0f, -0.5f, 0.0f));
 
 			// Get the terrain mesh so we can set its material.
-			Mesh terrainMeshSecondary = terrain2.Mesh;
+			Mesh terrainMeshSecondary = lowDetailTerrain.Mesh;
 
 			#region Create terrain material
 
@@ -1825,15 +1825,15 @@ namespace Lighthouse.Window
 			#endregion
 
 			// Load the terrain
-			terrain2.Load();
+			lowDetailTerrain.Load();
 
 			// Set the clipping constant.
-			terrain2.Mesh.Material.Shader.Bind();
-			terrain2.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 0, false);
-			terrain2.Mesh.Material.Shader.Unbind();
+			lowDetailTerrain.Mesh.Material.Shader.Bind();
+			lowDetailTerrain.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 0, false);
+			lowDetailTerrain.Mesh.Material.Shader.Unbind();
 
 			// Add it to the collection.
-			this.objectCollection.Objects.Add(terrain2);
+			this.objectCollection.Objects.Add(lowDetailTerrain);
 			#endregion
 
 			#region Create ground
@@ -2006,7 +2006,7 @@ namespace Lighthouse.Window
 			this.sunShadows.Objects.Add(new DrawObjectNode(roof, geometryOnlyMaterial, null));
 			this.sunShadows.Objects.Add(new DrawObjectNode(top, geometryOnlyMaterial, null));
 			this.sunShadows.Objects.Add(new DrawObjectNode(windowsDoors, geometryOnlyMaterial, null));
-			this.sunShadows.Objects.Add(new DrawObjectNode(terrain2, geometryOnlyMaterial, null));
+			this.sunShadows.Objects.Add(new DrawObjectNode(lowDetailTerrain, geometryOnlyMaterial, null));
 			#endregion
 
 			#region Prepare main effect
@@ -2022,7 +2022,7 @@ namespace Lighthouse.Window
 			mainEffect.Objects.Add(new DrawObjectNode(roof, null, null));
 			mainEffect.Objects.Add(new DrawObjectNode(top, null, null));
 			mainEffect.Objects.Add(new DrawObjectNode(windowsDoors, null, null));
-			mainEffect.Objects.Add(new DrawObjectNode(terrain1, null, null));
+			mainEffect.Objects.Add(new DrawObjectNode(highDetailTerrain, null, null));
 			#endregion
 
 			#region Prepare polygonal light pass effect
@@ -2062,9 +2062,9 @@ namespace Lighthouse.Window
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(roof, null, null));
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(top, null, null));
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(windowsDoors, null, null));
-			waterEffect.ReflectionObjects.Add(new DrawObjectNode(terrain2, null, null));
+			waterEffect.ReflectionObjects.Add(new DrawObjectNode(lowDetailTerrain, null, null));
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(windowsGlassOpaque, null, null));
-			waterEffect.RefractionObjects.Add(new DrawObjectNode(terrain2, null, null));
+			waterEffect.RefractionObjects.Add(new DrawObjectNode(lowDetailTerrain, null, null));
 			waterEffect.RefractionObjects.Add(new DrawObjectNode(ground, null, null));
 			#endregion
 			busyWindow.IncrementProgress();
@@ -2299,7 +2299,7 @@ namespace Lighthouse.Window
 			// The sun shadow map is drawn only on the first rendered frame and reused afterwards.
 			// This holds only while the light camera and every shadow caster stay still. The
 			// casters are bottom, braces, gallery, railing, ring, roof, top, windowsDoors and
-			// terrain2, and none of them is moved in UpdateFrame. If a rotating part such as the
+			// lowDetailTerrain, and none of them is moved in UpdateFrame. If a rotating part such as the
 			// lamp is added to sunShadows, this flag has to go or the shadow will not follow it.
 			if (!this.shadowMapRendered)
 			{
