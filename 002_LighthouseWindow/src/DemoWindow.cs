@@ -1799,14 +1799,14 @@ namespace Lighthouse.Window
 			terrainMaterialSecondary.MaterialType = MaterialType.Normal;
 
 			// Create a new shader.
-			Shader tessellationShaderSecondary = new Shader(window.CgContext);
-			tessellationShaderSecondary.VertexShaderSource = ShaderResources.StaticMeshVertexShader;
-			tessellationShaderSecondary.VertexShaderEntryFunction = "StaticMeshVertexShader";
-			tessellationShaderSecondary.FragmentShaderSource = ShaderResources.ClippingMeshFragmentShader;
-			tessellationShaderSecondary.FragmentShaderEntryFunction = "ClippingMeshFragmentShader";
+			Shader terrainShaderSecondary = new Shader(window.CgContext);
+			terrainShaderSecondary.VertexShaderSource = ShaderResources.StaticMeshVertexShader;
+			terrainShaderSecondary.VertexShaderEntryFunction = "StaticMeshVertexShader";
+			terrainShaderSecondary.FragmentShaderSource = ShaderResources.ClippingMeshFragmentShader;
+			terrainShaderSecondary.FragmentShaderEntryFunction = "ClippingMeshFragmentShader";
 
 			// Set the shader
-			terrainMaterialSecondary.Shader = tessellationShaderSecondary;
+			terrainMaterialSecondary.Shader = terrainShaderSecondary;
 
 			// Set the shader mode to untextured shading.
 			terrainMaterialSecondary.ShaderSurfaceMode = ShaderSurfaceMode.UntexturedColored;
