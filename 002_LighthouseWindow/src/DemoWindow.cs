@@ -1927,13 +1927,13 @@ namespace Lighthouse.Window
 			#endregion
 
 			#region Create on-screen effects
-			PassThroughEffect solidWaterBeamPass = new PassThroughEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
+			PassThroughEffect waterPass = new PassThroughEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
 			                                                             , window.Height, true, BlendMode.Blend)
 			                                       {
 			                                       	Name = "Pass through water effect",
 			                                        Texture = waterEffect.ResultColor
 			                                       };
-			solidWaterBeamPass.Load();
+			waterPass.Load();
 
 			PassThroughEffect lightShaftBlurPass = new PassThroughEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
 			                                                             , window.Height, true, BlendMode.Blend)
@@ -1988,7 +1988,7 @@ namespace Lighthouse.Window
 			// On-screen effects are drawn in this order onto the default framebuffer. Each later
 			// pass blends (Blend or Additive) over what the earlier ones left. Reordering changes
 			// which layer ends up on top.
-			this.objectCollection.OnScreenEffects.Add(solidWaterBeamPass);
+			this.objectCollection.OnScreenEffects.Add(waterPass);
 			this.objectCollection.OnScreenEffects.Add(eyeAdaptationVignette);
 			this.objectCollection.OnScreenEffects.Add(lightShaftBlurPass);
 			this.objectCollection.OnScreenEffects.Add(polygonalLightBlurPass);
