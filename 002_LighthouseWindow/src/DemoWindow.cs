@@ -1915,7 +1915,7 @@ namespace Lighthouse.Window
 			#region Create opaque on-screen effect
 			// The vignette is drawn from mainEffect's result colour over the pass-through water
 			// layer, using normal blending.
-			VignetteEffect eyeAdaptationVignette = new VignetteEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
+			VignetteEffect opaqueVignette = new VignetteEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
 			                                                          , window.Height, true, BlendMode.Blend)
 			                                       {
 			                                       	Bias = 0.1f
@@ -1923,7 +1923,7 @@ namespace Lighthouse.Window
 													, Radius = 2.5f,
 			                                        Texture = mainEffect.ResultColor
 			                                       };
-			eyeAdaptationVignette.Load();
+			opaqueVignette.Load();
 			#endregion
 
 			#region Create on-screen effects
@@ -1989,7 +1989,7 @@ namespace Lighthouse.Window
 			// pass blends (Blend or Additive) over what the earlier ones left. Reordering changes
 			// which layer ends up on top.
 			this.objectCollection.OnScreenEffects.Add(waterPass);
-			this.objectCollection.OnScreenEffects.Add(eyeAdaptationVignette);
+			this.objectCollection.OnScreenEffects.Add(opaqueVignette);
 			this.objectCollection.OnScreenEffects.Add(lightShaftBlurPass);
 			this.objectCollection.OnScreenEffects.Add(polygonalLightBlurPass);
 			this.objectCollection.OnScreenEffects.Add(highIntensityPass);
