@@ -149,7 +149,6 @@ namespace Lighthouse.Window
             // duration.
             if (remaining <= 0.0)
             {
-                CameraSetting setting;
                 // Arrived but still inside the idle window, so the camera stays where it is.
                 if ((remaining + this.currentSetting.IdleTime) > 0.0)
                 {
@@ -162,12 +161,12 @@ namespace Lighthouse.Window
                 {
                     return false;
                 }
-                setting = this.currentSetting;
+                CameraSetting previousSetting = this.currentSetting;
                 this.currentSetting = this.settings[0];
                 // Each leg starts from the previous leg's end, so the glide starts without a jump.
-                this.currentSetting.PitchStart = setting.PitchEnd;
-                this.currentSetting.YawStart = setting.YawEnd;
-                this.currentSetting.OriginStart = setting.OriginEnd;
+                this.currentSetting.PitchStart = previousSetting.PitchEnd;
+                this.currentSetting.YawStart = previousSetting.YawEnd;
+                this.currentSetting.OriginStart = previousSetting.OriginEnd;
                 this.camera.Pitch = this.currentSetting.PitchStart;
                 this.camera.Yaw = this.currentSetting.YawStart;
                 this.camera.Origin = this.currentSetting.OriginStart;
