@@ -268,17 +268,17 @@ namespace Lighthouse.Window
 			busyWindow.SetLoadingText("Setting up the shadow map.");
 			#region Create shadow map
 			// Create a higher quality shadow map.
-			int maxWidth;
+			int maxSize;
 			// GL.GetInteger needs a current GL context, so this query has to stay after the window
 			// has been created.
-			GL.GetInteger(GetPName.MaxTextureSize, out maxWidth);
+			GL.GetInteger(GetPName.MaxTextureSize, out maxSize);
 			// The shadow map's longer side is the GL maximum texture size capped at 8192. The
 			// shorter side keeps the window's aspect ratio. Example: a GL maximum of 16384 and a
 			// 1280×720 window give 8192 × Convert.ToInt32(8192 × 0.5625) = 8192 × 4608. A square
 			// 1024×1024 window takes the else branches and gives 8192 × 8192.
-			maxWidth = Math.Min(maxWidth, 8192);
-			int shadowMapWidth = window.Width > window.Height ? maxWidth : Convert.ToInt32(maxWidth * (Convert.ToSingle(window.Width) / Convert.ToSingle(window.Height)));
-			int shadowMapHeight = window.Width > window.Height ? Convert.ToInt32(maxWidth * (Convert.ToSingle(window.Height) / Convert.ToSingle(window.Width))) : maxWidth;
+			maxSize = Math.Min(maxSize, 8192);
+			int shadowMapWidth = window.Width > window.Height ? maxSize : Convert.ToInt32(maxSize * (Convert.ToSingle(window.Width) / Convert.ToSingle(window.Height)));
+			int shadowMapHeight = window.Width > window.Height ? Convert.ToInt32(maxSize * (Convert.ToSingle(window.Height) / Convert.ToSingle(window.Width))) : maxSize;
 			// Create a shadow map effect.
 			this.sunShadows = new OpaqueSurfaceEffect(this.objectCollection, false, FramebufferBehavior.DepthOnly
 													  , window.FramebufferManager.GetFramebuffer("SunShadowsFramebuffer", 0, false
