@@ -268,17 +268,17 @@ namespace Lighthouse.Window
 			busyWindow.SetLoadingText("Setting up the shadow map.");
 			#region Create shadow map
 			// Create a higher quality shadow map.
-			int maxWidth;
+			int maxSize;
 			// GL.GetInteger needs a current GL context, so this query has to stay after the window
 			// has been created.
-			GL.GetInteger(GetPName.MaxTextureSize, out maxWidth);
+			GL.GetInteger(GetPName.MaxTextureSize, out maxSize);
 			// The shadow map's longer side is the GL maximum texture size capped at 8192. The
 			// shorter side keeps the window's aspect ratio. Example: a GL maximum of 16384 and a
 			// 1280×720 window give 8192 × Convert.ToInt32(8192 × 0.5625) = 8192 × 4608. A square
 			// 1024×1024 window takes the else branches and gives 8192 × 8192.
-			maxWidth = Math.Min(maxWidth, 8192);
-			int shadowMapWidth = window.Width > window.Height ? maxWidth : Convert.ToInt32(maxWidth * (Convert.ToSingle(window.Width) / Convert.ToSingle(window.Height)));
-			int shadowMapHeight = window.Width > window.Height ? Convert.ToInt32(maxWidth * (Convert.ToSingle(window.Height) / Convert.ToSingle(window.Width))) : maxWidth;
+			maxSize = Math.Min(maxSize, 8192);
+			int shadowMapWidth = window.Width > window.Height ? maxSize : Convert.ToInt32(maxSize * (Convert.ToSingle(window.Width) / Convert.ToSingle(window.Height)));
+			int shadowMapHeight = window.Width > window.Height ? Convert.ToInt32(maxSize * (Convert.ToSingle(window.Height) / Convert.ToSingle(window.Width))) : maxSize;
 			// Create a shadow map effect.
 			this.sunShadows = new OpaqueSurfaceEffect(this.objectCollection, false, FramebufferBehavior.DepthOnly
 													  , window.FramebufferManager.GetFramebuffer("SunShadowsFramebuffer", 0, false
@@ -417,8 +417,8 @@ namespace Lighthouse.Window
 			// 640×360, and an odd width of 1281 gives 640.
 			Framebuffer lightShaftFramebuffer = window.FramebufferManager.GetFramebuffer("LightShaftFramebuffer", 0, false
 			                                                                             , FramebufferType.ColorOnly
-			                                                                             , Convert.ToInt32(window.Width / 2)
-			                                                                             , Convert.ToInt32(window.Height / 2));
+			                                                                             , window.Width / 2
+			                                                                             , window.Height / 2);
 			lightShaftFramebuffer.Load();
 
 			LightShaftEffect lightShaftEffect = new LightShaftEffect(this.objectCollection, true
@@ -436,8 +436,8 @@ namespace Lighthouse.Window
 
 			Framebuffer regularBlurLightShaftFramebuffer = window.FramebufferManager.GetFramebuffer("BlurLightShaftFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
-			                                                                                        , Convert.ToInt32(window.Width / 2)
-			                                                                                        , Convert.ToInt32(window.Height / 2));
+			                                                                                        , window.Width / 2
+			                                                                                        , window.Height / 2);
 			regularBlurLightShaftFramebuffer.Load();
 
 			// This blur reads the half-size light shaft texture and writes to a second half-size
@@ -470,8 +470,8 @@ namespace Lighthouse.Window
 
 			Framebuffer regularBlurPolygonalLightFramebuffer = window.FramebufferManager.GetFramebuffer("BlurPolygonalLightFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
-																									        , this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-			                                                                                        , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
+																									        , this.quality == 0 ? window.Width : window.Width / 2
+			                                                                                        , this.quality == 0 ? window.Height : window.Height / 2);
 			regularBlurPolygonalLightFramebuffer.Load();
 
 			// The quality value also sets this count, with 0 mapped to 1. The high-intensity blur
@@ -495,8 +495,8 @@ namespace Lighthouse.Window
 			// it sits in the off-screen list relative to mainEffect.
 			Framebuffer extractFramebuffer = window.FramebufferManager.GetFramebuffer("ExtractHighIntensitiesFramebuffer", 0, false
 			                                                                            , FramebufferType.ColorOnly
-																						, this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-			                                                                            , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
+																						, this.quality == 0 ? window.Width : window.Width / 2
+			                                                                            , this.quality == 0 ? window.Height : window.Height / 2);
 			extractFramebuffer.Load();
 
 			ExtractHighIntensitiesEffect extractHighIntensitiesEffect = new ExtractHighIntensitiesEffect(this.objectCollection, true
@@ -513,8 +513,8 @@ namespace Lighthouse.Window
 
 			Framebuffer highIntensityBlurFramebuffer = window.FramebufferManager.GetFramebuffer("BlurHighIntensitiesFramebuffer", 0, false
 			                                                                                        , FramebufferType.ColorOnly
-				                                                                                    , this.quality == 0 ? window.Width : Convert.ToInt32(window.Width / 2)
-				                                                                                    , this.quality == 0 ? window.Height : Convert.ToInt32(window.Height / 2));
+				                                                                                    , this.quality == 0 ? window.Width : window.Width / 2
+				                                                                                    , this.quality == 0 ? window.Height : window.Height / 2);
 			highIntensityBlurFramebuffer.Load();
 
 			BlurTextureEffect blurHighIntensityEffect = new BlurTextureEffect(this.objectCollection, true
@@ -1667,13 +1667,13 @@ namespace Lighthouse.Window
 			Texture2D normalmap = window.TextureManager.GetTexture2D(@".\Resources\Textures\normalmap.png", "Terrain normalmap", 0, 0, true, false, false, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, false);
 			
 			// This high-detail, displacement-tessellated terrain is drawn only by the main effect.
-			Terrain terrain1 = new Terrain(this.objectCollection, heightmap, normalmap, new Vector3(30.0f, 4.5f, 30.0f));
-			terrain1.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PreRender;
-			terrain1.Name = "Terrain";
-			terrain1.Move(new Vector3(0.0f, -0.5f, 0.0f));
+			Terrain highDetailTerrain = new Terrain(this.objectCollection, heightmap, normalmap, new Vector3(30.0f, 4.5f, 30.0f));
+			highDetailTerrain.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PreRender;
+			highDetailTerrain.Name = "Terrain";
+			highDetailTerrain.Move(new Vector3(0.0f, -0.5f, 0.0f));
 
 			// Get the terrain mesh so we can set its material.
-			Mesh terrainMesh = terrain1.Mesh;
+			Mesh terrainMesh = highDetailTerrain.Mesh;
 
 			#region Create terrain material
 
@@ -1744,19 +1744,19 @@ namespace Lighthouse.Window
 			#endregion
 
 			// Load the terrain
-			terrain1.Load();
+			highDetailTerrain.Load();
 
 			// Set the clipping constant.
-			terrain1.Mesh.Material.Shader.Bind();
+			highDetailTerrain.Mesh.Material.Shader.Bind();
 			// The clipping uniforms can only be set after Load and while the shader is bound, the
 			// same as for the light shaft.
-			terrain1.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 2, false);
-			terrain1.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clippingPlane"
+			highDetailTerrain.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 2, false);
+			highDetailTerrain.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clippingPlane"
 			                                                                           , -0.35f, false);
-			terrain1.Mesh.Material.Shader.Unbind();
+			highDetailTerrain.Mesh.Material.Shader.Unbind();
 
 			// Add it to the collection
-			this.objectCollection.Objects.Add(terrain1);
+			this.objectCollection.Objects.Add(highDetailTerrain);
 
 			#region Create terrain secondary
 
@@ -1767,13 +1767,13 @@ namespace Lighthouse.Window
 			// This lower-detail terrain, with a static shader, is used for the shadow map and the
 			// water reflection and refraction. That keeps the extra passes cheaper than the
 			// tessellated terrain.
-			Terrain terrain2 = new Terrain(this.objectCollection, heightmapSecondary, normalmapSecondary, new Vector3(30.0f, 4.5f, 30.0f));
-			terrain2.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PostRender;
-			terrain2.Name = "Terrain low";
-			terrain2.Move(new Vector3(0.0f, -0.5f, 0.0f));
+			Terrain lowDetailTerrain = new Terrain(this.objectCollection, heightmapSecondary, normalmapSecondary, new Vector3(30.0f, 4.5f, 30.0f));
+			lowDetailTerrain.DrawingMode = DrawingMode.CullCounterClockwise | DrawingMode.Solid | DrawingMode.PostRender;
+			lowDetailTerrain.Name = "Terrain low";
+			lowDetailTerrain.Move(new Vector3(0.0f, -0.5f, 0.0f));
 
 			// Get the terrain mesh so we can set its material.
-			Mesh terrainMeshSecondary = terrain2.Mesh;
+			Mesh terrainMeshSecondary = lowDetailTerrain.Mesh;
 
 			#region Create terrain material
 
@@ -1799,14 +1799,14 @@ namespace Lighthouse.Window
 			terrainMaterialSecondary.MaterialType = MaterialType.Normal;
 
 			// Create a new shader.
-			Shader tessellationShaderSecondary = new Shader(window.CgContext);
-			tessellationShaderSecondary.VertexShaderSource = ShaderResources.StaticMeshVertexShader;
-			tessellationShaderSecondary.VertexShaderEntryFunction = "StaticMeshVertexShader";
-			tessellationShaderSecondary.FragmentShaderSource = ShaderResources.ClippingMeshFragmentShader;
-			tessellationShaderSecondary.FragmentShaderEntryFunction = "ClippingMeshFragmentShader";
+			Shader terrainShaderSecondary = new Shader(window.CgContext);
+			terrainShaderSecondary.VertexShaderSource = ShaderResources.StaticMeshVertexShader;
+			terrainShaderSecondary.VertexShaderEntryFunction = "StaticMeshVertexShader";
+			terrainShaderSecondary.FragmentShaderSource = ShaderResources.ClippingMeshFragmentShader;
+			terrainShaderSecondary.FragmentShaderEntryFunction = "ClippingMeshFragmentShader";
 
 			// Set the shader
-			terrainMaterialSecondary.Shader = tessellationShaderSecondary;
+			terrainMaterialSecondary.Shader = terrainShaderSecondary;
 
 			// Set the shader mode to untextured shading.
 			terrainMaterialSecondary.ShaderSurfaceMode = ShaderSurfaceMode.UntexturedColored;
@@ -1825,15 +1825,15 @@ namespace Lighthouse.Window
 			#endregion
 
 			// Load the terrain
-			terrain2.Load();
+			lowDetailTerrain.Load();
 
 			// Set the clipping constant.
-			terrain2.Mesh.Material.Shader.Bind();
-			terrain2.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 0, false);
-			terrain2.Mesh.Material.Shader.Unbind();
+			lowDetailTerrain.Mesh.Material.Shader.Bind();
+			lowDetailTerrain.Mesh.Material.Shader.Set(ShaderType.FragmentShader, "clipping", 0, false);
+			lowDetailTerrain.Mesh.Material.Shader.Unbind();
 
 			// Add it to the collection.
-			this.objectCollection.Objects.Add(terrain2);
+			this.objectCollection.Objects.Add(lowDetailTerrain);
 			#endregion
 
 			#region Create ground
@@ -1915,7 +1915,7 @@ namespace Lighthouse.Window
 			#region Create opaque on-screen effect
 			// The vignette is drawn from mainEffect's result colour over the pass-through water
 			// layer, using normal blending.
-			VignetteEffect eyeAdaptationVignette = new VignetteEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
+			VignetteEffect opaqueVignette = new VignetteEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
 			                                                          , window.Height, true, BlendMode.Blend)
 			                                       {
 			                                       	Bias = 0.1f
@@ -1923,17 +1923,17 @@ namespace Lighthouse.Window
 													, Radius = 2.5f,
 			                                        Texture = mainEffect.ResultColor
 			                                       };
-			eyeAdaptationVignette.Load();
+			opaqueVignette.Load();
 			#endregion
 
 			#region Create on-screen effects
-			PassThroughEffect solidWaterBeamPass = new PassThroughEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
+			PassThroughEffect waterPass = new PassThroughEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
 			                                                             , window.Height, true, BlendMode.Blend)
 			                                       {
 			                                       	Name = "Pass through water effect",
 			                                        Texture = waterEffect.ResultColor
 			                                       };
-			solidWaterBeamPass.Load();
+			waterPass.Load();
 
 			PassThroughEffect lightShaftBlurPass = new PassThroughEffect(this.objectCollection, true, FramebufferBehavior.None, null, 0, window.Width, 0
 			                                                             , window.Height, true, BlendMode.Blend)
@@ -1988,8 +1988,8 @@ namespace Lighthouse.Window
 			// On-screen effects are drawn in this order onto the default framebuffer. Each later
 			// pass blends (Blend or Additive) over what the earlier ones left. Reordering changes
 			// which layer ends up on top.
-			this.objectCollection.OnScreenEffects.Add(solidWaterBeamPass);
-			this.objectCollection.OnScreenEffects.Add(eyeAdaptationVignette);
+			this.objectCollection.OnScreenEffects.Add(waterPass);
+			this.objectCollection.OnScreenEffects.Add(opaqueVignette);
 			this.objectCollection.OnScreenEffects.Add(lightShaftBlurPass);
 			this.objectCollection.OnScreenEffects.Add(polygonalLightBlurPass);
 			this.objectCollection.OnScreenEffects.Add(highIntensityPass);
@@ -2006,7 +2006,7 @@ namespace Lighthouse.Window
 			this.sunShadows.Objects.Add(new DrawObjectNode(roof, geometryOnlyMaterial, null));
 			this.sunShadows.Objects.Add(new DrawObjectNode(top, geometryOnlyMaterial, null));
 			this.sunShadows.Objects.Add(new DrawObjectNode(windowsDoors, geometryOnlyMaterial, null));
-			this.sunShadows.Objects.Add(new DrawObjectNode(terrain2, geometryOnlyMaterial, null));
+			this.sunShadows.Objects.Add(new DrawObjectNode(lowDetailTerrain, geometryOnlyMaterial, null));
 			#endregion
 
 			#region Prepare main effect
@@ -2022,7 +2022,7 @@ namespace Lighthouse.Window
 			mainEffect.Objects.Add(new DrawObjectNode(roof, null, null));
 			mainEffect.Objects.Add(new DrawObjectNode(top, null, null));
 			mainEffect.Objects.Add(new DrawObjectNode(windowsDoors, null, null));
-			mainEffect.Objects.Add(new DrawObjectNode(terrain1, null, null));
+			mainEffect.Objects.Add(new DrawObjectNode(highDetailTerrain, null, null));
 			#endregion
 
 			#region Prepare polygonal light pass effect
@@ -2062,9 +2062,9 @@ namespace Lighthouse.Window
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(roof, null, null));
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(top, null, null));
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(windowsDoors, null, null));
-			waterEffect.ReflectionObjects.Add(new DrawObjectNode(terrain2, null, null));
+			waterEffect.ReflectionObjects.Add(new DrawObjectNode(lowDetailTerrain, null, null));
 			waterEffect.ReflectionObjects.Add(new DrawObjectNode(windowsGlassOpaque, null, null));
-			waterEffect.RefractionObjects.Add(new DrawObjectNode(terrain2, null, null));
+			waterEffect.RefractionObjects.Add(new DrawObjectNode(lowDetailTerrain, null, null));
 			waterEffect.RefractionObjects.Add(new DrawObjectNode(ground, null, null));
 			#endregion
 			busyWindow.IncrementProgress();
@@ -2299,7 +2299,7 @@ namespace Lighthouse.Window
 			// The sun shadow map is drawn only on the first rendered frame and reused afterwards.
 			// This holds only while the light camera and every shadow caster stay still. The
 			// casters are bottom, braces, gallery, railing, ring, roof, top, windowsDoors and
-			// terrain2, and none of them is moved in UpdateFrame. If a rotating part such as the
+			// lowDetailTerrain, and none of them is moved in UpdateFrame. If a rotating part such as the
 			// lamp is added to sunShadows, this flag has to go or the shadow will not follow it.
 			if (!this.shadowMapRendered)
 			{
