@@ -4,12 +4,4 @@ internal sealed class LimitSettings
 	/// MaxValue means no limit until a threshold is assigned.
 	/// </summary>
 	public float Threshold = float.MaxValue;
-
-	/// <summary>
-	/// The threshold, as InstanceDescription reads it.
-	/// </summary>
-	public float ao
-	{
-		get { return Threshold; }
-	}
 }

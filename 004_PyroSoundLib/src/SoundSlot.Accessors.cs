@@ -1,9 +1,9 @@
 using PyroSoundLib;
 
 /// <summary>
-/// The slot's setters and getters. valueA and valueB are the energy range a variant is chosen
-/// by, valueC the ease-in (for rocket flights, the flight length in seconds). The loaded source
-/// plays live; the capture source is the copy that plays into the capture mixer.
+/// The slot's setters and getters. minEnergy and maxEnergy are the energy range a variant is
+/// chosen by, easeIn the ease-in (for rocket flights, the flight length in seconds). The loaded
+/// source plays live; the capture source is the copy that plays into the capture mixer.
 /// </summary>
 internal sealed partial class SoundSlot
 {
@@ -13,10 +13,10 @@ internal sealed partial class SoundSlot
 	}
 
 	/// <summary>
-	/// The slot's limits: InstanceDescription reads ao as the age before which an instance is not
-	/// faded out.
+	/// The slot's limits: InstanceDescription reads Threshold as the age before which an instance
+	/// is not faded out.
 	/// </summary>
-	internal LimitSettings asq()
+	internal LimitSettings GetLimits()
 	{
 		return limits;
 	}
@@ -56,34 +56,34 @@ internal sealed partial class SoundSlot
 		return (usage & value) == value;
 	}
 
-	private void SetValueA(float value)
+	private void SetMinEnergy(float value)
 	{
-		valueA = value;
+		minEnergy = value;
 	}
 
 	internal float GetMinEnergy()
 	{
-		return valueA;
+		return minEnergy;
 	}
 
-	private void SetValueB(float value)
+	private void SetMaxEnergy(float value)
 	{
-		valueB = value;
+		maxEnergy = value;
 	}
 
 	internal float GetMaxEnergy()
 	{
-		return valueB;
+		return maxEnergy;
 	}
 
-	private void SetValueC(float value)
+	private void SetEaseIn(float value)
 	{
-		valueC = value;
+		easeIn = value;
 	}
 
 	internal float GetEaseIn()
 	{
-		return valueC;
+		return easeIn;
 	}
 
 	internal void SetLoadedSource(SoundSource value)
@@ -98,11 +98,11 @@ internal sealed partial class SoundSlot
 
 	internal void SetCaptureSource(SoundSource value)
 	{
-		secondarySource = value;
+		captureSource = value;
 	}
 
 	internal SoundSource GetCaptureSource()
 	{
-		return secondarySource;
+		return captureSource;
 	}
 }

@@ -36,7 +36,7 @@ namespace PyroSoundLib {
     public float EarliestCutoff {
       get {
         if (Source.GetEntry() == null) return 100000;
-        return Source.GetEntry().asq().ao;
+        return Source.GetEntry().GetLimits().Threshold;
       }
     }
 
