@@ -6,29 +6,29 @@ namespace PyroSoundLib {
       Handle = handle;
     }
 
-    private float m;
+    private float realVolume;
     public float RealVolume {
-      get { return m; }
-      private set { m = value; }
+      get { return realVolume; }
+      private set { realVolume = value; }
     }
     
 
-    private SoundSource n;
+    private SoundSource source;
     public SoundSource Source {
-      get { return n; }
-      private set { n = value; }
+      get { return source; }
+      private set { source = value; }
     }
 
-    private float o;
+    private float elapsedTime;
     public float ElapsedTime {
-      get { return o; }
-      set { o = value; }
+      get { return elapsedTime; }
+      set { elapsedTime = value; }
     }
 
-    private int p;
+    private int handle;
     public int Handle {
-      get { return p; }
-      private set { p = value; }
+      get { return handle; }
+      private set { handle = value; }
     }
 
     public float ScheduledCutoffAt = -1;
@@ -41,7 +41,7 @@ namespace PyroSoundLib {
     }
 
     public void FadeOut() {
-      float duration = (0.3f);
+      float duration = 0.3f;
       Source.FadeOut(Handle, duration);
       ScheduledCutoffAt = ElapsedTime + duration;
     }
