@@ -5,6 +5,6 @@ internal sealed class SoundDescriptor
 {
 	public string Name;
 	public float Volume;
-	public bool Looping;
+	public bool Streamed;
 	public SoundSlot Slot;
 }

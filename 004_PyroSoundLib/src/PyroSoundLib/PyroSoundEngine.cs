@@ -376,7 +376,7 @@ namespace PyroSoundLib
             sd.Name = this.soundDirectory + fileName;
             // Streamed loading makes the engine take the stream path in CreateSource instead of
             // the sample path.
-            sd.Looping = PyroSoundEngine.StreamedLoading;
+            sd.Streamed = PyroSoundEngine.StreamedLoading;
             sd.Volume = easeOut;
 
             LimitSettings limits = new LimitSettings();
@@ -457,7 +457,7 @@ namespace PyroSoundLib
             SoundDescriptor sd = new SoundDescriptor();
             sd.Name = fileName;
             sd.Volume = defaultVol;
-            sd.Looping = streamed;
+            sd.Streamed = streamed;
             sd.Slot = m_parent;
             return CreateSource(loader, sd);
         }
@@ -481,7 +481,7 @@ namespace PyroSoundLib
 
             GCHandle hGC = GCHandle.Alloc(data, GCHandleType.Pinned);
             SoundSource source = null;
-            if (sd.Looping)
+            if (sd.Streamed)
             {
                 // The probe stream is created only to measure the duration. It is freed right
                 // after the StreamSource is built.
