@@ -14,7 +14,7 @@ using PyroSoundLib;
 /// </summary>
 internal sealed class SampleSource : SoundSource
 {
-	int scStreamHandle = 0;
+	int scSampleHandle = 0;
 
 
 	public override int NrInstances
@@ -30,7 +30,7 @@ internal sealed class SampleSource : SoundSource
 	internal SampleSource(string name, PyroSoundEngine engine, float defaultvol, int sample, SoundSlot slot)
 		: base(name, engine, defaultvol, slot)
 	{
-		scStreamHandle = sample;
+		scSampleHandle = sample;
 		Debug.Assert(sample != 0);
 		var info = Bass.BASS_SampleGetInfo(sample);
 		if (info.origres != 0)
@@ -43,7 +43,7 @@ internal sealed class SampleSource : SoundSource
 	internal override void HandleInstance(bool is2d, Vector3 position, float volume, float timepos, float pan, bool needSync)
 	{
 		// The second argument false means a new channel is requested rather than one being reused.
-		int handle = Bass.BASS_SampleGetChannel(scStreamHandle, false); //everytime we want to play a sample we need a new channel
+		int handle = Bass.BASS_SampleGetChannel(scSampleHandle, false); //everytime we want to play a sample we need a new channel
 
 		Bass.BASS_ChannelSetAttribute(handle, BASSAttribute.BASS_ATTRIB_VOL, volume * DefaultVolume);
 		Bass.BASS_ChannelSetAttribute(handle, BASSAttribute.BASS_ATTRIB_PAN, pan);
@@ -72,7 +72,7 @@ internal sealed class SampleSource : SoundSource
 	public override void StopPlaying()
 	{
 		// This stops every channel created from this sample, not only the latest one.
-		Bass.BASS_SampleStop(scStreamHandle);
+		Bass.BASS_SampleStop(scSampleHandle);
 		base.StopPlaying();
 	}
 
@@ -100,7 +100,7 @@ internal sealed class SampleSource : SoundSource
 /// </summary>
 internal sealed class StreamSource : SoundSource
 {
-	long scStreamHandle;
+	long scLength;
 	GCHandle scHandle;
 	IntPtr scPointer;
 	int activeStream;
@@ -110,7 +110,7 @@ internal sealed class StreamSource : SoundSource
 		: base(name, engine, defaultvol, slot)
 	{
 		Duration = duration;
-		scStreamHandle = length;
+		scLength = length;
 		scHandle = handle;
 		// The address is only valid while the handle stays pinned; Dispose frees it.
 		scPointer = handle.AddrOfPinnedObject();
@@ -204,7 +204,7 @@ internal sealed class StreamSource : SoundSource
 	/// </summary>
 	int CreateInternalOggStream(bool is2D)
 	{
-		return Bass.BASS_StreamCreateFile(scPointer, 0, scStreamHandle,
+		return Bass.BASS_StreamCreateFile(scPointer, 0, scLength,
 			BASSFlag.BASS_STREAM_DECODE | BASSFlag.BASS_SAMPLE_FLOAT);
 	}
 
