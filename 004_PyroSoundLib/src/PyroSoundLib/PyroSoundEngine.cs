@@ -452,13 +452,13 @@ namespace PyroSoundLib
             }
         }
 
-        internal SoundSource LoadSource(IFileLoader loader, string fileName, float defaultVol, bool streamed, SoundSlot m_parent)
+        internal SoundSource LoadSource(IFileLoader loader, string fileName, float defaultVol, bool streamed, SoundSlot slot)
         {
             SoundDescriptor sd = new SoundDescriptor();
             sd.Name = fileName;
             sd.Volume = defaultVol;
             sd.Streamed = streamed;
-            sd.Slot = m_parent;
+            sd.Slot = slot;
             return CreateSource(loader, sd);
         }
 

@@ -47,9 +47,9 @@ namespace PyroSoundLib
         List<InstanceDescription> instances = new List<InstanceDescription>();
 
         internal SoundSource(string fileName, PyroSoundEngine engine,
-            float defaultVol, SoundSlot m_parent)
+            float defaultVol, SoundSlot slot)
         {
-            SetEntry(m_parent);
+            SetEntry(slot);
 
             DefaultVolume = defaultVol;
             this.engine = engine;
