@@ -40,7 +40,7 @@ internal sealed class SampleSource : SoundSource
 	}
 
 
-	internal override void HandleInstance(bool is2d, Vector3 position, float volume, float timepos, float pan, bool needSync)
+	internal override void PlayInstance(bool useCamPosition, Vector3 position, float volume, float timepos, float pan, bool needSync)
 	{
 		// The second argument false means a new channel is requested rather than one being reused.
 		int handle = Bass.BASS_SampleGetChannel(scSampleHandle, false); //everytime we want to play a sample we need a new channel
@@ -87,7 +87,7 @@ internal sealed class SampleSource : SoundSource
 	{
 	}
 
-	internal override void HandleInstance(
+	internal override void StopInstance(
 		int a)
 	{
 	}
@@ -132,19 +132,19 @@ internal sealed class StreamSource : SoundSource
 	}
 
 
-	internal override void HandleInstance(
+	internal override void StopInstance(
 		int handle)
 	{
 		Bass.BASS_ChannelStop(handle);
 	}
 
 
-	internal  unsafe override void HandleInstance(bool is2D,Vector3 sourceWorldPosition, float volume, float startOffset_sec, float pan, bool needSync)
+	internal  unsafe override void PlayInstance(bool useCamPosition,Vector3 sourceWorldPosition, float volume, float startOffset_sec, float pan, bool needSync)
 	{
 		// Create an OGG stream
 		// Open a stream and pass it to the mixer
 		int lastStream = activeStream;
-		activeStream = CreateInternalOggStream(is2D);
+		activeStream = CreateInternalOggStream(useCamPosition);
 
 		if (engine.frameLabel != null)
 		{
@@ -202,7 +202,7 @@ internal sealed class StreamSource : SoundSource
 	/// GetFirstChannelData take them. The engine pans every channel itself, so 2D and positional
 	/// sounds open alike.
 	/// </summary>
-	int CreateInternalOggStream(bool is2D)
+	int CreateInternalOggStream(bool useCamPosition)
 	{
 		return Bass.BASS_StreamCreateFile(scPointer, 0, scLength,
 			BASSFlag.BASS_STREAM_DECODE | BASSFlag.BASS_SAMPLE_FLOAT);

@@ -714,7 +714,7 @@ namespace PyroSoundLib
         /// rad, becomes the pan value.
         /// </summary>
         void DoPlaySound(SoundSource source, bool useCamPosition, Vector3 position, float volDecrementFactor,
-            float startTime, bool autoStart)
+            float startTime, bool needSync)
         {
             if (source == null)
             {
@@ -779,13 +779,13 @@ namespace PyroSoundLib
             // Applied last, to every sound including non-positional ones.
             volDecrementFactor *= globalVolumeFactor;
 
-            source.HandleInstance(
+            source.PlayInstance(
                 useCamPosition,
                 position,
                 volDecrementFactor,
                 startTime,
                 volDecrement,
-                autoStart);
+                needSync);
         }
 
         /// <summary>

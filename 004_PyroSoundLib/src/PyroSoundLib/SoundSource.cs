@@ -35,14 +35,14 @@ namespace PyroSoundLib
 
         public abstract void FadeOut(int handle, float fadeOutLength);
 
-        internal abstract void HandleInstance(
-                bool useCamPosition, Vector3 position, float volume, float startTime, float pan, bool autoStart);
+        internal abstract void PlayInstance(
+                bool useCamPosition, Vector3 position, float volume, float startTime, float pan, bool needSync);
 
         public abstract void FreeDeadInstances();
 
         public abstract WaveData GetFirstChannelData();
 
-        internal abstract void HandleInstance(int handle);
+        internal abstract void StopInstance(int handle);
         
         List<InstanceDescription> instances = new List<InstanceDescription>();
 
@@ -93,7 +93,7 @@ namespace PyroSoundLib
             {
                 lock (this)
                 {
-                    HandleInstance(
+                    PlayInstance(
                         false,
                         Vector3.Zero,
                         volume,
@@ -124,7 +124,7 @@ namespace PyroSoundLib
         /// </summary>
         public void Stop(int handle)
         {
-            HandleInstance(handle);
+            StopInstance(handle);
         }
 
         /// <summary>
