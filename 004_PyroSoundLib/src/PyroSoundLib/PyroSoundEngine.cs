@@ -265,27 +265,27 @@ namespace PyroSoundLib
         {
             float intensity = 0.5f;
 
-            float baseBaseIntensity = 0.5f;
+            float earliestCutoff = 0.5f;
 
-            Register(@"explode2.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, baseBaseIntensity);
-            Register(@"explosion28.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, baseBaseIntensity);
-            Register(@"drumblast.ogg", PyroSoundUsage.Explosion, 10f, 50, 0, 0 * 1f + intensity * 1f, baseBaseIntensity);
+            Register(@"explode2.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, earliestCutoff);
+            Register(@"explosion28.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, earliestCutoff);
+            Register(@"drumblast.ogg", PyroSoundUsage.Explosion, 10f, 50, 0, 0 * 1f + intensity * 1f, earliestCutoff);
 
 
             float stepInt = 0.27f;
 
-            Register(@"explosion2_small.ogg", PyroSoundUsage.Explosion, 50, 70, 0, stepInt * 1f, baseBaseIntensity);
-            Register(@"explosion3_small.ogg", PyroSoundUsage.Explosion, 70, 100, 0, stepInt * 1f, baseBaseIntensity);
-            Register(@"explosion4_small.ogg", PyroSoundUsage.Explosion, 100, 120, 0, stepInt * 1f, baseBaseIntensity);
+            Register(@"explosion2_small.ogg", PyroSoundUsage.Explosion, 50, 70, 0, stepInt * 1f, earliestCutoff);
+            Register(@"explosion3_small.ogg", PyroSoundUsage.Explosion, 70, 100, 0, stepInt * 1f, earliestCutoff);
+            Register(@"explosion4_small.ogg", PyroSoundUsage.Explosion, 100, 120, 0, stepInt * 1f, earliestCutoff);
             // float.MaxValue as the upper bound catches every energy above 120.
-            Register(@"firecracker_small.ogg", PyroSoundUsage.Explosion, 120, float.MaxValue, 0, stepInt * 1.8f, baseBaseIntensity);
+            Register(@"firecracker_small.ogg", PyroSoundUsage.Explosion, 120, float.MaxValue, 0, stepInt * 1.8f, earliestCutoff);
 
-            Register(@"mortarburst.ogg", PyroSoundUsage.Mortar, intensity, 900, 0, .09f * 1f, baseBaseIntensity);
-            Register(@"greatburst.ogg", PyroSoundUsage.Mortar, 900, float.MaxValue, 0, .08f * 1f, baseBaseIntensity);
+            Register(@"mortarburst.ogg", PyroSoundUsage.Mortar, intensity, 900, 0, .09f * 1f, earliestCutoff);
+            Register(@"greatburst.ogg", PyroSoundUsage.Mortar, 900, float.MaxValue, 0, .08f * 1f, earliestCutoff);
 
-            Register(@"Minepop_1024.ogg", PyroSoundUsage.Mine, 0, 50, 0, 0.12f * 1, baseBaseIntensity);
-            Register(@"geco_1024.ogg", PyroSoundUsage.Mine, 60, 115, 0, .12f * 1f, baseBaseIntensity);
-            Register(@"130mine_1024.ogg", PyroSoundUsage.Mine, 115, float.MaxValue, 0, .15f * 1f, baseBaseIntensity);
+            Register(@"Minepop_1024.ogg", PyroSoundUsage.Mine, 0, 50, 0, 0.12f * 1, earliestCutoff);
+            Register(@"geco_1024.ogg", PyroSoundUsage.Mine, 60, 115, 0, .12f * 1f, earliestCutoff);
+            Register(@"130mine_1024.ogg", PyroSoundUsage.Mine, 115, float.MaxValue, 0, .15f * 1f, earliestCutoff);
 
             Register(@"crackling.ogg", PyroSoundUsage.Crackling, 0, float.MaxValue, 0, .2f * 1f);
 
@@ -357,12 +357,12 @@ namespace PyroSoundLib
         }
 
         /// <summary>
-        /// Overload without a volume threshold. It passes float.MaxValue as the limit threshold.
+        /// Overload without an earliest cutoff. It passes float.MaxValue as the limit threshold.
         /// </summary>
         void Register(string fileName, PyroSoundUsage usage, float minEnergy,
-            float maxEnergy, float easeIn, float easeOut)
+            float maxEnergy, float easeIn, float volume)
         {
-            Register(fileName, usage, minEnergy, maxEnergy, easeIn, easeOut, float.MaxValue);
+            Register(fileName, usage, minEnergy, maxEnergy, easeIn, volume, float.MaxValue);
         }
 
         /// <summary>
@@ -370,17 +370,17 @@ namespace PyroSoundLib
         /// can find its slot again.
         /// </summary>
         void Register(string fileName, PyroSoundUsage usage, float minEnergy,
-            float maxEnergy, float easeIn, float easeOut, float defaultVol)
+            float maxEnergy, float easeIn, float volume, float earliestCutoff)
         {
             SoundDescriptor sd = new SoundDescriptor();
             sd.Name = this.soundDirectory + fileName;
             // Streamed loading makes the engine take the stream path in CreateSource instead of
             // the sample path.
             sd.Streamed = PyroSoundEngine.StreamedLoading;
-            sd.Volume = easeOut;
+            sd.Volume = volume;
 
             LimitSettings limits = new LimitSettings();
-            limits.Threshold = defaultVol;
+            limits.Threshold = earliestCutoff;
 
             SoundSlot slot = new SoundSlot(null, sd, usage, minEnergy, maxEnergy, easeIn, limits);
             slot.GetDescriptor().Slot = slot;
