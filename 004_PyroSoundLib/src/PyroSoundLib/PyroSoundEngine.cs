@@ -120,17 +120,17 @@ namespace PyroSoundLib
 
             // Leaves one core free for the rest of the app. The minimum is one update thread, so 1
             // core gives 1 thread and 4 cores give 3.
-            int maxPlayingSounds = -1;
+            int updateThreads = -1;
             if (Environment.ProcessorCount == 1)
             {
-                maxPlayingSounds = 1;
+                updateThreads = 1;
             }
             else
             {
-                maxPlayingSounds = Environment.ProcessorCount - 1;
+                updateThreads = Environment.ProcessorCount - 1;
             }
 
-            Bass.BASS_SetConfig(BASSConfig.BASS_CONFIG_UPDATETHREADS, maxPlayingSounds);
+            Bass.BASS_SetConfig(BASSConfig.BASS_CONFIG_UPDATETHREADS, updateThreads);
 
             // Float DSP is needed because both mixers run on float samples and get a compressor
             // effect.
