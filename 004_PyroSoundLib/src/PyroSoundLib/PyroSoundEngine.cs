@@ -721,7 +721,7 @@ namespace PyroSoundLib
                 return;
             }
 
-            float volDecrement = 0;
+            float pan = 0;
 
             if (useCamPosition)
             {
@@ -773,7 +773,7 @@ namespace PyroSoundLib
                     angleX = maxDegree;
 
                 // Maps the clamped angle from [-2, 2] to about [-1.11, 1], with 0.1 rad giving 0.
-                volDecrement = (angleX - minDegree) / (maxDegree - minDegree);
+                pan = (angleX - minDegree) / (maxDegree - minDegree);
 
             }
             // Applied last, to every sound including non-positional ones.
@@ -784,7 +784,7 @@ namespace PyroSoundLib
                 position,
                 volDecrementFactor,
                 startTime,
-                volDecrement,
+                pan,
                 needSync);
         }
 
