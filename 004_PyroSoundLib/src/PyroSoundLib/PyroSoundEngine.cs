@@ -690,7 +690,7 @@ namespace PyroSoundLib
                     var freeable = (int)Math.Round(maxFreeable * timeDelta);
                     // Older and quieter instances are faded first, with each unit of volume
                     // counting like 1.6 s less age.
-                    var lortFade = allInstances.Where(
+                    var toFade = allInstances.Where(
                         x =>
                             // do not bother sounds that are too young, nor those already fading
                             x.ElapsedTime >= x.EarliestCutoff && x.ScheduledCutoffAt < 0
@@ -698,7 +698,7 @@ namespace PyroSoundLib
                         x => x.ElapsedTime - x.RealVolume * 1.6f
                     ).Take(freeable).ToArray();
 
-                    foreach (var o in lortFade)
+                    foreach (var o in toFade)
                     {
                         // fade them out, so that nobody hears this.
                         o.FadeOut();
