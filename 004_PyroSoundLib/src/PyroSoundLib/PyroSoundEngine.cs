@@ -762,18 +762,18 @@ namespace PyroSoundLib
                 var rad = MyMath.Signed2DAngleBetweenXZ(
                     rayCoord, camFront);
 
-                var minDegree = 0.1f;
-                var maxDegree = 2f;
+                var minAngle = 0.1f;
+                var maxAngle = 2f;
 
                 var angleX = rad;
 
-                if (angleX < -maxDegree)
-                    angleX = -maxDegree;
-                if (angleX > maxDegree)
-                    angleX = maxDegree;
+                if (angleX < -maxAngle)
+                    angleX = -maxAngle;
+                if (angleX > maxAngle)
+                    angleX = maxAngle;
 
                 // Maps the clamped angle from [-2, 2] to about [-1.11, 1], with 0.1 rad giving 0.
-                pan = (angleX - minDegree) / (maxDegree - minDegree);
+                pan = (angleX - minAngle) / (maxAngle - minAngle);
 
             }
             // Applied last, to every sound including non-positional ones.
