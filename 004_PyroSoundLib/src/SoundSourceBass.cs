@@ -35,7 +35,7 @@ internal sealed class SampleSource : SoundSource
 		var info = Bass.BASS_SampleGetInfo(sample);
 		if (info.origres != 0)
 		{
-			Duration = (float)info.length / (float)(info.freq * info.chans * info.origres / 8);
+			Duration = (float)info.length / (info.freq * info.chans * info.origres / 8);
 		}
 	}
 

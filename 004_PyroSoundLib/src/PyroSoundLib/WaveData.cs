@@ -30,7 +30,7 @@ namespace PyroSoundLib
             {
                 // 88200 values at 44100 Hz give 2 seconds.
                 return (float)Data.Length / 
-                    (float)sampleRate;
+                    sampleRate;
             }
         }
     }
