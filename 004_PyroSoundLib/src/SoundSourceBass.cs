@@ -88,7 +88,7 @@ internal sealed class SampleSource : SoundSource
 	}
 
 	internal override void StopInstance(
-		int a)
+		int handle)
 	{
 	}
 }
