@@ -407,7 +407,7 @@ namespace PyroSoundLib
         /// </summary>
         SoundSlot FindSound(PyroSoundUsage usage, float energy)
         {
-            List<SoundSlot> sur = new List<SoundSlot>();
+            List<SoundSlot> matches = new List<SoundSlot>();
 
             foreach (SoundSlot sd in allRegisteredSounds)
             {
@@ -416,17 +416,17 @@ namespace PyroSoundLib
                     sd.IsOfUsageType(usage)
                 )
                 {
-                    sur.Add(sd);
+                    matches.Add(sd);
                 }
             }
 
             // We found nothing - return null!
-            if (sur.Count == 0)
+            if (matches.Count == 0)
                 return null;
             
-            int i = randomnessProvider.Next(sur.Count);
+            int i = randomnessProvider.Next(matches.Count);
 
-            return sur[i];
+            return matches[i];
         }
 
         /// <summary>
