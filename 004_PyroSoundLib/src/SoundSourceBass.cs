@@ -14,7 +14,7 @@ using PyroSoundLib;
 /// </summary>
 internal sealed class SampleSource : SoundSource
 {
-	int scStreamHandle = 0;
+	int scSampleHandle = 0;
 
 
 	public override int NrInstances
@@ -30,20 +30,20 @@ internal sealed class SampleSource : SoundSource
 	internal SampleSource(string name, PyroSoundEngine engine, float defaultvol, int sample, SoundSlot slot)
 		: base(name, engine, defaultvol, slot)
 	{
-		scStreamHandle = sample;
+		scSampleHandle = sample;
 		Debug.Assert(sample != 0);
 		var info = Bass.BASS_SampleGetInfo(sample);
 		if (info.origres != 0)
 		{
-			Duration = (float)info.length / (float)(info.freq * info.chans * info.origres / 8);
+			Duration = (float)info.length / (info.freq * info.chans * info.origres / 8);
 		}
 	}
 
 
-	internal override void HandleInstance(bool is2d, Vector3 position, float volume, float timepos, float pan, bool needSync)
+	internal override void PlayInstance(bool useCamPosition, Vector3 position, float volume, float timepos, float pan, bool needSync)
 	{
 		// The second argument false means a new channel is requested rather than one being reused.
-		int handle = Bass.BASS_SampleGetChannel(scStreamHandle, false); //everytime we want to play a sample we need a new channel
+		int handle = Bass.BASS_SampleGetChannel(scSampleHandle, false); //everytime we want to play a sample we need a new channel
 
 		Bass.BASS_ChannelSetAttribute(handle, BASSAttribute.BASS_ATTRIB_VOL, volume * DefaultVolume);
 		Bass.BASS_ChannelSetAttribute(handle, BASSAttribute.BASS_ATTRIB_PAN, pan);
@@ -72,7 +72,7 @@ internal sealed class SampleSource : SoundSource
 	public override void StopPlaying()
 	{
 		// This stops every channel created from this sample, not only the latest one.
-		Bass.BASS_SampleStop(scStreamHandle);
+		Bass.BASS_SampleStop(scSampleHandle);
 		base.StopPlaying();
 	}
 
@@ -87,8 +87,8 @@ internal sealed class SampleSource : SoundSource
 	{
 	}
 
-	internal override void HandleInstance(
-		int a)
+	internal override void StopInstance(
+		int handle)
 	{
 	}
 }
@@ -100,7 +100,7 @@ internal sealed class SampleSource : SoundSource
 /// </summary>
 internal sealed class StreamSource : SoundSource
 {
-	long scStreamHandle;
+	long scLength;
 	GCHandle scHandle;
 	IntPtr scPointer;
 	int activeStream;
@@ -110,7 +110,7 @@ internal sealed class StreamSource : SoundSource
 		: base(name, engine, defaultvol, slot)
 	{
 		Duration = duration;
-		scStreamHandle = length;
+		scLength = length;
 		scHandle = handle;
 		// The address is only valid while the handle stays pinned; Dispose frees it.
 		scPointer = handle.AddrOfPinnedObject();
@@ -132,19 +132,19 @@ internal sealed class StreamSource : SoundSource
 	}
 
 
-	internal override void HandleInstance(
+	internal override void StopInstance(
 		int handle)
 	{
 		Bass.BASS_ChannelStop(handle);
 	}
 
 
-	internal  unsafe override void HandleInstance(bool is2D,Vector3 sourceWorldPosition, float volume, float startOffset_sec, float pan, bool needSync)
+	internal  unsafe override void PlayInstance(bool useCamPosition,Vector3 sourceWorldPosition, float volume, float startOffset_sec, float pan, bool needSync)
 	{
 		// Create an OGG stream
 		// Open a stream and pass it to the mixer
 		int lastStream = activeStream;
-		activeStream = CreateInternalOggStream(is2D);
+		activeStream = CreateInternalOggStream(useCamPosition);
 
 		if (engine.frameLabel != null)
 		{
@@ -202,9 +202,9 @@ internal sealed class StreamSource : SoundSource
 	/// GetFirstChannelData take them. The engine pans every channel itself, so 2D and positional
 	/// sounds open alike.
 	/// </summary>
-	int CreateInternalOggStream(bool is2D)
+	int CreateInternalOggStream(bool useCamPosition)
 	{
-		return Bass.BASS_StreamCreateFile(scPointer, 0, scStreamHandle,
+		return Bass.BASS_StreamCreateFile(scPointer, 0, scLength,
 			BASSFlag.BASS_STREAM_DECODE | BASSFlag.BASS_SAMPLE_FLOAT);
 	}
 

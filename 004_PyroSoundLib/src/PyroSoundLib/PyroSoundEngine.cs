@@ -120,17 +120,17 @@ namespace PyroSoundLib
 
             // Leaves one core free for the rest of the app. The minimum is one update thread, so 1
             // core gives 1 thread and 4 cores give 3.
-            int maxPlayingSounds = -1;
+            int updateThreads = -1;
             if (Environment.ProcessorCount == 1)
             {
-                maxPlayingSounds = 1;
+                updateThreads = 1;
             }
             else
             {
-                maxPlayingSounds = Environment.ProcessorCount - 1;
+                updateThreads = Environment.ProcessorCount - 1;
             }
 
-            Bass.BASS_SetConfig(BASSConfig.BASS_CONFIG_UPDATETHREADS, maxPlayingSounds);
+            Bass.BASS_SetConfig(BASSConfig.BASS_CONFIG_UPDATETHREADS, updateThreads);
 
             // Float DSP is needed because both mixers run on float samples and get a compressor
             // effect.
@@ -265,27 +265,27 @@ namespace PyroSoundLib
         {
             float intensity = 0.5f;
 
-            float baseBaseIntensity = 0.5f;
+            float earliestCutoff = 0.5f;
 
-            Register(@"explode2.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, baseBaseIntensity);
-            Register(@"explosion28.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, baseBaseIntensity);
-            Register(@"drumblast.ogg", PyroSoundUsage.Explosion, 10f, 50, 0, 0 * 1f + intensity * 1f, baseBaseIntensity);
+            Register(@"explode2.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, earliestCutoff);
+            Register(@"explosion28.ogg", PyroSoundUsage.Explosion, intensity, 40, 0, intensity * 1f, earliestCutoff);
+            Register(@"drumblast.ogg", PyroSoundUsage.Explosion, 10f, 50, 0, 0 * 1f + intensity * 1f, earliestCutoff);
 
 
             float stepInt = 0.27f;
 
-            Register(@"explosion2_small.ogg", PyroSoundUsage.Explosion, 50, 70, 0, stepInt * 1f, baseBaseIntensity);
-            Register(@"explosion3_small.ogg", PyroSoundUsage.Explosion, 70, 100, 0, stepInt * 1f, baseBaseIntensity);
-            Register(@"explosion4_small.ogg", PyroSoundUsage.Explosion, 100, 120, 0, stepInt * 1f, baseBaseIntensity);
+            Register(@"explosion2_small.ogg", PyroSoundUsage.Explosion, 50, 70, 0, stepInt * 1f, earliestCutoff);
+            Register(@"explosion3_small.ogg", PyroSoundUsage.Explosion, 70, 100, 0, stepInt * 1f, earliestCutoff);
+            Register(@"explosion4_small.ogg", PyroSoundUsage.Explosion, 100, 120, 0, stepInt * 1f, earliestCutoff);
             // float.MaxValue as the upper bound catches every energy above 120.
-            Register(@"firecracker_small.ogg", PyroSoundUsage.Explosion, 120, float.MaxValue, 0, stepInt * 1.8f, baseBaseIntensity);
+            Register(@"firecracker_small.ogg", PyroSoundUsage.Explosion, 120, float.MaxValue, 0, stepInt * 1.8f, earliestCutoff);
 
-            Register(@"mortarburst.ogg", PyroSoundUsage.Mortar, intensity, 900, 0, .09f * 1f, baseBaseIntensity);
-            Register(@"greatburst.ogg", PyroSoundUsage.Mortar, 900, float.MaxValue, 0, .08f * 1f, baseBaseIntensity);
+            Register(@"mortarburst.ogg", PyroSoundUsage.Mortar, intensity, 900, 0, .09f * 1f, earliestCutoff);
+            Register(@"greatburst.ogg", PyroSoundUsage.Mortar, 900, float.MaxValue, 0, .08f * 1f, earliestCutoff);
 
-            Register(@"Minepop_1024.ogg", PyroSoundUsage.Mine, 0, 50, 0, 0.12f * 1, baseBaseIntensity);
-            Register(@"geco_1024.ogg", PyroSoundUsage.Mine, 60, 115, 0, .12f * 1f, baseBaseIntensity);
-            Register(@"130mine_1024.ogg", PyroSoundUsage.Mine, 115, float.MaxValue, 0, .15f * 1f, baseBaseIntensity);
+            Register(@"Minepop_1024.ogg", PyroSoundUsage.Mine, 0, 50, 0, 0.12f * 1, earliestCutoff);
+            Register(@"geco_1024.ogg", PyroSoundUsage.Mine, 60, 115, 0, .12f * 1f, earliestCutoff);
+            Register(@"130mine_1024.ogg", PyroSoundUsage.Mine, 115, float.MaxValue, 0, .15f * 1f, earliestCutoff);
 
             Register(@"crackling.ogg", PyroSoundUsage.Crackling, 0, float.MaxValue, 0, .2f * 1f);
 
@@ -357,12 +357,12 @@ namespace PyroSoundLib
         }
 
         /// <summary>
-        /// Overload without a volume threshold. It passes float.MaxValue as the limit threshold.
+        /// Overload without an earliest cutoff. It passes float.MaxValue as the limit threshold.
         /// </summary>
         void Register(string fileName, PyroSoundUsage usage, float minEnergy,
-            float maxEnergy, float easeIn, float easeOut)
+            float maxEnergy, float easeIn, float volume)
         {
-            Register(fileName, usage, minEnergy, maxEnergy, easeIn, easeOut, float.MaxValue);
+            Register(fileName, usage, minEnergy, maxEnergy, easeIn, volume, float.MaxValue);
         }
 
         /// <summary>
@@ -370,17 +370,17 @@ namespace PyroSoundLib
         /// can find its slot again.
         /// </summary>
         void Register(string fileName, PyroSoundUsage usage, float minEnergy,
-            float maxEnergy, float easeIn, float easeOut, float defaultVol)
+            float maxEnergy, float easeIn, float volume, float earliestCutoff)
         {
             SoundDescriptor sd = new SoundDescriptor();
             sd.Name = this.soundDirectory + fileName;
             // Streamed loading makes the engine take the stream path in CreateSource instead of
             // the sample path.
-            sd.Looping = PyroSoundEngine.StreamedLoading;
-            sd.Volume = easeOut;
+            sd.Streamed = PyroSoundEngine.StreamedLoading;
+            sd.Volume = volume;
 
             LimitSettings limits = new LimitSettings();
-            limits.Threshold = defaultVol;
+            limits.Threshold = earliestCutoff;
 
             SoundSlot slot = new SoundSlot(null, sd, usage, minEnergy, maxEnergy, easeIn, limits);
             slot.GetDescriptor().Slot = slot;
@@ -407,7 +407,7 @@ namespace PyroSoundLib
         /// </summary>
         SoundSlot FindSound(PyroSoundUsage usage, float energy)
         {
-            List<SoundSlot> sur = new List<SoundSlot>();
+            List<SoundSlot> matches = new List<SoundSlot>();
 
             foreach (SoundSlot sd in allRegisteredSounds)
             {
@@ -416,17 +416,17 @@ namespace PyroSoundLib
                     sd.IsOfUsageType(usage)
                 )
                 {
-                    sur.Add(sd);
+                    matches.Add(sd);
                 }
             }
 
             // We found nothing - return null!
-            if (sur.Count == 0)
+            if (matches.Count == 0)
                 return null;
             
-            int i = randomnessProvider.Next(sur.Count);
+            int i = randomnessProvider.Next(matches.Count);
 
-            return sur[i];
+            return matches[i];
         }
 
         /// <summary>
@@ -452,13 +452,13 @@ namespace PyroSoundLib
             }
         }
 
-        internal SoundSource LoadSource(IFileLoader loader, string fileName, float defaultVol, bool streamed, SoundSlot m_parent)
+        internal SoundSource LoadSource(IFileLoader loader, string fileName, float defaultVol, bool streamed, SoundSlot slot)
         {
             SoundDescriptor sd = new SoundDescriptor();
             sd.Name = fileName;
             sd.Volume = defaultVol;
-            sd.Looping = streamed;
-            sd.Slot = m_parent;
+            sd.Streamed = streamed;
+            sd.Slot = slot;
             return CreateSource(loader, sd);
         }
 
@@ -481,7 +481,7 @@ namespace PyroSoundLib
 
             GCHandle hGC = GCHandle.Alloc(data, GCHandleType.Pinned);
             SoundSource source = null;
-            if (sd.Looping)
+            if (sd.Streamed)
             {
                 // The probe stream is created only to measure the duration. It is freed right
                 // after the StreamSource is built.
@@ -690,7 +690,7 @@ namespace PyroSoundLib
                     var freeable = (int)Math.Round(maxFreeable * timeDelta);
                     // Older and quieter instances are faded first, with each unit of volume
                     // counting like 1.6 s less age.
-                    var lortFade = allInstances.Where(
+                    var toFade = allInstances.Where(
                         x =>
                             // do not bother sounds that are too young, nor those already fading
                             x.ElapsedTime >= x.EarliestCutoff && x.ScheduledCutoffAt < 0
@@ -698,7 +698,7 @@ namespace PyroSoundLib
                         x => x.ElapsedTime - x.RealVolume * 1.6f
                     ).Take(freeable).ToArray();
 
-                    foreach (var o in lortFade)
+                    foreach (var o in toFade)
                     {
                         // fade them out, so that nobody hears this.
                         o.FadeOut();
@@ -714,14 +714,14 @@ namespace PyroSoundLib
         /// rad, becomes the pan value.
         /// </summary>
         void DoPlaySound(SoundSource source, bool useCamPosition, Vector3 position, float volDecrementFactor,
-            float startTime, bool autoStart)
+            float startTime, bool needSync)
         {
             if (source == null)
             {
                 return;
             }
 
-            float volDecrement = 0;
+            float pan = 0;
 
             if (useCamPosition)
             {
@@ -762,30 +762,30 @@ namespace PyroSoundLib
                 var rad = MyMath.Signed2DAngleBetweenXZ(
                     rayCoord, camFront);
 
-                var minDegree = 0.1f;
-                var maxDegree = 2f;
+                var minAngle = 0.1f;
+                var maxAngle = 2f;
 
                 var angleX = rad;
 
-                if (angleX < -maxDegree)
-                    angleX = -maxDegree;
-                if (angleX > maxDegree)
-                    angleX = maxDegree;
+                if (angleX < -maxAngle)
+                    angleX = -maxAngle;
+                if (angleX > maxAngle)
+                    angleX = maxAngle;
 
                 // Maps the clamped angle from [-2, 2] to about [-1.11, 1], with 0.1 rad giving 0.
-                volDecrement = (angleX - minDegree) / (maxDegree - minDegree);
+                pan = (angleX - minAngle) / (maxAngle - minAngle);
 
             }
             // Applied last, to every sound including non-positional ones.
             volDecrementFactor *= globalVolumeFactor;
 
-            source.HandleInstance(
+            source.PlayInstance(
                 useCamPosition,
                 position,
                 volDecrementFactor,
                 startTime,
-                volDecrement,
-                autoStart);
+                pan,
+                needSync);
         }
 
         /// <summary>
