@@ -17,17 +17,17 @@ namespace Nostalgia.Effects
         /// <summary>
         /// The framebuffer drawn into; null draws into the window's default framebuffer.
         /// </summary>
-        protected Framebuffer FramebufferField;
+        protected Framebuffer framebuffer;
 
         /// <summary>
         /// The object collection the effect draws from.
         /// </summary>
-        protected ObjectCollection ObjectCollectionField;
+        protected ObjectCollection objectCollection;
 
         /// <summary>
         /// The window active when the effect was created; its Cg context and managers are used.
         /// </summary>
-        protected Window WindowField;
+        protected Window window;
 
         /// <summary>
         /// Which buffers are cleared when the framebuffer is bound.
@@ -54,11 +54,11 @@ namespace Nostalgia.Effects
         /// <param name="framebuffer">The framebuffer used to render the effect, or null for the window.</param>
         protected Effect(ObjectCollection objectCollection, bool fullscreenEffect, FramebufferBehavior framebufferBehavior, Framebuffer framebuffer)
         {
-            this.ObjectCollectionField = objectCollection;
-            this.WindowField = objectCollection.ActiveWindow;
+            this.objectCollection = objectCollection;
+            this.window = objectCollection.ActiveWindow;
             this.fullscreenEffect = fullscreenEffect;
             this.framebufferBehavior = framebufferBehavior;
-            this.FramebufferField = framebuffer;
+            this.framebuffer = framebuffer;
         }
 
         #endregion
@@ -67,7 +67,7 @@ namespace Nostalgia.Effects
 
         public Framebuffer Framebuffer
         {
-            get { return this.FramebufferField; }
+            get { return this.framebuffer; }
         }
 
         public FramebufferBehavior FramebufferBehavior
@@ -87,7 +87,7 @@ namespace Nostalgia.Effects
         /// </summary>
         public Texture2D ResultColor
         {
-            get { return this.FramebufferField == null ? null : this.FramebufferField.ColorTexture; }
+            get { return this.framebuffer == null ? null : this.framebuffer.ColorTexture; }
         }
 
         #endregion
@@ -111,16 +111,16 @@ namespace Nostalgia.Effects
         /// </summary>
         protected void BindFramebuffer()
         {
-            if (this.FramebufferField != null)
+            if (this.framebuffer != null)
             {
-                this.FramebufferField.Bind(this.framebufferBehavior);
+                this.framebuffer.Bind(this.framebufferBehavior);
             }
             else
             {
                 Framebuffer.StaticUnbind();
                 if (this.fullscreenEffect)
                 {
-                    this.WindowField.SetViewport();
+                    this.window.SetViewport();
                 }
                 Framebuffer.StaticClear(this.framebufferBehavior);
             }
@@ -131,9 +131,9 @@ namespace Nostalgia.Effects
         /// </summary>
         protected void UnbindFramebuffer()
         {
-            if (this.FramebufferField != null)
+            if (this.framebuffer != null)
             {
-                this.FramebufferField.Unbind();
+                this.framebuffer.Unbind();
             }
         }
 

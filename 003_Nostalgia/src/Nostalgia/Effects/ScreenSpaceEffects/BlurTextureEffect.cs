@@ -119,7 +119,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
                 }
 
                 targetTexture.Bind(OpenTK.Graphics.OpenGL.TextureUnit.Texture0);
-                this.plane.Draw(frameCounter, verticalPassShader, this.WindowField);
+                this.plane.Draw(frameCounter, verticalPassShader, this.window);
                 targetTexture.Unbind();
 
                 verticalPassShader.Unbind();
@@ -140,7 +140,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
                 targetTexture = this.verticalPassTargetTexture;
 
                 targetTexture.Bind(OpenTK.Graphics.OpenGL.TextureUnit.Texture0);
-                this.plane.Draw(frameCounter, this.horizontalPassShader, this.WindowField);
+                this.plane.Draw(frameCounter, this.horizontalPassShader, this.window);
                 targetTexture.Unbind();
 
                 this.horizontalPassShader.Unbind();
@@ -157,21 +157,21 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
 
             // The temporary vertical target copies every property of the framebuffer texture,
             // including sample count, so both passes write into matching surfaces.
-            this.verticalPassTargetTexture = this.ObjectCollectionField.ActiveWindow.TextureManager.GetTexture2D(null, "TemporaryBlurEffectTexture", this.horizontalPassTargetTexture.Width, this.horizontalPassTargetTexture.Height, this.horizontalPassTargetTexture.LinearFilter, this.horizontalPassTargetTexture.Mipmap, this.horizontalPassTargetTexture.Repeat, this.horizontalPassTargetTexture.PixelInternalFormat, this.horizontalPassTargetTexture.PixelFormat, this.horizontalPassTargetTexture.PixelType, this.horizontalPassTargetTexture.ShadowMap, this.horizontalPassTargetTexture.FramebufferTexture, this.horizontalPassTargetTexture.Multisampling);
+            this.verticalPassTargetTexture = this.objectCollection.ActiveWindow.TextureManager.GetTexture2D(null, "TemporaryBlurEffectTexture", this.horizontalPassTargetTexture.Width, this.horizontalPassTargetTexture.Height, this.horizontalPassTargetTexture.LinearFilter, this.horizontalPassTargetTexture.Mipmap, this.horizontalPassTargetTexture.Repeat, this.horizontalPassTargetTexture.PixelInternalFormat, this.horizontalPassTargetTexture.PixelFormat, this.horizontalPassTargetTexture.PixelType, this.horizontalPassTargetTexture.ShadowMap, this.horizontalPassTargetTexture.FramebufferTexture, this.horizontalPassTargetTexture.Multisampling);
 
-            this.horizontalPassShader = new Nostalgia.Resources.Shader(this.WindowField.CgContext) {
+            this.horizontalPassShader = new Nostalgia.Resources.Shader(this.window.CgContext) {
                 VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
                 VertexShaderEntryFunction = "PassThroughVertexShader",
                 FragmentShaderSource = Nostalgia.Properties.ShaderResources.BlurTextureFragmentShader,
                 FragmentShaderEntryFunction = (this.Framebuffer.ColorTexture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample ? "BlurTextureHorizontalMSFragmentShader" : "BlurTextureHorizontalFragmentShader")
             };
-            this.verticalPassMSShader = new Nostalgia.Resources.Shader(this.WindowField.CgContext) {
+            this.verticalPassMSShader = new Nostalgia.Resources.Shader(this.window.CgContext) {
                 VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
                 VertexShaderEntryFunction = "PassThroughVertexShader",
                 FragmentShaderSource = Nostalgia.Properties.ShaderResources.BlurTextureFragmentShader,
                 FragmentShaderEntryFunction = (this.texture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample ? "BlurTextureVerticalMSFragmentShader" : "BlurTextureVerticalFragmentShader")
             };
-            this.verticalPassShader = new Nostalgia.Resources.Shader(this.WindowField.CgContext) {
+            this.verticalPassShader = new Nostalgia.Resources.Shader(this.window.CgContext) {
                 VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
                 VertexShaderEntryFunction = "PassThroughVertexShader",
                 FragmentShaderSource = Nostalgia.Properties.ShaderResources.BlurTextureFragmentShader,
@@ -232,10 +232,10 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             // wide, x=320, width=640 gives X=-0.5, Y=0.5. A zero window dimension yields infinity
             // or NaN before clamping.
             this.coordinates = new OpenTK.Vector4(
-                Math.Max(Math.Min(Convert.ToSingle(this.x) / Convert.ToSingle(this.WindowField.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(width)) / Convert.ToSingle(this.WindowField.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min(Convert.ToSingle(this.y) / Convert.ToSingle(this.WindowField.Height) * 2.0f - 1.0f, 1.0f), -1.0f),
-                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(height)) / Convert.ToSingle(this.WindowField.Height) * 2.0f - 1.0f, 1.0f), -1.0f)
+                Math.Max(Math.Min(Convert.ToSingle(this.x) / Convert.ToSingle(this.window.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.x) + Convert.ToSingle(width)) / Convert.ToSingle(this.window.Width) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min(Convert.ToSingle(this.y) / Convert.ToSingle(this.window.Height) * 2.0f - 1.0f, 1.0f), -1.0f),
+                Math.Max(Math.Min((Convert.ToSingle(this.y) + Convert.ToSingle(height)) / Convert.ToSingle(this.window.Height) * 2.0f - 1.0f, 1.0f), -1.0f)
             );
 
             // Requires Load to have run first, since plane is created there.
@@ -267,7 +267,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             }
 
             if (this.verticalPassTargetTexture != null) {
-                this.ObjectCollectionField.ActiveWindow.TextureManager.Remove(this.verticalPassTargetTexture);
+                this.objectCollection.ActiveWindow.TextureManager.Remove(this.verticalPassTargetTexture);
                 this.verticalPassTargetTexture = null;
             }
 

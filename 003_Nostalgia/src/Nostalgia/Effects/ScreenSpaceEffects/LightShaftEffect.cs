@@ -32,7 +32,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
         /// every draw; a light behind the camera is mirrored by the divide.
         /// </summary>
         protected override void SetParameters(Nostalgia.Resources.Shader shader) {
-            OpenTK.Vector4 position = OpenTK.Vector4.Transform(this.light.Origin, this.ObjectCollectionField.ActiveCamera.ViewProjectionMatrix);
+            OpenTK.Vector4 position = OpenTK.Vector4.Transform(this.light.Origin, this.objectCollection.ActiveCamera.ViewProjectionMatrix);
             OpenTK.Vector2 screenPosition = new OpenTK.Vector2(position.X / position.W * 0.5f + 0.5f, position.Y / position.W * 0.5f + 0.5f);
 
             shader.Set(OpenTK.Graphics.OpenGL.ShaderType.FragmentShader, "lightPositionOnScreen", screenPosition);

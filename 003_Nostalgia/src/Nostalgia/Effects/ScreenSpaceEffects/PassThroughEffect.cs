@@ -70,7 +70,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             this.SetParameters(this.shader);
 
             this.texture.Bind(OpenTK.Graphics.OpenGL.TextureUnit.Texture0);
-            this.plane.Draw(frameCounter, this.shader, this.WindowField);
+            this.plane.Draw(frameCounter, this.shader, this.window);
             this.texture.Unbind();
 
             this.shader.Unbind();
@@ -88,7 +88,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
         public override void Load() {
             bool multisampled = this.texture.TextureType == Nostalgia.Enumerations.Texture2DType.Multisample;
 
-            this.shader = new Nostalgia.Resources.Shader(this.WindowField.CgContext) {
+            this.shader = new Nostalgia.Resources.Shader(this.window.CgContext) {
                 VertexShaderSource = Nostalgia.Properties.ShaderResources.PassThroughShader,
                 VertexShaderEntryFunction = "PassThroughVertexShader",
                 FragmentShaderSource = this.FragmentShaderSource,
@@ -106,8 +106,8 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             // The region maps to clip space by the size of its target: the framebuffer, or the
             // window when there is none.
             OpenTK.Vector4 coordinates = this.ToClipSpace(
-                this.Framebuffer == null ? this.WindowField.Width : this.Framebuffer.Width,
-                this.Framebuffer == null ? this.WindowField.Height : this.Framebuffer.Height);
+                this.Framebuffer == null ? this.window.Width : this.Framebuffer.Width,
+                this.Framebuffer == null ? this.window.Height : this.Framebuffer.Height);
 
             this.plane = new Nostalgia.Objects.DrawableObjects.HudObjects.Plane(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W, this.flip);
             this.plane.Load(this.shader);
@@ -126,7 +126,7 @@ namespace Nostalgia.Effects.ScreenSpaceEffects {
             this.width = width;
             this.height = height;
 
-            OpenTK.Vector4 coordinates = this.ToClipSpace(this.WindowField.Width, this.WindowField.Height);
+            OpenTK.Vector4 coordinates = this.ToClipSpace(this.window.Width, this.window.Height);
             this.plane.ChangeVertexOffset(coordinates.X, coordinates.Y, coordinates.Z, coordinates.W);
         }
 

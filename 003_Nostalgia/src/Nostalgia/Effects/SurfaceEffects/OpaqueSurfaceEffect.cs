@@ -46,10 +46,10 @@ namespace Nostalgia.Effects.SurfaceEffects
         {
             // The active camera is swapped only for this pass and restored afterwards, so other
             // effects still see the original.
-            Camera originalCamera = ObjectCollectionField.ActiveCamera;
+            Camera originalCamera = objectCollection.ActiveCamera;
             if (renderingCamera != null)
             {
-                ObjectCollectionField.ActiveCamera = renderingCamera;
+                objectCollection.ActiveCamera = renderingCamera;
             }
             if (shadowMappingMode)
             {
@@ -80,7 +80,7 @@ namespace Nostalgia.Effects.SurfaceEffects
 
             if (renderingCamera != null)
             {
-                ObjectCollectionField.ActiveCamera = originalCamera;
+                objectCollection.ActiveCamera = originalCamera;
             }
 
             // Mipmaps are generated only for non-multisampled targets, after drawing, so they
@@ -104,9 +104,9 @@ namespace Nostalgia.Effects.SurfaceEffects
         public override void Resize(int width, int height)
         {
             // A missing framebuffer makes resizing a no-op.
-            if (FramebufferField != null)
+            if (framebuffer != null)
             {
-                FramebufferField.Resize(width, height);
+                framebuffer.Resize(width, height);
             }
         }
         public override void Unload()

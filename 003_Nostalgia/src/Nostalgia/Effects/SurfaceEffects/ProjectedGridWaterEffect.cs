@@ -395,12 +395,12 @@ namespace Nostalgia.Effects.SurfaceEffects
 
                 // Projects the far corner of the grid to find its screen-space height, which the
                 // shader uses as the horizon line.
-                var pos = Vector4.Transform(this.corners[3], this.ObjectCollectionField.ActiveCamera.ViewProjectionMatrix);
+                var pos = Vector4.Transform(this.corners[3], this.objectCollection.ActiveCamera.ViewProjectionMatrix);
                 pos = pos / pos.W;
 
                 this.waterSurfaceShader.Bind();
-                this.ObjectCollectionField.ActiveCamera.BindViewProjectionMatrix(ShaderType.VertexShader, this.waterSurfaceShader, "viewProjectionMatrix");
-                this.waterSurfaceShader.Set(ShaderType.FragmentShader, "eyePosition", this.ObjectCollectionField.ActiveCamera.Origin);
+                this.objectCollection.ActiveCamera.BindViewProjectionMatrix(ShaderType.VertexShader, this.waterSurfaceShader, "viewProjectionMatrix");
+                this.waterSurfaceShader.Set(ShaderType.FragmentShader, "eyePosition", this.objectCollection.ActiveCamera.Origin);
                 this.waterSurfaceShader.Set(ShaderType.FragmentShader, "screenSpaceHorizon", pos.Y);
                 this.refractionMap.Bind(TextureUnit.Texture0);
                 this.reflectionMap.Bind(TextureUnit.Texture1);
@@ -442,7 +442,7 @@ namespace Nostalgia.Effects.SurfaceEffects
         /// </summary>
         public override void Load()
         {
-            this.waterSurfaceShader = new Shader(this.WindowField.CgContext);
+            this.waterSurfaceShader = new Shader(this.window.CgContext);
             this.waterSurfaceShader.VertexShaderSource = Properties.ShaderResources.WaterSurfaceShader;
             this.waterSurfaceShader.VertexShaderEntryFunction = "WaterSurfaceVertexShader";
             this.waterSurfaceShader.FragmentShaderSource = Properties.ShaderResources.WaterSurfaceShader;
@@ -456,17 +456,17 @@ namespace Nostalgia.Effects.SurfaceEffects
             // Created after the grid because the generator receives it. The noise settings are
             // copied only here, so changing AnimationSpeed, Falloff or TimeMultiplicator after
             // Load does not reach the generator.
-            this.noiseGenerator = new NoiseGenerator(this.ObjectCollectionField, this.WindowField, this.gridSizeX, this.gridSizeY, this.octaves, this.grid);
+            this.noiseGenerator = new NoiseGenerator(this.objectCollection, this.window, this.gridSizeX, this.gridSizeY, this.octaves, this.grid);
             this.noiseGenerator.AnimationSpeed = this.animationSpeed;
             this.noiseGenerator.Falloff = this.Falloff;
             this.noiseGenerator.TimeMultiplicator = this.timeMultiplicator;
 
-            this.waterFresnelMap = this.WindowField.TextureManager.GetTexture1D(@".\Resources\Textures\fresnel.png", "Water fresnel lookup", generateMipmaps: true, internalformat: PixelInternalFormat.Rgba16, format: PixelFormat.Bgra, type: PixelType.UnsignedByte);
+            this.waterFresnelMap = this.window.TextureManager.GetTexture1D(@".\Resources\Textures\fresnel.png", "Water fresnel lookup", generateMipmaps: true, internalformat: PixelInternalFormat.Rgba16, format: PixelFormat.Bgra, type: PixelType.UnsignedByte);
 
-            this.reflectionMap = this.WindowField.TextureManager.GetTexture2D(width: this.intermediateTextureSizeX, height: this.intermediateTextureSizeY, setParameters: true, internalformat: PixelInternalFormat.Rgba16, format: PixelFormat.Bgra, name: "Water reflection");
-            this.refractionMap = this.WindowField.TextureManager.GetTexture2D(width: this.intermediateTextureSizeX, height: this.intermediateTextureSizeY, setParameters: true, internalformat: PixelInternalFormat.Rgba16, format: PixelFormat.Bgra, name: "Water refraction");
-            this.depthMap = this.WindowField.TextureManager.GetTexture2D(width: this.intermediateTextureSizeX, height: this.intermediateTextureSizeY, setParameters: true, internalformat: PixelInternalFormat.DepthComponent32f, format: PixelFormat.DepthComponent, type: PixelType.Float, name: "Water depth");
-            this.temporaryFramebuffer = this.WindowField.FramebufferManager.GetFramebuffer("ProjectedGridWaterTempFramebuffer");
+            this.reflectionMap = this.window.TextureManager.GetTexture2D(width: this.intermediateTextureSizeX, height: this.intermediateTextureSizeY, setParameters: true, internalformat: PixelInternalFormat.Rgba16, format: PixelFormat.Bgra, name: "Water reflection");
+            this.refractionMap = this.window.TextureManager.GetTexture2D(width: this.intermediateTextureSizeX, height: this.intermediateTextureSizeY, setParameters: true, internalformat: PixelInternalFormat.Rgba16, format: PixelFormat.Bgra, name: "Water refraction");
+            this.depthMap = this.window.TextureManager.GetTexture2D(width: this.intermediateTextureSizeX, height: this.intermediateTextureSizeY, setParameters: true, internalformat: PixelInternalFormat.DepthComponent32f, format: PixelFormat.DepthComponent, type: PixelType.Float, name: "Water depth");
+            this.temporaryFramebuffer = this.window.FramebufferManager.GetFramebuffer("ProjectedGridWaterTempFramebuffer");
             this.temporaryFramebuffer.Load();
             // Reflection and refraction share one depth attachment; each pass clears depth before
             // drawing.
@@ -476,16 +476,16 @@ namespace Nostalgia.Effects.SurfaceEffects
             this.temporaryFramebuffer.AttachTexture(this.depthMap, FramebufferAttachment.DepthAttachment);
             this.temporaryFramebuffer.Unbind();
 
-            this.heightMap = this.WindowField.TextureManager.GetTexture2D(null, "Water heightmap", this.normalMapSizeX, this.normalMapSizeY, true, false, true, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, true, 0);
-            this.normalMap = this.WindowField.TextureManager.GetTexture2D(null, "Water normalmap", this.normalMapSizeX, this.normalMapSizeY, true, false, true, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, true, 0);
-            this.generatorFramebuffer = this.WindowField.FramebufferManager.GetFramebuffer("Generator framebuffer");
+            this.heightMap = this.window.TextureManager.GetTexture2D(null, "Water heightmap", this.normalMapSizeX, this.normalMapSizeY, true, false, true, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, true, 0);
+            this.normalMap = this.window.TextureManager.GetTexture2D(null, "Water normalmap", this.normalMapSizeX, this.normalMapSizeY, true, false, true, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, true, 0);
+            this.generatorFramebuffer = this.window.FramebufferManager.GetFramebuffer("Generator framebuffer");
             this.generatorFramebuffer.Load();
             this.generatorFramebuffer.Bind();
             this.generatorFramebuffer.AttachTexture(this.heightMap, FramebufferAttachment.ColorAttachment0);
             this.generatorFramebuffer.AttachTexture(this.normalMap, FramebufferAttachment.ColorAttachment1);
             this.generatorFramebuffer.Unbind();
 
-            this.heightMapGenerationShader = new Shader(this.WindowField.CgContext);
+            this.heightMapGenerationShader = new Shader(this.window.CgContext);
             this.heightMapGenerationShader.VertexShaderSource = Properties.ShaderResources.GeneratorShaders;
             this.heightMapGenerationShader.VertexShaderEntryFunction = "GenerateHeightMapVertexShader";
             this.heightMapGenerationShader.FragmentShaderSource = Properties.ShaderResources.GeneratorShaders;
@@ -501,7 +501,7 @@ namespace Nostalgia.Effects.SurfaceEffects
             this.heightMapGenerationShader.SetPointer2f(ShaderType.VertexShader, "inTexCoord");
             this.heightMapGenerationShader.Unbind();
 
-            this.normalMapGenerationShader = new Shader(this.WindowField.CgContext);
+            this.normalMapGenerationShader = new Shader(this.window.CgContext);
             this.normalMapGenerationShader.VertexShaderSource = Properties.ShaderResources.GeneratorShaders;
             this.normalMapGenerationShader.VertexShaderEntryFunction = "GenerateNormalMapVertexShader";
             this.normalMapGenerationShader.FragmentShaderSource = Properties.ShaderResources.GeneratorShaders;
@@ -543,9 +543,9 @@ namespace Nostalgia.Effects.SurfaceEffects
         {
             // Only the output framebuffer follows the window size; the intermediate and generator
             // textures keep their size from construction.
-            if (this.FramebufferField != null)
+            if (this.framebuffer != null)
             {
-                this.FramebufferField.Resize(width, height);
+                this.framebuffer.Resize(width, height);
             }
         }
 
@@ -554,8 +554,8 @@ namespace Nostalgia.Effects.SurfaceEffects
         /// </summary>
         public override void Unload()
         {
-            this.WindowField.FramebufferManager.Remove(this.generatorFramebuffer);
-            this.WindowField.FramebufferManager.Remove(this.temporaryFramebuffer);
+            this.window.FramebufferManager.Remove(this.generatorFramebuffer);
+            this.window.FramebufferManager.Remove(this.temporaryFramebuffer);
 
             this.grid.Unload();
             this.noiseGenerator.Unload();
@@ -563,12 +563,12 @@ namespace Nostalgia.Effects.SurfaceEffects
             this.normalMapGenerationShader.Unload();
             this.waterSurfaceShader.Unload();
 
-            this.WindowField.TextureManager.Remove(this.waterFresnelMap);
-            this.WindowField.TextureManager.Remove(this.depthMap);
-            this.WindowField.TextureManager.Remove(this.heightMap);
-            this.WindowField.TextureManager.Remove(this.normalMap);
-            this.WindowField.TextureManager.Remove(this.reflectionMap);
-            this.WindowField.TextureManager.Remove(this.refractionMap);
+            this.window.TextureManager.Remove(this.waterFresnelMap);
+            this.window.TextureManager.Remove(this.depthMap);
+            this.window.TextureManager.Remove(this.heightMap);
+            this.window.TextureManager.Remove(this.normalMap);
+            this.window.TextureManager.Remove(this.reflectionMap);
+            this.window.TextureManager.Remove(this.refractionMap);
         }
 
         /// <summary>
@@ -585,10 +585,10 @@ namespace Nostalgia.Effects.SurfaceEffects
         /// <returns>True if at least one vertex could be found, false otherwise.</returns>
         private bool CalculateBoundaryVertices()
         {
-            var camera = this.ObjectCollectionField.ActiveCamera;
+            var camera = this.objectCollection.ActiveCamera;
             // The view-projection is a struct copy, so inverting it leaves the camera's matrix
             // unchanged.
-            var inverseViewProjectionMatrix = this.ObjectCollectionField.ActiveCamera.ViewProjectionMatrix;
+            var inverseViewProjectionMatrix = this.objectCollection.ActiveCamera.ViewProjectionMatrix;
             inverseViewProjectionMatrix.Invert();
 
             // Calculate cubic points in worldspace.

@@ -125,24 +125,24 @@ namespace Nostalgia.Effects.SurfaceEffects
         {
             Texture2D target = Framebuffer.ColorTexture;
 
-            peelFramebuffer = WindowField.FramebufferManager.GetFramebuffer("TranslucentPeelFramebuffer", target.Multisampling, false, FramebufferType.CustomAttachments, target.Width, target.Height);
+            peelFramebuffer = window.FramebufferManager.GetFramebuffer("TranslucentPeelFramebuffer", target.Multisampling, false, FramebufferType.CustomAttachments, target.Width, target.Height);
             peelFramebuffer.Load();
 
             layerTextures = new Texture2D[layers];
             compositionEffects = new PassThroughEffect[layers];
             for (int layer = 0; layer < layers; layer++)
             {
-                layerTextures[layer] = WindowField.TextureManager.GetTexture2D(null, "Translucent layer " + layer, target.Width, target.Height, target.Multisampling == 0, false, false, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, true, target.Multisampling);
+                layerTextures[layer] = window.TextureManager.GetTexture2D(null, "Translucent layer " + layer, target.Width, target.Height, target.Multisampling == 0, false, false, PixelInternalFormat.Rgba16, PixelFormat.Bgra, PixelType.UnsignedByte, false, true, target.Multisampling);
 
                 // The layers are drawn premultiplied by their alpha.
-                compositionEffects[layer] = new PassThroughEffect(ObjectCollectionField, true, FramebufferBehavior.ColorOnly, FramebufferField, 0, target.Width, 0, target.Height, false, BlendMode.Premultiplied) { Texture = layerTextures[layer] };
+                compositionEffects[layer] = new PassThroughEffect(objectCollection, true, FramebufferBehavior.ColorOnly, framebuffer, 0, target.Width, 0, target.Height, false, BlendMode.Premultiplied) { Texture = layerTextures[layer] };
                 compositionEffects[layer].Load();
             }
 
             peelDepthTextures = new Texture2D[2];
             for (int i = 0; i < 2; i++)
             {
-                peelDepthTextures[i] = WindowField.TextureManager.GetTexture2D(null, "Translucent peel depth " + i, target.Width, target.Height, false, false, false, PixelInternalFormat.DepthComponent32f, PixelFormat.DepthComponent, PixelType.Float, false, true, target.Multisampling);
+                peelDepthTextures[i] = window.TextureManager.GetTexture2D(null, "Translucent peel depth " + i, target.Width, target.Height, false, false, false, PixelInternalFormat.DepthComponent32f, PixelFormat.DepthComponent, PixelType.Float, false, true, target.Multisampling);
             }
         }
         public override void Resize(int width, int height)
@@ -158,18 +158,18 @@ namespace Nostalgia.Effects.SurfaceEffects
         }
         public override void Unload()
         {
-            WindowField.FramebufferManager.Remove(peelFramebuffer);
+            window.FramebufferManager.Remove(peelFramebuffer);
             foreach (PassThroughEffect effect in compositionEffects)
             {
                 effect.Unload();
             }
             foreach (Texture2D texture in layerTextures)
             {
-                WindowField.TextureManager.Remove(texture);
+                window.TextureManager.Remove(texture);
             }
             foreach (Texture2D texture in peelDepthTextures)
             {
-                WindowField.TextureManager.Remove(texture);
+                window.TextureManager.Remove(texture);
             }
         }
         public override void Update(FrameEventArgs e)
