@@ -84,8 +84,7 @@ namespace Nostalgia.Windows
 			// Asking for a core profile does not guarantee one, so the real profile mask is read
 			// back; coreProfile stays false unless the core bit is set.
 			int profileMask;
-			// GL_CONTEXT_PROFILE_MASK
-			GL.GetInteger((GetPName)0x9126, out profileMask);
+			GL.GetInteger((GetPName)All.ContextProfileMask, out profileMask);
 
 			if ((profileMask &
 			     Convert.ToInt32(ContextProfileMask.ContextCoreProfileBit)) != 0 )
