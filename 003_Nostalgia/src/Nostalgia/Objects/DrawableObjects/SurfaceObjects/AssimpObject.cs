@@ -617,7 +617,7 @@ namespace Nostalgia.Objects.DrawableObjects.SurfaceObjects
         /// Recursively renders the model.
         /// </summary>
         /// <param name="node">Specifies first node to start render at.</param>
-        /// <remarks><seealso cref="Assimp.Animator.GetBoneMatrices"/> returned the sorted correctly array of transformation matrices.</remarks>
+        /// <remarks><seealso cref="Animator.GetBoneMatrices"/> returned the sorted correctly array of transformation matrices.</remarks>
         private void RenderNode(aiNode node)
         {
             // Get meshes from scene
