@@ -817,8 +817,7 @@ namespace Nostalgia.Effects.SurfaceEffects
             if ((distanceY > 0 && distanceY <= diff.Y) || (distanceY < 0 && distanceY >= diff.Y))
             {
                 var lambda = distanceY / diff.Y;
-                var strahle = lambda * diff + startPoint;
-                intersectionPoint = strahle;
+                intersectionPoint = lambda * diff + startPoint;
                 return true;
             }
 
@@ -971,8 +970,8 @@ namespace Nostalgia.Effects.SurfaceEffects
             // Step between vertices in the 0..1 parameter range; a grid of 4 cells gives 5
             // vertices and a step of 0.25. A gridWidth or gridHeight of zero makes this divide by
             // zero.
-            var GridXDivisor = 1.0f / Convert.ToSingle(this.gridSizeX - 1);
-            var GridZDivisor = 1.0f / Convert.ToSingle(this.gridSizeY - 1);
+            var gridXStep = 1.0f / Convert.ToSingle(this.gridSizeX - 1);
+            var gridZStep = 1.0f / Convert.ToSingle(this.gridSizeY - 1);
             var gridX = 0.0f;
             var gridZ = 0.0f;
             var screenVertex = new Vector4();
@@ -1006,10 +1005,10 @@ namespace Nostalgia.Effects.SurfaceEffects
                     gridVertices[currentVertex].Y = this.amplitudeStrength * this.noiseGenerator.GetHeightDual(Convert.ToInt64(heightScaleFactor * screenVertex.X), Convert.ToInt64(heightScaleFactor * screenVertex.Z));
                     ++currentVertex;
 
-                    gridX = gridX + GridXDivisor;
+                    gridX = gridX + gridXStep;
                 }
 
-                gridZ = gridZ + GridZDivisor;
+                gridZ = gridZ + gridZStep;
             }
 
             // Smooth grid inner fields
