@@ -682,10 +682,10 @@ namespace Nostalgia.Effects.SurfaceEffects
                 correctedPitch = 0.3f;
             }
 
-            var invertedViewMatrix = Matrix4.Mult(Matrix4.CreateRotationY(correctedYaw), Matrix4.CreateRotationX(correctedPitch));
+            var viewMatrix = Matrix4.Mult(Matrix4.CreateRotationY(correctedYaw), Matrix4.CreateRotationX(correctedPitch));
             var matTrans = Matrix4.CreateTranslation(-correctedOrigin.Xyz);
-            Matrix4.Mult(ref matTrans, ref invertedViewMatrix, out invertedViewMatrix);
-            var newViewProjectionMatrix = Matrix4.Mult(invertedViewMatrix, camera.ProjectionMatrix);
+            Matrix4.Mult(ref matTrans, ref viewMatrix, out viewMatrix);
+            var newViewProjectionMatrix = Matrix4.Mult(viewMatrix, camera.ProjectionMatrix);
             
             var verticalScreenspacePoints = new Vector3[verticalIntersectionPoints.Count];
             // Element 0 is read without a check because the count-zero case has already returned
