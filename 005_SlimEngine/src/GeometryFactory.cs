@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using MyGeometry.Base;
 using SlimDX;
 using SDX = SlimDX;
 using System.Drawing;
