@@ -29,22 +29,7 @@ namespace SlimEngine
         {
             this.Pool = pool;
             //create the colored version of a vertex type (Vertex with texture)
-            this.coloringPS = pool.CompileEffectFromMemory(
-@"
-sampler Texture;
-float4 Color;
-float4 Coloring( float2 Tex : TEXCOORD0 ) : COLOR0
-{
-	return Color*tex2D(Texture,Tex);
-}
-
-technique TColoring
-{
-	pass P0
-	{   
-		pixelshader = compile ps_2_0 Coloring();
-	}
-}", "Coloring PS", null);
+            this.coloringPS = pool.CompileEffectFromMemory(ColoringPixelShader.Code, "Coloring PS", null);
             // GetParameter throws if the effect has no "Color" parameter, so the shader text and
             // this name must match.
             this.colorParameter = coloringPS.GetParameter<Color4>("Color");
