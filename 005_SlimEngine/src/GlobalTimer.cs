@@ -48,9 +48,9 @@ namespace SlimEngine {
         }
 
         /// <summary>
-        /// Despite the name, this returns seconds, because the factor is 1/frequency.
+        /// Returns seconds, because the factor is 1/frequency.
         /// </summary>
-        private double CounterToMilliseconds(long countervalue) {
+        private double CounterToSeconds(long countervalue) {
             return (double)countervalue * timecorrectionfactor;
         }
 
