@@ -10,7 +10,7 @@ namespace SlimEngine {
 		internal BackBuffer(MyDevice device) : base("Backbuffer") {
 			this.device = device;
 			// Multisampling is read once at construction and not refreshed by Load.
-			isMuultisampled = device.MultisamplingActive;
+			isMultisampled = device.MultisamplingActive;
 			Load(device);
 			// The stencil check reads the depth surface from Load; a device without one has no
 			// stencil.
@@ -53,13 +53,13 @@ namespace SlimEngine {
 		}
 
 		Surface backBufferSurface;
-		bool isMuultisampled;
+		bool isMultisampled;
 
 		public readonly bool HasStencil;
 
 		public Surface Surface { get { return backBufferSurface; }}
 		public Format Format { get { return backBufferSurface.Description.Format; }}
-		public bool IsMultisampled { get { return isMuultisampled; } }
+		public bool IsMultisampled { get { return isMultisampled; } }
 		internal override void Load(MyDevice device) {
 			 // Surfaces are taken from the device again on each Load, so Size follows a changed
 			 // back buffer.

@@ -397,7 +397,7 @@ namespace SlimEngine
                         worksWithSoftProcessing = false;
                     }
 
-                    bool worksWithouFPUPreserve = true;
+                    bool worksWithoutFPUPreserve = true;
                     try
                     {
                         Create(defaultAdapter, DeviceType.Hardware, control,
@@ -405,7 +405,7 @@ namespace SlimEngine
                     }
                     catch (Direct3D9Exception)
                     {
-                        worksWithouFPUPreserve = false;
+                        worksWithoutFPUPreserve = false;
                     }
 
                     throw new SlimException("Cannot initialize Graphics Card. " + hwVPErrorMessage +
@@ -413,7 +413,7 @@ namespace SlimEngine
                         PPToString(presentParameters) + Environment.NewLine +
                         "Current Display Format: " + dispFormat + ", " +
                         "software processing would work: " + worksWithSoftProcessing +
-                        ", without fpupreserve (with swprocess) would work: " + worksWithouFPUPreserve);
+                        ", without fpupreserve (with swprocess) would work: " + worksWithoutFPUPreserve);
                 }
             }
 

@@ -163,19 +163,19 @@ namespace SlimEngine {
                 bool depth, MultisampleType multisampling, int msQuality) {
             // Render targets always share the back buffer's format.
             Format renderTargetFormat = device.BackBufferFormat;
-            Surface newDepthBuffefer = null;
+            Surface newDepthBuffer = null;
             if (depth) {
                 // The depth surface must match the target's size and multisampling settings, or
                 // the two cannot be bound together.
-                newDepthBuffefer = Surface.CreateDepthStencil(device, width, height, Format.D24S8,
+                newDepthBuffer = Surface.CreateDepthStencil(device, width, height, Format.D24S8,
                 multisampling, msQuality, true);
             }
 
             var rt = new RenderTarget(device, width, height, Usage.RenderTarget,
-                renderTargetFormat, Pool.Default, newDepthBuffefer);
-            if (newDepthBuffefer != null) {
+                renderTargetFormat, Pool.Default, newDepthBuffer);
+            if (newDepthBuffer != null) {
                 // The depth surface is released by this pool's Dispose, not by the render target.
-                slimDXResources.Add(newDepthBuffefer); // dispose manually (could be in resourecs list as well)
+                slimDXResources.Add(newDepthBuffer); // dispose manually (could be in resources list as well)
             }
 
             Resources.Add(rt);
