@@ -115,14 +115,14 @@ namespace SlimEngine
 
         public static double Mean(List<double> frameTimes)
         {
-            double means = 0;
+            double sum = 0;
 
             foreach (double Ti in frameTimes)
             {
-                means += Ti;
+                sum += Ti;
             }
             // An empty list divides by zero and gives NaN.
-            return means / frameTimes.Count;
+            return sum / frameTimes.Count;
         }
 
         public static double StandardDeviation(List<double> frameTimes)
@@ -227,10 +227,10 @@ namespace SlimEngine
         /// </summary>
         public static float Average(float a, float b)
         {
-            float divisor = (a + b);
-            if (divisor == 0)
+            float sum = (a + b);
+            if (sum == 0)
                 return 0;
-            return divisor / 2;
+            return sum / 2;
         }
 
         public static Vector3 SmoothStep(Vector3 a, Vector3 b, float ratio)

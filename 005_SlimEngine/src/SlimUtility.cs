@@ -79,25 +79,25 @@ namespace SlimEngine
         /// </summary>
         public static IList<byte[]> SplitIntoParts(byte[] data, int chunkSize)
         {
-            List<byte[]> gzippedParts = new List<byte[]>();
-            using (MemoryStream compressedStream = new MemoryStream(chunkSize))
+            List<byte[]> parts = new List<byte[]>();
+            using (MemoryStream stream = new MemoryStream(chunkSize))
             {
                 int nr;
-                compressedStream.Write(data, 0, data.Length);
-                compressedStream.Seek(0, SeekOrigin.Begin);
+                stream.Write(data, 0, data.Length);
+                stream.Seek(0, SeekOrigin.Begin);
                 do
                 {
                     byte[] chunk = new byte[chunkSize];
-                    nr = compressedStream.Read(chunk, 0, chunk.Length);
+                    nr = stream.Read(chunk, 0, chunk.Length);
                     // Trims the last, partial chunk to the number of bytes actually read.
                     Array.Resize(ref chunk, nr);
                     if (nr > 0)
                     {
-                        gzippedParts.Add(chunk);
+                        parts.Add(chunk);
                     }
                 } while (nr > 0);
             }
-            return gzippedParts;
+            return parts;
         }
 
         /// <summary>
