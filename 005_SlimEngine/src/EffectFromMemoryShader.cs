@@ -28,7 +28,7 @@ namespace SlimEngine
 
             // ThrowOnError is a process-wide SlimDX setting, so it is forced on only for the
             // compile and then restored; ThrowOnShaderCompileError is left switched on afterwards.
-            bool t = SlimDX.Configuration.ThrowOnError;
+            bool throwOnError = SlimDX.Configuration.ThrowOnError;
             SlimDX.Configuration.ThrowOnError = true;
             SlimDX.Configuration.ThrowOnShaderCompileError = true;
             try
@@ -37,7 +37,7 @@ namespace SlimEngine
             }
             finally
             {
-                SlimDX.Configuration.ThrowOnError = t;
+                SlimDX.Configuration.ThrowOnError = throwOnError;
             }
 
             // With ThrowOnError on, a failed compile normally throws first; this check covers the

@@ -314,7 +314,7 @@ namespace SlimEngine
             // Pulls u and v inward by 0.001 at tile edges so sampling does not bleed from
             // neighbouring regions of the texture.
             float skyFixCorrection = 0.001f;
-            Geometry<PositionTextured> del = Pool.CreateGeometry<PositionTextured>(numVerticesNeeded, Usage.None, PrimitiveType.TriangleList);
+            Geometry<PositionTextured> skybox = Pool.CreateGeometry<PositionTextured>(numVerticesNeeded, Usage.None, PrimitiveType.TriangleList);
             PositionTextured[] verts = new PositionTextured[numVerticesNeeded];
 
             // Side faces sample the upper half of the texture (v 0..0.5). lowerAmount moves the
@@ -354,8 +354,8 @@ namespace SlimEngine
             // Translation is applied first and then scaling, so yOffset is scaled along with the
             // cube.
             TransformVertices(verts, Matrix.Translation(0, yOffset, 0) * MyMath.ScalingMatrix(scaling));
-            del.SetData(verts);
-            return del;
+            skybox.SetData(verts);
+            return skybox;
         }
 
         #endregion

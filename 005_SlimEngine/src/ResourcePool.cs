@@ -69,11 +69,11 @@ namespace SlimEngine {
             // catch path.
             compilationErrors = "";
             try {
-                ShaderBytecode code2 = CompileShader(code, entryPoint, profile, out compilationErrors);
+                ShaderBytecode bytecode = CompileShader(code, entryPoint, profile, out compilationErrors);
                 // A null bytecode means compilation failed and the errors are in
                 // compilationErrors.
-                if (code2 == null) return null;
-                var vs = new VertexShader(device, code2);
+                if (bytecode == null) return null;
+                var vs = new VertexShader(device, bytecode);
                 if (vs != null) {
                     slimDXResources.Add(vs);
                 }
