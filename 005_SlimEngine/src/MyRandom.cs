@@ -105,8 +105,8 @@ namespace SlimEngine
         /// </summary>
         public static float CreateRadian()
         {
-            // Roughly 2 * PI as a float, giving a full turn.
-            return GetFloat(0f, 6.2831855f);
+            // 2 * PI, a full turn.
+            return GetFloat(0f, MyMath.PI * 2);
         }
 
         /// <summary>
