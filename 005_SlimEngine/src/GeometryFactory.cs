@@ -63,7 +63,7 @@ namespace SlimEngine
             {
                 // Angle steps evenly from 0 to 2*PI. With nrEdges = 4 that is 0, PI/2, PI, 3PI/2,
                 // 2PI.
-                float angle = ((float)(i)) * (1f / (nrEdges)) * (float)Math.PI * 2f;
+                float angle = i * (1f / (nrEdges)) * (float)Math.PI * 2f;
                 float x = (float)Math.Sin(angle) * radius;
                 float z = (float)Math.Cos(angle) * radius;
 

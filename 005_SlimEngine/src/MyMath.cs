@@ -16,7 +16,7 @@ namespace SlimEngine
         /// </summary>
         public static float Lerp(float x0, float y0, float x1, float y1, float x)
         {
-            return (float)(y0 + (x - x0) * (y1 - y0) / (x1 - x0));
+            return y0 + (x - x0) * (y1 - y0) / (x1 - x0);
         }
 
         public static float RadToDegree(float angle)

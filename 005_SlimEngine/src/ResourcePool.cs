@@ -86,7 +86,7 @@ namespace SlimEngine {
         }
 
         private ShaderBytecode CompileShader(string code, string entryPoint, string profile, out string compilationErrors) {
-            return ShaderBytecode.Compile(code, null, null, entryPoint, profile, ShaderFlags.None, out compilationErrors); ;
+            return ShaderBytecode.Compile(code, null, null, entryPoint, profile, ShaderFlags.None, out compilationErrors);
         }
 
         private ShaderBytecode CompileShaderFromFile(string fileName, string entryPoint,
