@@ -2,7 +2,7 @@ using SlimDX.Direct3D9;
 
 namespace SlimEngine {
 	/// <summary>
-	/// A simple texture. Allocates memory the axemply way.
+	/// A simple texture. Allocates empty memory; no image data is loaded.
 	/// </summary>
 	public class EmptyTexture : DXTexture {
 		readonly int width, height;
