@@ -46,7 +46,7 @@ namespace SlimEngine
         /// </summary>
         public float farClip = 10000;
 
-        public static float DefaultVerticalFOV = (float)MyMath.DegreeToRad(27);
+        public static float DefaultVerticalFOV = MyMath.DegreeToRad(27);
         internal Camera(Vector3 position, Vector3 lookAtTarget)
         {
             SetParameters(position, lookAtTarget);
