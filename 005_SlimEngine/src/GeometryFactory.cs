@@ -48,8 +48,7 @@ namespace SlimEngine
 
             PositionTextured[] vertices = this.CreateCylinderVertices(height, radius, nrEdges, transformation, normalizedTexcoords);
 
-            Geometry<PositionTextured> ret = Pool.CreateGeometry<PositionTextured>(vertices, Usage.None, PrimitiveType.TriangleStrip);
-            return ret;
+            return Pool.CreateGeometry<PositionTextured>(vertices, Usage.None, PrimitiveType.TriangleStrip);
         }
         /// <summary>
         /// The first column is repeated at the end (i == nrEdges reaches angle 2*PI), so the
@@ -245,8 +244,7 @@ namespace SlimEngine
             Geometry<PositionTextured> result = Pool.CreateGeometry<PositionTextured>(vertices.Length, Usage.WriteOnly, PrimitiveType.TriangleStrip);
             result.SetData(vertices);
 
-            ScreenQuad sq = new ScreenQuad(result, renderTargetSize);
-            return sq;
+            return new ScreenQuad(result, renderTargetSize);
         }
         #endregion
 

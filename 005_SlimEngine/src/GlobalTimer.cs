@@ -84,8 +84,7 @@ namespace SlimEngine {
 
                 // Subtracts the start time in double before narrowing to float, so precision stays
                 // good over long runs.
-                float b = (float)((double)a * timecorrectionfactor - globalStartTime);
-                return b;
+                return (float)((double)a * timecorrectionfactor - globalStartTime);
             }
         }
 

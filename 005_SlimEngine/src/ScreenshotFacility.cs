@@ -77,8 +77,7 @@ namespace SlimEngine
                     {
                         // Copies the bitmap because a Bitmap built on a stream needs that stream
                         // alive, and the stream is disposed when this block ends.
-                        Bitmap ret = new Bitmap(immReturn);
-                        return ret;
+                        return new Bitmap(immReturn);
                     }
 
                 }
