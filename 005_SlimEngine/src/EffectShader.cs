@@ -43,15 +43,15 @@ namespace SlimEngine
 
 
         }
-        protected TechniqueHandle GetTechniqueHandle(string p)
+        protected TechniqueHandle GetTechniqueHandle(string techniqueName)
         {
             // Handles are cached by name, so each technique name gets one TechniqueHandle.
-            if (techniqueHandleCache.ContainsKey(p))
+            if (techniqueHandleCache.ContainsKey(techniqueName))
             {
-                return techniqueHandleCache[p];
+                return techniqueHandleCache[techniqueName];
             }
-            TechniqueHandle newHandle = new TechniqueHandle(this, p);
-            techniqueHandleCache.Add(p, newHandle);
+            TechniqueHandle newHandle = new TechniqueHandle(this, techniqueName);
+            techniqueHandleCache.Add(techniqueName, newHandle);
             
             return newHandle;
         }
@@ -141,9 +141,9 @@ namespace SlimEngine
             // Switches only when the name differs, avoiding a redundant technique change.
             if (currentTechnique == null || currentTechnique.Name != technique) //do not reset!
             {
-                TechniqueHandle p = GetTechniqueHandle(technique);
-                effect.Technique = p.Handle;
-                currentTechnique = p;
+                TechniqueHandle handle = GetTechniqueHandle(technique);
+                effect.Technique = handle.Handle;
+                currentTechnique = handle;
             }
 
         }
