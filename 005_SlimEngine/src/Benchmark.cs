@@ -53,13 +53,13 @@ namespace SlimEngine
 
             // A top-most owner form brings the message box to the front over a full-screen render
             // window. Showing the box blocks until it is closed.
-            Form debugFormThatAlwaysGroundsTheMSGMBOX = new Form();
-            debugFormThatAlwaysGroundsTheMSGMBOX.Show();
-            debugFormThatAlwaysGroundsTheMSGMBOX.TopMost = true;
-            debugFormThatAlwaysGroundsTheMSGMBOX.BringToFront();
-            MessageBox.Show(debugFormThatAlwaysGroundsTheMSGMBOX, name + ": " + time.ToString("F2") + measure);
-            debugFormThatAlwaysGroundsTheMSGMBOX.Close();
-            debugFormThatAlwaysGroundsTheMSGMBOX.Dispose();
+            Form ownerForm = new Form();
+            ownerForm.Show();
+            ownerForm.TopMost = true;
+            ownerForm.BringToFront();
+            MessageBox.Show(ownerForm, name + ": " + time.ToString("F2") + measure);
+            ownerForm.Close();
+            ownerForm.Dispose();
         }
 
         /// <summary>
