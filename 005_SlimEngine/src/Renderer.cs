@@ -229,8 +229,7 @@ namespace SlimEngine {
         }
 
         public Size GetBackbufferSize() {
-            Size s = BackBuffer.Size;
-            return new Size(s.Width, BackBuffer.Size.Height);
+            return BackBuffer.Size;
         }
 
         public int BackBufferWidth => GetBackbufferSize().Width;
