@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using MyGeometry.Base;
 using SlimDX;
 using SDX = SlimDX;
 using System.Drawing;
@@ -30,22 +29,7 @@ namespace SlimEngine
         {
             this.Pool = pool;
             //create the colored version of a vertex type (Vertex with texture)
-            this.coloringPS = pool.CompileEffectFromMemory(
-@"
-sampler Texture;
-float4 Color;
-float4 Coloring( float2 Tex : TEXCOORD0 ) : COLOR0
-{
-	return Color*tex2D(Texture,Tex);
-}
-
-technique TColoring
-{
-	pass P0
-	{   
-		pixelshader = compile ps_2_0 Coloring();
-	}
-}", "Coloring PS", null);
+            this.coloringPS = pool.CompileEffectFromMemory(ColoringPixelShader.Code, "Coloring PS", null);
             // GetParameter throws if the effect has no "Color" parameter, so the shader text and
             // this name must match.
             this.colorParameter = coloringPS.GetParameter<Color4>("Color");
@@ -64,8 +48,7 @@ technique TColoring
 
             PositionTextured[] vertices = this.CreateCylinderVertices(height, radius, nrEdges, transformation, normalizedTexcoords);
 
-            Geometry<PositionTextured> ret = Pool.CreateGeometry<PositionTextured>(vertices, Usage.None, PrimitiveType.TriangleStrip);
-            return ret;
+            return Pool.CreateGeometry<PositionTextured>(vertices, Usage.None, PrimitiveType.TriangleStrip);
         }
         /// <summary>
         /// The first column is repeated at the end (i == nrEdges reaches angle 2*PI), so the
@@ -79,7 +62,7 @@ technique TColoring
             {
                 // Angle steps evenly from 0 to 2*PI. With nrEdges = 4 that is 0, PI/2, PI, 3PI/2,
                 // 2PI.
-                float angle = ((float)(i)) * (1f / (nrEdges)) * (float)Math.PI * 2f;
+                float angle = i * (1f / (nrEdges)) * (float)Math.PI * 2f;
                 float x = (float)Math.Sin(angle) * radius;
                 float z = (float)Math.Cos(angle) * radius;
 
@@ -261,8 +244,7 @@ technique TColoring
             Geometry<PositionTextured> result = Pool.CreateGeometry<PositionTextured>(vertices.Length, Usage.WriteOnly, PrimitiveType.TriangleStrip);
             result.SetData(vertices);
 
-            ScreenQuad sq = new ScreenQuad(result, renderTargetSize);
-            return sq;
+            return new ScreenQuad(result, renderTargetSize);
         }
         #endregion
 
@@ -330,7 +312,7 @@ technique TColoring
             // Pulls u and v inward by 0.001 at tile edges so sampling does not bleed from
             // neighbouring regions of the texture.
             float skyFixCorrection = 0.001f;
-            Geometry<PositionTextured> del = Pool.CreateGeometry<PositionTextured>(numVerticesNeeded, Usage.None, PrimitiveType.TriangleList);
+            Geometry<PositionTextured> skybox = Pool.CreateGeometry<PositionTextured>(numVerticesNeeded, Usage.None, PrimitiveType.TriangleList);
             PositionTextured[] verts = new PositionTextured[numVerticesNeeded];
 
             // Side faces sample the upper half of the texture (v 0..0.5). lowerAmount moves the
@@ -370,8 +352,8 @@ technique TColoring
             // Translation is applied first and then scaling, so yOffset is scaled along with the
             // cube.
             TransformVertices(verts, Matrix.Translation(0, yOffset, 0) * MyMath.ScalingMatrix(scaling));
-            del.SetData(verts);
-            return del;
+            skybox.SetData(verts);
+            return skybox;
         }
 
         #endregion

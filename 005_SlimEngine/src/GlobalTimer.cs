@@ -48,9 +48,9 @@ namespace SlimEngine {
         }
 
         /// <summary>
-        /// Despite the name, this returns seconds, because the factor is 1/frequency.
+        /// Returns seconds, because the factor is 1/frequency.
         /// </summary>
-        private double CounterToMilliseconds(long countervalue) {
+        private double CounterToSeconds(long countervalue) {
             return (double)countervalue * timecorrectionfactor;
         }
 
@@ -84,8 +84,7 @@ namespace SlimEngine {
 
                 // Subtracts the start time in double before narrowing to float, so precision stays
                 // good over long runs.
-                float b = (float)((double)a * timecorrectionfactor - globalStartTime);
-                return b;
+                return (float)((double)a * timecorrectionfactor - globalStartTime);
             }
         }
 

@@ -16,7 +16,7 @@ namespace SlimEngine
         /// </summary>
         public static float Lerp(float x0, float y0, float x1, float y1, float x)
         {
-            return (float)(y0 + (x - x0) * (y1 - y0) / (x1 - x0));
+            return y0 + (x - x0) * (y1 - y0) / (x1 - x0);
         }
 
         public static float RadToDegree(float angle)
@@ -115,14 +115,14 @@ namespace SlimEngine
 
         public static double Mean(List<double> frameTimes)
         {
-            double means = 0;
+            double sum = 0;
 
             foreach (double Ti in frameTimes)
             {
-                means += Ti;
+                sum += Ti;
             }
             // An empty list divides by zero and gives NaN.
-            return means / frameTimes.Count;
+            return sum / frameTimes.Count;
         }
 
         public static double StandardDeviation(List<double> frameTimes)
@@ -227,10 +227,10 @@ namespace SlimEngine
         /// </summary>
         public static float Average(float a, float b)
         {
-            float divisor = (a + b);
-            if (divisor == 0)
+            float sum = (a + b);
+            if (sum == 0)
                 return 0;
-            return divisor / 2;
+            return sum / 2;
         }
 
         public static Vector3 SmoothStep(Vector3 a, Vector3 b, float ratio)

@@ -69,11 +69,11 @@ namespace SlimEngine {
             // catch path.
             compilationErrors = "";
             try {
-                ShaderBytecode code2 = CompileShader(code, entryPoint, profile, out compilationErrors);
+                ShaderBytecode bytecode = CompileShader(code, entryPoint, profile, out compilationErrors);
                 // A null bytecode means compilation failed and the errors are in
                 // compilationErrors.
-                if (code2 == null) return null;
-                var vs = new VertexShader(device, code2);
+                if (bytecode == null) return null;
+                var vs = new VertexShader(device, bytecode);
                 if (vs != null) {
                     slimDXResources.Add(vs);
                 }
@@ -86,7 +86,7 @@ namespace SlimEngine {
         }
 
         private ShaderBytecode CompileShader(string code, string entryPoint, string profile, out string compilationErrors) {
-            return ShaderBytecode.Compile(code, null, null, entryPoint, profile, ShaderFlags.None, out compilationErrors); ;
+            return ShaderBytecode.Compile(code, null, null, entryPoint, profile, ShaderFlags.None, out compilationErrors);
         }
 
         private ShaderBytecode CompileShaderFromFile(string fileName, string entryPoint,
@@ -163,19 +163,19 @@ namespace SlimEngine {
                 bool depth, MultisampleType multisampling, int msQuality) {
             // Render targets always share the back buffer's format.
             Format renderTargetFormat = device.BackBufferFormat;
-            Surface newDepthBuffefer = null;
+            Surface newDepthBuffer = null;
             if (depth) {
                 // The depth surface must match the target's size and multisampling settings, or
                 // the two cannot be bound together.
-                newDepthBuffefer = Surface.CreateDepthStencil(device, width, height, Format.D24S8,
+                newDepthBuffer = Surface.CreateDepthStencil(device, width, height, Format.D24S8,
                 multisampling, msQuality, true);
             }
 
             var rt = new RenderTarget(device, width, height, Usage.RenderTarget,
-                renderTargetFormat, Pool.Default, newDepthBuffefer);
-            if (newDepthBuffefer != null) {
+                renderTargetFormat, Pool.Default, newDepthBuffer);
+            if (newDepthBuffer != null) {
                 // The depth surface is released by this pool's Dispose, not by the render target.
-                slimDXResources.Add(newDepthBuffefer); // dispose manually (could be in resourecs list as well)
+                slimDXResources.Add(newDepthBuffer); // dispose manually (could be in resources list as well)
             }
 
             Resources.Add(rt);
