@@ -1,10 +1,10 @@
-extern alias part1;
+extern alias module1;
 using Xunit;
-using M = part1::Module1;
-using std = part1::std;
+using M = module1::Module1;
+using std = module1::std;
 
 // Module1's native structs share names with the managed Assimp wrappers, so its assembly is
-// referenced under the alias part1.
+// referenced under the alias module1.
 public unsafe class Module1Tests
 {
 	static float[] Read(float* data, int count)
