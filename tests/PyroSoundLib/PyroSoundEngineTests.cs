@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public class PyroSoundEngineTests
 {
-	static readonly string SoundDir = Path.GetFullPath(Path.Combine(Here(), "../../../004_PyroSoundLib/example/sounds")) + "/";
+	static readonly string SoundDir = Path.GetFullPath(Path.Combine(Here(), "../../../PyroSoundLib/example/sounds")) + "/";
 	static readonly Vector3 Front = new Vector3(0, 0, 1), Up = new Vector3(0, 1, 0);
 
 	static string Here([CallerFilePath] string path = "")
